@@ -69,6 +69,21 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         }
 
         /// <summary>
+        /// Creates a boolean attribute that only the panel keeps: no driver attribute is behind it,
+        /// so it is never configured, and querying it leaves its value as it is.
+        /// </summary>
+        /// <param name="accessBehavior">The access behavior.</param>
+        /// <param name="updateBehavior">The update behavior.</param>
+        /// <param name="helpSource">The help source.</param>
+        /// <param name="value">The value.</param>
+        public static IBooleanAttribute CreateBooleanAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior,
+                                                        IHelpSource helpSource, bool value)
+        {
+            return new BooleanAttribute(accessBehavior, updateBehavior, helpSource, value, null, string.Empty,
+                                        InstrumentFramework.Resources.Strings.True, InstrumentFramework.Resources.Strings.False);
+        }
+
+        /// <summary>
         /// Creates the double attribute.
         /// </summary>
         /// <param name="accessBehavior">The access behavior.</param>
@@ -240,6 +255,21 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         }
 
         /// <summary>
+        /// Creates an enum attribute that only the panel keeps: no driver attribute is behind it.
+        /// </summary>
+        /// <typeparam name="TEnumType">The type of the enum values.</typeparam>
+        /// <param name="accessBehavior">The access behavior.</param>
+        /// <param name="updateBehavior">The update behavior.</param>
+        /// <param name="helpSource">The help source.</param>
+        /// <param name="supportedEnumValuePairs">The supported values with their display strings.</param>
+        /// <param name="value">The value.</param>
+        public static IEnumAttribute<TEnumType> CreateEnumAttribute<TEnumType>(AttributeAccessBehavior accessBehavior,
+            UpdateBehavior updateBehavior, IHelpSource helpSource, IDictionary<TEnumType, string> supportedEnumValuePairs, TEnumType value)
+        {
+            return new PlainEnumAttribute<TEnumType>(accessBehavior, updateBehavior, helpSource, supportedEnumValuePairs, value);
+        }
+
+        /// <summary>
         /// Creates the integer attribute.
         /// </summary>
         /// <param name="accessBehavior">The access behavior.</param>
@@ -310,6 +340,20 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
 			// The string attribute keeps the id itself and calls the string get and set methods
 			// directly, with no separate driver-operations object.
 			return new StringAttribute(accessBehavior, updateBehavior, helpSource, value, attributeId, label);
+		}
+
+		/// <summary>
+		/// Creates a string attribute that only the panel keeps: no driver attribute is behind it,
+		/// so it is never configured or queried.
+		/// </summary>
+		/// <param name="accessBehavior">The access behavior.</param>
+		/// <param name="updateBehavior">The update behavior.</param>
+		/// <param name="helpSource">The help source.</param>
+		/// <param name="value">The value.</param>
+		public static IStringAttribute CreateStringAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior,
+															 IHelpSource helpSource, string value)
+		{
+			return new StringAttribute(accessBehavior, updateBehavior, helpSource, value, default, string.Empty);
 		}
 
 		/// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
-using NationalInstruments.Core;
-using NationalInstruments.InstrumentFramework.Converters;
 using Instrument = NationalInstruments.InstrumentFramework;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen

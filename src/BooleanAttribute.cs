@@ -84,9 +84,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
             if (!Available)
                 return;
             // The cast will throw if the framework passes driver operations that do not implement
-            // the internal interface.
+            // the plug-in's interface.
             _attributeDriverOperations.SetAttributeValue(
-                (Internal.IDriverOperations)driverOperations, channelParameters, contextSpecifier, CurrentValue);
+                (IDriverOperations)driverOperations, channelParameters, contextSpecifier, CurrentValue);
         }
 
         /// <summary>Queries the value of the attribute in the instrument using the specified channel.</summary>
@@ -127,7 +127,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 // queryDesired tells the driver operations whether to return the desired value or
                 // the current one.
                 _attributeDriverOperations.GetAttributeValue(
-                    (Internal.IDriverOperations)driverOperations, channelParameters, contextSpecifier, queryDesired,
+                    (IDriverOperations)driverOperations, channelParameters, contextSpecifier, queryDesired,
                     out value);
             }
             catch (Exception)

@@ -101,10 +101,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
 			// When the attribute is unavailable the driver is not written.
 			if (!Available)
 				return;
-			// The cast will throw if the driver operations do not implement the internal
+			// The cast will throw if the driver operations do not implement the plug-in's
 			// interface.
 			_attributeDriverOperations.SetAttributeValue(
-				(Internal.IDriverOperations) driverOperations, channelParameters, contextSpecifier, CurrentValue);
+				(IDriverOperations) driverOperations, channelParameters, contextSpecifier, CurrentValue);
 		}
 
 		/// <summary>Queries the value of the attribute in the instrument using the specified channel.</summary>
@@ -146,7 +146,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
             {
                 // queryDesired decides whether the desired value or the current value is read.
                 _attributeDriverOperations.GetAttributeValue(
-                    (Internal.IDriverOperations) driverOperations, channelParameters, contextSpecifier, queryDesired, out value);
+                    (IDriverOperations) driverOperations, channelParameters, contextSpecifier, queryDesired, out value);
             }
             catch (Exception)
             {

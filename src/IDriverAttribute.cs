@@ -1,4 +1,3 @@
-using NationalInstruments.InstrumentFramework.Configuration;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NationalInstruments.InstrumentFramework.Debug;
 using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;

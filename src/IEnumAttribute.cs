@@ -20,5 +20,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// </summary>
         /// <returns>A duplicate <see cref="IEnumAttribute{TEnumType}"/></returns>
         IEnumAttribute<TEnumType> DuplicateEnum();
+
+        /// <summary>Duplicates this enum attribute.</summary>
+        /// <returns>A duplicate of this instance.</returns>
+        new IEnumAttribute<TEnumType> Duplicate() => DuplicateEnum();
     }
 }

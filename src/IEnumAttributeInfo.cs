@@ -1,4 +1,3 @@
-using NationalInstruments.InstrumentFramework.RF;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {

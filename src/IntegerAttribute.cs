@@ -106,7 +106,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
 			// The long value is handed to the driver operations, which decide how it is written to
 			// the driver.
 			_attributeDriverOperations.SetAttributeValue(
-				(Internal.IDriverOperations) driverOperations, channelParameters, contextSpecifier, CurrentValue);
+				(IDriverOperations) driverOperations, channelParameters, contextSpecifier, CurrentValue);
 		}
 
 		/// <summary>Queries the value of the attribute in the instrument using the specified channel.</summary>
@@ -147,7 +147,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
             {
                 // queryDesired decides whether the desired value or the current value is read.
                 _attributeDriverOperations.GetAttributeValue(
-                    (Internal.IDriverOperations) driverOperations, channelParameters, contextSpecifier, queryDesired, out value);
+                    (IDriverOperations) driverOperations, channelParameters, contextSpecifier, queryDesired, out value);
             }
             catch (Exception)
             {

@@ -23,7 +23,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <summary>
         /// Read-only and shared with copies.
         /// </summary>
-        private readonly Internal.IAttributeDriverOperations<int> _attributeDriverOperations;
+        private readonly IAttributeDriverOperations<int> _attributeDriverOperations;
         /// <summary>
         /// When true, every query reads the desired value, whatever the caller passes.
         /// </summary>
@@ -49,7 +49,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         public IntegerEnumAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior,
             IHelpSource helpSource, IDictionary<TEnumType, string> supportedEnumValuePairs,
             IDriverValueConverter<TEnumType, int> modelTypeToIntegerConverter, TEnumType value, string label,
-            Internal.IAttributeDriverOperations<int> attributeDriverOperations, bool alwaysQueriesDesired, bool acceptsUserInput)
+            IAttributeDriverOperations<int> attributeDriverOperations, bool alwaysQueriesDesired, bool acceptsUserInput)
             : base(accessBehavior, updateBehavior, helpSource, ConvertEnumStringPairsToInformationPairs(supportedEnumValuePairs),
                 value, label, acceptsUserInput)
         {
@@ -102,7 +102,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 return;
             // The enum value is converted to the driver's integer just before it is written.
             _attributeDriverOperations.SetAttributeValue(
-                (Internal.IDriverOperations)driverOperations, channelParameters, contextSpecifier, _modelTypeToIntegerConverter.ConvertValueToDriver(CurrentValue));
+                (IDriverOperations)driverOperations, channelParameters, contextSpecifier, _modelTypeToIntegerConverter.ConvertValueToDriver(CurrentValue));
         }
 
         /// <summary>Queries the value of the attribute in the instrument using the specified channel.</summary>
@@ -144,7 +144,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 var doQuery = _alwaysQueriesDesired || queryDesired;
                 // The raw value is an integer, which is converted back to the enum below.
                 _attributeDriverOperations.GetAttributeValue(
-                    (Internal.IDriverOperations)driverOperations, channelParameters, contextSpecifier, doQuery, out var value);
+                    (IDriverOperations)driverOperations, channelParameters, contextSpecifier, doQuery, out var value);
                 // If the integer has no matching enum value and the conversion throws, the
                 // assignment does not happen.
                 CurrentValue = _modelTypeToIntegerConverter.ConvertValueFromDriver(value);

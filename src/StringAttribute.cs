@@ -85,7 +85,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
 			// When the attribute is unavailable the driver is not written.
 			if (!Available)
 				return;
-			((Internal.IDriverOperations)driverOperations).SetStringAttribute(channelParameters, _attributeId, contextSpecifier, CurrentValue);
+			((IDriverOperations)driverOperations).SetStringAttribute(channelParameters, _attributeId, contextSpecifier, CurrentValue);
 		}
 
 		/// <summary>Queries the value of the attribute in the instrument using the specified channel.</summary>
@@ -126,10 +126,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 // The choice between desired and current reads is made here, not inside a
                 // driver-operations object.
                 if (queryDesired)
-                    ((Internal.IDriverOperations)driverOperations).GetDesiredStringAttribute(channelParameters,
+                    ((IDriverOperations)driverOperations).GetDesiredStringAttribute(channelParameters,
                         _attributeId, contextSpecifier, out value);
                 else
-                    ((Internal.IDriverOperations)driverOperations).GetStringAttribute(channelParameters,
+                    ((IDriverOperations)driverOperations).GetStringAttribute(channelParameters,
                         _attributeId, contextSpecifier, out value);
             }
             catch (Exception)

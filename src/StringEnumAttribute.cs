@@ -2,11 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NationalInstruments.Core;
-using NationalInstruments.ModelFramework;
-using NationalInstruments.ModelFramework.Validation;
-using NationalInstruments.Restricted;
-using NationalInstruments.VI.ModelFramework;
-using NationalInstruments.InstrumentFramework.Internal;
 using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 
@@ -87,7 +82,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <param name="driverOperations">The driver operations object.</param>
         /// <param name="channelParameters">The channel parameters used to configure the channel.</param>
         public override void Configure(
-            IDriverOperations driverOperations,
+            InstrumentFramework.IDriverOperations driverOperations,
             IChannelParameters channelParameters)
         {
             // An empty context specifier selects no waveform context, matching what GetContext
@@ -101,7 +96,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <param name="driverOperations">The driver operations object.</param>
         /// <param name="channelParameters">The channel parameters used to configure the channel.</param>
         /// <param name="contextSpecifier">The context specifier parameter.</param>
-        public override void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, string contextSpecifier)
+        public override void Configure(InstrumentFramework.IDriverOperations driverOperations, IChannelParameters channelParameters, string contextSpecifier)
         {
             // An unavailable attribute never writes to the driver.
             if (!Available)
@@ -109,7 +104,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
             // A current value the converter does not know is sent to the driver unchanged, so
             // values added from driver readings still round-trip.
             string currentValueConverted = _modelTypeToStringConverter.ContainsModelValue(CurrentValue) ? _modelTypeToStringConverter.ConvertValueToDriver(CurrentValue) : CurrentValue;
-            _attributeDriverOperations.SetAttributeValue(driverOperations, channelParameters, contextSpecifier, currentValueConverted);
+            _attributeDriverOperations.SetAttributeValue((IDriverOperations)driverOperations, channelParameters, contextSpecifier, currentValueConverted);
         }
 
         /// <summary>
@@ -117,7 +112,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// </summary>
         /// <param name="driverOperations">The driver operations object.</param>
         /// <param name="channelParameters">The channel parameters used to configure the channel.</param>
-        public override void Query(IDriverOperations driverOperations, IChannelParameters channelParameters)
+        public override void Query(InstrumentFramework.IDriverOperations driverOperations, IChannelParameters channelParameters)
         {
             // Passes false, but the query still asks for the desired value when the attribute was
             // built with alwaysQueriesDesired.
@@ -130,7 +125,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <param name="driverOperations">The driver operations object.</param>
         /// <param name="channelParameters">The channel parameters used to configure the channel.</param>
         /// <param name="queryDesired">Set to true to query the desired value for the driver.</param>
-        public override void Query(IDriverOperations driverOperations, IChannelParameters channelParameters, bool queryDesired)
+        public override void Query(InstrumentFramework.IDriverOperations driverOperations, IChannelParameters channelParameters, bool queryDesired)
         {
             Query(driverOperations, channelParameters, queryDesired, "");
         }
@@ -142,7 +137,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <param name="channelParameters">The channel parameters used to configure the channel.</param>
         /// <param name="queryDesired">Set to true to query the desired value for the driver.</param>
         /// <param name="contextSpecifier">The context specifier parameter.</param>
-        public override void Query(IDriverOperations driverOperations, IChannelParameters channelParameters, bool queryDesired, string contextSpecifier)
+        public override void Query(InstrumentFramework.IDriverOperations driverOperations, IChannelParameters channelParameters, bool queryDesired, string contextSpecifier)
         {
             // An unavailable attribute never reads from the driver, and CurrentValue keeps its old
             // value.
@@ -155,7 +150,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 bool queryDesiredActual = _alwaysQueriesDesired || queryDesired;
                 string rawValue;
 
-                _attributeDriverOperations.GetAttributeValue(driverOperations, channelParameters, contextSpecifier, queryDesiredActual, out rawValue);
+                _attributeDriverOperations.GetAttributeValue((IDriverOperations)driverOperations, channelParameters, contextSpecifier, queryDesiredActual, out rawValue);
 
                 // The raw string doubles as the fallback, so a driver value the converter does not
                 // know stays as read.

@@ -222,11 +222,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.DeviceSideAlteration,
                 new HelpSource("Rfsg.Arb.IsWaveformRepeatCountFinite"),
-                defaultValue: false,
+                value: false,
                 attributeId: _arbGenModeAttributesInfo.IsWaveformRepeatCountFiniteAttributeInfo.AttributeId,
-                displayText: Strings.ArbWaveformRepeatMode,
-                trueText: Strings.Finite,
-                falseText: Strings.Continuous);
+                label: Strings.ArbWaveformRepeatMode,
+                trueValueAsString: Strings.Finite,
+                falseValueAsString: Strings.Continuous);
         }
 
         /// <summary>
@@ -239,11 +239,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 UpdateBehavior.ExternallyModified,
                 new HelpSource("Rfsg.Arb.WaveformRepeatCount"),
                 UnitsFactory.CreateIntegerUnits(NationalInstruments.InstrumentFramework.Units.None),
-                minimumValue: 1,
-                maximumValue: int.MaxValue,
-                numericUpDownTickStep: 1,
+                minimum: 1,
+                maximum: int.MaxValue,
+                value: 1,
                 attributeId: _arbGenModeAttributesInfo.WaveformRepeatCountAttributeInfo.AttributeId,
-                displayText: Strings.ArbWaveformRepeatCount);
+                label: Strings.ArbWaveformRepeatCount);
         }
 
         private IEnumerable<IAttribute> CollectSynchronizedArbGenModeConfigurationAttributes()

@@ -167,8 +167,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeReadOnly, 
                 UpdateBehavior.ExternallyModified,
                 new HelpSource("Rfsg.AutoAttributeReset"), 
-                defaultValue: true,
-                driverOperations: new AutoBooleanAttributeDriverOperations(primaryAttributesInfo.AttributeId));
+                value: true,
+                attributeDriverOperations: new AutoBooleanAttributeDriverOperations(primaryAttributesInfo.AttributeId),
+                label: string.Empty,
+                trueValueAsString: InstrumentFramework.Resources.Strings.True,
+                falseValueAsString: InstrumentFramework.Resources.Strings.False);
         }
 
         #endregion Private Methods

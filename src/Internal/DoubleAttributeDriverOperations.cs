@@ -1,4 +1,3 @@
-using NationalInstruments.InstrumentFramework;
 using System;
 using System.Diagnostics.CodeAnalysis;
 

@@ -235,7 +235,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             AttributeFactory.CreateIntegerEnumAttribute
             (
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
-                behaviorFlags: UpdateBehavior.SearchRequired,
+                updateBehavior: UpdateBehavior.SearchRequired,
                 new HelpSource("Rfsg.LO.PLLFractionalModeEnabled"),
                 _lOPllFractionModeEnabledEnumValuePairs,
                 _loAttributesInfo.LOPllFractionalModeEnabledAttributeInfo,
@@ -262,7 +262,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             new HelpSource("Rfsg.LO.Frequency"),
             double.MinValue,
             double.MaxValue,
-            defaultValue: default,
+            value: default,
             _loAttributesInfo.LOFrequencyAttributeInfo.AttributeId,
             Strings.LOFrequency,
             valueFormatter);
@@ -277,7 +277,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         return AttributeFactory.CreateStringEnumAttribute
         (
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
-            behaviorFlags: UpdateBehavior.SearchRequired,
+            updateBehavior: UpdateBehavior.SearchRequired,
             helpSource: new HelpSource("Rfsg.LO.Source"),
             Constants.LOSourceEnumValuePairs,
             _loAttributesInfo.LOSourceAttributeInfo,
@@ -299,7 +299,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             new HelpSource("Rfsg.LO.InPower"),
             double.MinValue,
             double.MaxValue,
-            defaultValue: default,
+            value: default,
             _loAttributesInfo.LOInPowerAttributeInfo.AttributeId,
             Strings.LOInPower,
             valueFormatter);
@@ -312,7 +312,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         var loopBandwidthAttribute = AttributeFactory.CreateIntegerEnumAttribute
         (
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
-            behaviorFlags: UpdateBehavior.SearchRequired,
+            updateBehavior: UpdateBehavior.SearchRequired,
             new HelpSource("Rfsg.LO.LoopBandwidth"),
             _loopBandwidthEnumValuePairs,
             _loAttributesInfo.LoopBandwidthAttributeInfo,
@@ -329,7 +329,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             UpdateBehavior.SearchRequired,
             new HelpSource("Rfsg.LO.OutEnabled"),
-            defaultValue: default,
+            value: default,
             _loAttributesInfo.LOOutEnabledAttributeInfo.AttributeId,
             Strings.LOOutEnabled,
             InstrumentFramework.Resources.Strings.Enabled,
@@ -355,7 +355,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             new HelpSource("Rfsg.LO.OutPower"),
             double.MinValue,
             double.MaxValue,
-            defaultValue: default,
+            value: default,
             _loAttributesInfo.LOOutPowerAttributeInfo.AttributeId,
             Strings.LOOutPower,
             valueFormatter);

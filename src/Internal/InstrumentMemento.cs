@@ -280,7 +280,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 _generationModeEnumValuePairs,
                 generationModeAttributeInfo,
                 RFSigGen.GenerationMode.CW,
-                adHocName: NationalInstruments.InstrumentFramework.RFSigGen.Resources.Strings.GenerationMode);
+                label: NationalInstruments.InstrumentFramework.RFSigGen.Resources.Strings.GenerationMode);
         }
 
         private UpdateBehavior GetUpdateBehaviorForDeviceDiscoveryEvent(IEnumerable<DeviceIdentifier> devicesInvolvedInDiscoveryEvent)

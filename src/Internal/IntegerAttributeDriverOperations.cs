@@ -1,5 +1,3 @@
-using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.Driver.Implementation;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {

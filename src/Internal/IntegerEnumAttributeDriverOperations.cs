@@ -1,4 +1,3 @@
-using NationalInstruments.InstrumentFramework.Driver.Implementation;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {

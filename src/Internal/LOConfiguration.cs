@@ -746,8 +746,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 _upconverterFrequencyOffsetModeEnumValuePairs,
                 _loAttributesInfo.UpconverterFrequencyOffsetModeAttributeInfo,
                 FrequencyOffsetMode.Automatic,
-                Strings.UpconverterFrequencyOffsetMode,
-                rfmxPassThrough: false);
+                Strings.UpconverterFrequencyOffsetMode);
 
         private IAutoAttributeConfiguration CreateUpconverterFrequencyOffsetModeInteractiveAttributeConfiguration()
         {
@@ -762,8 +761,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                     _upconverterFrequencyOffsetModeEnumValuePairs,
                     attributeInfo,
                     FrequencyOffsetMode.Automatic,
-                    Strings.UpconverterFrequencyOffsetMode,
-                    rfmxPassThrough: false);
+                    Strings.UpconverterFrequencyOffsetMode);
 
             // Stored in a field as well, because the view builder reads its CurrentValue to decide
             // whether to show the resolved read-only mode.
@@ -870,8 +868,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 _rFInLOExportEnabledEnumValuePairs,
                 attributeInfo,
                 RFInLOExportEnabled.Unspecified,
-                Strings.RFInLOExportEnabled,
-                rfmxPassThrough: false);
+                Strings.RFInLOExportEnabled);
 
             return new AutoAttributeConfiguration(attributeInfo, attribute);
         }
@@ -888,8 +885,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 _lOOutExportConfigureFromRfsaEnumValuePairs,
                 attributeInfo,
                 LOOutExportConfigureFromRfsa.Disabled,
-                Strings.LOOutExportConfigureFromRfsa,
-                rfmxPassThrough: false);
+                Strings.LOOutExportConfigureFromRfsa);
 
             return new AutoAttributeConfiguration(attributeInfo, attribute);
         }

@@ -251,7 +251,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
                 new HelpSource("Rfsg.Script.ForceScriptTrigger"),
-                defaultValue: false);
+                value: false);
         }
 
         private IEnumAttribute<ScriptTriggerType> CreateScriptTriggerTypeAttribute()
@@ -261,7 +261,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 UpdateBehavior.Immediate,
                 new HelpSource("Rfsg.Script.ScriptTriggerType"),
                 _scriptTriggerTypeEnumValuePairs,
-                defaultValue: RFSigGen.ScriptTriggerType.All);
+                value: RFSigGen.ScriptTriggerType.All);
         }
     }
 }

@@ -1,0 +1,413 @@
+// Stand-in for the instrument host framework's attribute model (namespace NationalInstruments.InstrumentFramework):
+// only the members the RF signal generator plug-in calls, overrides or passes on.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using NationalInstruments.Core;
+using NationalInstruments.InstrumentFramework.Controls;
+using NationalInstruments.InstrumentFramework.Specifications.Internal;
+
+namespace NationalInstruments.InstrumentFramework
+{
+    /// <summary>When an attribute is read-only.</summary>
+    public enum AttributeAccessBehavior
+    {
+        AlwaysReadWrite,
+        AlwaysReadOnly,
+        MonitorModeReadOnly,
+        MonitorModeOrInactiveInControllerModeReadOnly
+    }
+
+    /// <summary>Access changes laid over an attribute's access behavior.</summary>
+    public enum AttributeAccessModifier
+    {
+        Disabled,
+        UserAuthored
+    }
+
+    /// <summary>How a change of an attribute reaches the hardware.</summary>
+    [Flags]
+    public enum UpdateBehavior
+    {
+        None = 0,
+        Immediate = 1 << 0,
+        ApplyCommit = 1 << 1,
+        OnPropertyChanged = 1 << 2,
+        OnSet = 1 << 3,
+        SearchRequired = 1 << 4,
+        SearchAndDownloadAll = 1 << 5,
+        RestartRequired = 1 << 6,
+        CommitRequired = 1 << 7,
+        AlwaysAppliesImmediately = 1 << 8,
+        StoppedAcquisitionWriteAllowed = 1 << 9,
+        StoppedAcquisitionWriteRequired = 1 << 10,
+        DeviceSideAlteration = 1 << 11,
+        ExternallyModified = 1 << 12,
+        Manual = 1 << 13,
+        AttributeWritesOnly = 1 << 14,
+        ConfigurationOnly = 1 << 15,
+        ConfigureOnly = 1 << 16,
+        DriverWrite = 1 << 17,
+        FastUpdateRequired = 1 << 18,
+        FireAndForget = 1 << 19,
+        LayoutChange = 1 << 20
+    }
+
+    /// <summary>Where the help for an attribute is found.</summary>
+    public interface IHelpSource
+    {
+        string HelpIdentifier { get; }
+    }
+
+    /// <summary>A help identifier.</summary>
+    public sealed class HelpSource : IHelpSource
+    {
+        public HelpSource()
+            : this(string.Empty)
+        {
+        }
+
+        public HelpSource(string helpIdentifier)
+        {
+            HelpIdentifier = helpIdentifier;
+        }
+
+        public string HelpIdentifier { get; }
+    }
+
+    /// <summary>A value of an instrument with its access and update behavior.</summary>
+    public interface IAttribute
+    {
+        string Label { get; }
+
+        bool Available { get; }
+
+        bool Changed { get; }
+
+        AttributeAccessBehavior AccessBehavior { get; }
+
+        UpdateBehavior UpdateBehavior { get; }
+
+        IHelpSource HelpSource { get; }
+
+        void MarkAvailable();
+
+        void MarkNotAvailable();
+
+        void AddAccessModifier(AttributeAccessModifier modifier);
+
+        void RemoveAccessModifier(AttributeAccessModifier modifier);
+
+        void MarkClean();
+    }
+
+    /// <summary>Saving and restoring an attribute's value.</summary>
+    public interface IAttributeExchange
+    {
+    }
+
+    /// <summary>Makes the update action that sets an attribute to a value.</summary>
+    public interface IUpdateActionFactory
+    {
+    }
+
+    /// <summary>An attribute backed by the instrument driver.</summary>
+    public interface IDriverAttribute : IAttribute
+    {
+        IDriverAttribute Duplicate();
+
+        void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters);
+
+        void Query(IDriverOperations driverOperations, IChannelParameters channelParameters);
+    }
+
+    public interface IBooleanAttribute : IAttribute
+    {
+        bool CurrentValue { get; set; }
+    }
+
+    public interface IDoubleAttribute : IAttribute
+    {
+        double CurrentValue { get; set; }
+    }
+
+    public interface IIntegerAttribute : IAttribute
+    {
+        long CurrentValue { get; set; }
+    }
+
+    public interface IStringAttribute : IAttribute
+    {
+        string CurrentValue { get; set; }
+    }
+
+    public interface IEnumAttribute<TEnumType> : IAttribute
+    {
+        TEnumType CurrentValue { get; set; }
+
+        IDictionary<TEnumType, IEnumValueInformation> SupportedEnumValueInformationPairs { get; }
+
+        void UpdateSupportedEnumValueInformationPairs(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs);
+
+        void UpdateSupportedEnumValueInformationPairsAndValue(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs, TEnumType value);
+    }
+
+    /// <summary>A file path kept by the panel.</summary>
+    public interface IFilePathAttribute : IStringAttribute
+    {
+    }
+
+    /// <summary>How one value of an enum attribute is shown.</summary>
+    public interface IEnumValueInformation
+    {
+        bool Enabled { get; }
+
+        string ValueAsString { get; }
+    }
+
+    /// <summary>Converts an attribute's model value to the driver's value and back.</summary>
+    public interface IDriverValueConverter<TModelType, TDriverType>
+    {
+        bool ContainsModelValue(TModelType modelValue);
+
+        TDriverType ConvertValueToDriver(TModelType modelValue);
+
+        TModelType ConvertValueFromDriver(TDriverType driverValue);
+
+        TModelType ConvertValueFromDriver(TDriverType driverValue, TModelType valueIfUnknown);
+
+        IDriverValueConverter<TModelType, TDriverType> Duplicate();
+    }
+
+    /// <summary>
+    /// The value, availability, label and change state every attribute keeps.
+    /// </summary>
+    public abstract class Attribute<T> : IAttribute, IViewModelAttributeFactory
+    {
+        private readonly HashSet<AttributeAccessModifier> _accessModifiers;
+        private T _currentValue;
+
+        protected Attribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, T value)
+        {
+            AccessBehavior = accessBehavior;
+            UpdateBehavior = updateBehavior;
+            HelpSource = helpSource;
+            _currentValue = value;
+            _accessModifiers = new HashSet<AttributeAccessModifier>();
+            Available = true;
+        }
+
+        protected Attribute(Attribute<T> that)
+        {
+            AccessBehavior = that.AccessBehavior;
+            UpdateBehavior = that.UpdateBehavior;
+            HelpSource = that.HelpSource;
+            _currentValue = that._currentValue;
+            _accessModifiers = new HashSet<AttributeAccessModifier>(that._accessModifiers);
+            Available = that.Available;
+            Label = that.Label;
+            Changed = that.Changed;
+        }
+
+        public string Label { get; set; } = string.Empty;
+
+        public bool Available { get; private set; }
+
+        public bool Changed { get; private set; }
+
+        public AttributeAccessBehavior AccessBehavior { get; }
+
+        public UpdateBehavior UpdateBehavior { get; }
+
+        public IHelpSource HelpSource { get; }
+
+        /// <summary>Setting a different value marks the attribute changed.</summary>
+        public virtual T CurrentValue
+        {
+            get => _currentValue;
+            set
+            {
+                if (!EqualityComparer<T>.Default.Equals(_currentValue, value))
+                {
+                    _currentValue = value;
+                    Changed = true;
+                }
+            }
+        }
+
+        public void ForceCurrentValue(T value)
+        {
+            _currentValue = value;
+            Changed = true;
+        }
+
+        public void MarkClean() => Changed = false;
+
+        public void MarkAvailable() => Available = true;
+
+        public void MarkNotAvailable() => Available = false;
+
+        public void AddAccessModifier(AttributeAccessModifier modifier) => _accessModifiers.Add(modifier);
+
+        public void RemoveAccessModifier(AttributeAccessModifier modifier) => _accessModifiers.Remove(modifier);
+
+        public virtual IViewModelAttribute CreateViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent)
+            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, Label);
+    }
+
+    public class BooleanAttribute : Attribute<bool>, IBooleanAttribute
+    {
+        public BooleanAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, bool value,
+                                string trueValueAsString, string falseValueAsString)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+            TrueValueAsString = trueValueAsString;
+            FalseValueAsString = falseValueAsString;
+        }
+
+        protected BooleanAttribute(BooleanAttribute that)
+            : base(that)
+        {
+            TrueValueAsString = that.TrueValueAsString;
+            FalseValueAsString = that.FalseValueAsString;
+        }
+
+        public string TrueValueAsString { get; }
+
+        public string FalseValueAsString { get; }
+    }
+
+    public class DoubleAttribute : Attribute<double>, IDoubleAttribute
+    {
+        public DoubleAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource,
+                               double minimum, double maximum, double value, double interval, DoubleValueFormatter valueFormatter)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+            Minimum = minimum;
+            Maximum = maximum;
+            Interval = interval;
+            ValueFormatter = valueFormatter;
+        }
+
+        protected DoubleAttribute(DoubleAttribute that)
+            : base(that)
+        {
+            Minimum = that.Minimum;
+            Maximum = that.Maximum;
+            Interval = that.Interval;
+            ValueFormatter = that.ValueFormatter;
+        }
+
+        public double Minimum { get; }
+
+        public double Maximum { get; }
+
+        public double Interval { get; private set; }
+
+        public DoubleValueFormatter ValueFormatter { get; }
+
+        /// <summary>The step follows the order of magnitude of the value, for example 0.1 for 0.25.</summary>
+        public void UpdateIntervalBasedOnCurrentValue()
+        {
+            var magnitude = Math.Abs(CurrentValue);
+            Interval = magnitude == 0 || double.IsInfinity(magnitude) ? 1.0 : Math.Pow(10, Math.Floor(Math.Log10(magnitude)));
+        }
+
+        protected IViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                                     string label, NumericTextBoxInteractionModes interactionModes)
+            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, label);
+    }
+
+    public class IntegerAttribute : Attribute<long>, IIntegerAttribute
+    {
+        public IntegerAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource,
+                                long minimum, long maximum, long value, long interval, INumericValueFormatter valueFormatter)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+            Minimum = minimum;
+            Maximum = maximum;
+            Interval = interval;
+            ValueFormatter = valueFormatter;
+        }
+
+        protected IntegerAttribute(IntegerAttribute that)
+            : base(that)
+        {
+            Minimum = that.Minimum;
+            Maximum = that.Maximum;
+            Interval = that.Interval;
+            ValueFormatter = that.ValueFormatter;
+        }
+
+        public long Minimum { get; }
+
+        public long Maximum { get; }
+
+        public long Interval { get; }
+
+        public INumericValueFormatter ValueFormatter { get; }
+    }
+
+    public class StringAttribute : Attribute<string>, IStringAttribute
+    {
+        public StringAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, string value)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+        }
+
+        protected StringAttribute(StringAttribute that)
+            : base(that)
+        {
+        }
+    }
+
+    /// <summary>A file path the panel keeps; it is not written to a driver.</summary>
+    public class FilePathAttribute : StringAttribute, IFilePathAttribute
+    {
+        public FilePathAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, string value)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+        }
+    }
+
+    public class EnumAttribute<TEnumType> : Attribute<TEnumType>, IEnumAttribute<TEnumType>
+    {
+        public EnumAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource,
+                             IDictionary<TEnumType, IEnumValueInformation> supportedEnumValuePairs, TEnumType value, bool acceptsUserInput)
+            : base(accessBehavior, updateBehavior, helpSource, value)
+        {
+            SupportedEnumValueInformationPairs = supportedEnumValuePairs;
+            AcceptsUserInput = acceptsUserInput;
+        }
+
+        protected EnumAttribute(EnumAttribute<TEnumType> that)
+            : base(that)
+        {
+            SupportedEnumValueInformationPairs = new Dictionary<TEnumType, IEnumValueInformation>(that.SupportedEnumValueInformationPairs);
+            AcceptsUserInput = that.AcceptsUserInput;
+        }
+
+        public IDictionary<TEnumType, IEnumValueInformation> SupportedEnumValueInformationPairs { get; private set; }
+
+        public bool AcceptsUserInput { get; }
+
+        /// <summary>Each value is enabled and shown with its text.</summary>
+        public static IDictionary<TEnumType, IEnumValueInformation> ConvertEnumStringPairsToInformationPairs(IDictionary<TEnumType, string> enumStringPairs)
+            => enumStringPairs.ToDictionary(
+                pair => pair.Key,
+                pair => (IEnumValueInformation)new EnumValueInformation { Enabled = true, ValueAsString = pair.Value });
+
+        public void UpdateSupportedEnumValueInformationPairs(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs)
+            => SupportedEnumValueInformationPairs = supportedEnumValueInformationPairs;
+
+        public void UpdateSupportedEnumValueInformationPairsAndValue(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs, TEnumType value)
+        {
+            SupportedEnumValueInformationPairs = supportedEnumValueInformationPairs;
+            CurrentValue = value;
+        }
+
+        protected IViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                                   string label, EnumControlType controlType)
+            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, label);
+    }
+}

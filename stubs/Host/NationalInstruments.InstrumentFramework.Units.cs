@@ -1,0 +1,106 @@
+// Stand-in for the instrument host framework's units and number formatting (namespace NationalInstruments.InstrumentFramework):
+// only the members the RF signal generator plug-in calls.
+using System.Collections.Generic;
+using NationalInstruments.InstrumentFramework.Specifications.Internal;
+
+namespace NationalInstruments.InstrumentFramework
+{
+    /// <summary>Units of a value; several are known under two spellings.</summary>
+    public enum Units
+    {
+        None,
+        Ampere,
+        AmplitudeDb,
+        Bytes,
+        Celsius,
+        Counts,
+        Decibel,
+        Decibels = Decibel,
+        DecibelMilliwatt,
+        DecibelMilliwatts = DecibelMilliwatt,
+        Degrees,
+        Hertz,
+        Ohms,
+        Percent,
+        SampleClockPeriods,
+        SamplesPerSecond,
+        Second,
+        Seconds = Second,
+        Volts
+    }
+
+    /// <summary>Metric prefixes; the unit prefix is known under several spellings.</summary>
+    public enum MetricPrefix
+    {
+        None,
+        NoPrefix = None,
+        NoMetricPrefix = None,
+        Unity = None,
+        Tera,
+        Giga,
+        Mega,
+        Kilo,
+        Milli,
+        Micro,
+        Nano,
+        ArbitraryMilli,
+        ArbitraryMicro
+    }
+
+    /// <summary>Units with the metric prefixes a value may be shown with.</summary>
+    public interface IUnits
+    {
+        Units Units { get; }
+
+        IEnumerable<MetricPrefix> Prefixes { get; }
+    }
+
+    public static class UnitsFactory
+    {
+        public static IUnits CreateMetricUnits(Units units) => new MetricUnits(units, new[] { MetricPrefix.None });
+
+        public static IUnits CreateMetricUnits(Units units, IEnumerable<MetricPrefix> prefixes) => new MetricUnits(units, prefixes);
+
+        public static IUnits CreateIntegerUnits(Units units) => new MetricUnits(units, new[] { MetricPrefix.None });
+
+        private sealed class MetricUnits : IUnits
+        {
+            public MetricUnits(Units units, IEnumerable<MetricPrefix> prefixes)
+            {
+                Units = units;
+                Prefixes = prefixes;
+            }
+
+            public Units Units { get; }
+
+            public IEnumerable<MetricPrefix> Prefixes { get; }
+        }
+    }
+
+    /// <summary>Formats a double with its units.</summary>
+    public class DoubleValueFormatter : INumericValueFormatter
+    {
+        public DoubleValueFormatter(IUnits units)
+        {
+            Units = units;
+        }
+
+        public IUnits Units { get; }
+    }
+
+    /// <summary>Formats an integer with its units.</summary>
+    public class IntegerValueFormatter : INumericValueFormatter
+    {
+        public IntegerValueFormatter(IUnits units)
+        {
+            Units = units;
+        }
+
+        public IUnits Units { get; }
+    }
+
+    public static class NumericValueFormatterFactory
+    {
+        public static DoubleValueFormatter CreateDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units);
+    }
+}

@@ -1,0 +1,280 @@
+// Stand-in for the RF signal generator driver: keeps what is written per source, attribute id and
+// context, the sessions, the generation state, the waveforms with their files and their marker
+// locations, and returns them when read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using NationalInstruments.InstrumentFramework;
+using NationalInstruments.InstrumentFramework.RFSigGen;
+using IDriverOperations = NationalInstruments.InstrumentFramework.RFSigGen.IDriverOperations;
+
+namespace SimulatedRfsg
+{
+    /// <summary>
+    /// A written value is the desired value; initiating applies the desired values to the device,
+    /// which makes them the values read back as the device's own. Reading a value that was never
+    /// written or applied fails, as the driver does for an attribute without a value.
+    /// </summary>
+    public sealed class SimulatedRfsgDriver : IDriverOperations
+    {
+        private readonly Dictionary<(string Source, int AttributeId, string Context), object> _desiredValues = new();
+        private readonly Dictionary<(string Source, int AttributeId, string Context), object> _appliedValues = new();
+        private readonly HashSet<(string Source, int AttributeId, string Context)> _userAuthored = new();
+        private readonly HashSet<string> _sessions = new();
+        private readonly HashSet<string> _generatingSources = new();
+        private readonly Dictionary<string, SourceWaveforms> _waveforms = new();
+
+        public SimulatedRfsgDriver(SimulatedRfsgDevice device)
+        {
+            Device = device;
+        }
+
+        public SimulatedRfsgDevice Device { get; }
+
+        /// <summary>The software triggers forced so far, in order.</summary>
+        public List<(string Source, SoftwareTriggerType Type)> ForcedTriggers { get; } = new();
+
+        /// <summary>The value written last to an attribute, or null when none is held.</summary>
+        public object GetWrittenValue(string source, int attributeId, string contextSpecifier = "")
+            => _desiredValues.TryGetValue((source, attributeId, contextSpecifier), out var value) ? value : null;
+
+        #region Attributes
+
+        public void SetBooleanAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, bool value)
+            => Write(channelParameters, attributeId, contextSpecifier, value);
+
+        public void GetDesiredBooleanAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out bool value)
+            => value = Read<bool>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+
+        public void GetBooleanAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out bool value)
+            => value = Read<bool>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+
+        public void SetDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, double value)
+            => Write(channelParameters, attributeId, contextSpecifier, value);
+
+        public void GetDesiredDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out double value)
+            => value = Read<double>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+
+        public void GetDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out double value)
+            => value = Read<double>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+
+        public void SetIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, int value)
+            => Write(channelParameters, attributeId, contextSpecifier, value);
+
+        public void GetDesiredIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out int value)
+            => value = Read<int>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+
+        public void GetIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out int value)
+            => value = Read<int>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+
+        public void SetLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, long value)
+            => Write(channelParameters, attributeId, contextSpecifier, value);
+
+        public void GetDesiredLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out long value)
+            => value = Read<long>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+
+        public void GetLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out long value)
+            => value = Read<long>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+
+        public void SetStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, string value)
+            => Write(channelParameters, attributeId, contextSpecifier, value);
+
+        public void GetDesiredStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out string value)
+            => value = Read<string>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+
+        public void GetStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out string value)
+            => value = Read<string>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+
+        /// <summary>The attribute goes back to having no value written by the user.</summary>
+        public void ResetAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier)
+        {
+            var key = (channelParameters.Source, attributeId, contextSpecifier);
+            _desiredValues.Remove(key);
+            _appliedValues.Remove(key);
+            _userAuthored.Remove(key);
+        }
+
+        public void GetAttributeUserAuthored(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out bool userAuthored)
+            => userAuthored = _userAuthored.Contains((channelParameters.Source, attributeId, contextSpecifier));
+
+        #endregion
+
+        #region Sessions and generation
+
+        public void CreateSessionForSource(SourceIdentificationInformation sourceIdInfo, SessionType preferredSessionType)
+            => _sessions.Add(sourceIdInfo.Source);
+
+        /// <summary>Generation stops and every value and waveform is dropped; the sessions stay open.</summary>
+        public void Reset()
+        {
+            _generatingSources.Clear();
+            _desiredValues.Clear();
+            _appliedValues.Clear();
+            _userAuthored.Clear();
+            _waveforms.Clear();
+        }
+
+        /// <summary>The desired values become the device's values, and every source with a session generates.</summary>
+        public void Initiate()
+        {
+            foreach (var entry in _desiredValues)
+            {
+                _appliedValues[entry.Key] = entry.Value;
+            }
+
+            _generatingSources.UnionWith(_sessions);
+        }
+
+        public void Abort() => _generatingSources.Clear();
+
+        public GenerationStatus QueryGenerationStatus(SourceIdentificationInformation sourceIdInfo)
+            => _generatingSources.Contains(sourceIdInfo.Source) ? GenerationStatus.Generating : GenerationStatus.NotGenerating;
+
+        public void ForceTrigger(SourceIdentificationInformation sourceIdInfo, SoftwareTriggerType softwareTriggerType)
+            => ForcedTriggers.Add((sourceIdInfo.Source, softwareTriggerType));
+
+        public bool QueryChannelEnabled(string sourceName) => _sessions.Contains(sourceName);
+
+        public bool ShouldStartAfterMonitorModeChange(IEnumerable<string> activeSources) => activeSources.Any(_generatingSources.Contains);
+
+        public bool HasActiveSessions(IEnumerable<string> activeSources) => activeSources.Any(_sessions.Contains);
+
+        public void OnOutputDisabled(string source) => _generatingSources.Remove(source);
+
+        /// <summary>Everything held for the sources of the old device name moves to the new name.</summary>
+        public void OnDeviceRenameOrRelink(string oldDeviceName, string newDeviceName)
+        {
+            string Rename(string source) => source == oldDeviceName || source.StartsWith(oldDeviceName + "/", StringComparison.Ordinal)
+                ? newDeviceName + source.Substring(oldDeviceName.Length)
+                : source;
+
+            foreach (var values in new[] { _desiredValues, _appliedValues })
+            {
+                foreach (var entry in values.ToList())
+                {
+                    values.Remove(entry.Key);
+                    values[(Rename(entry.Key.Source), entry.Key.AttributeId, entry.Key.Context)] = entry.Value;
+                }
+            }
+
+            foreach (var key in _userAuthored.ToList())
+            {
+                _userAuthored.Remove(key);
+                _userAuthored.Add((Rename(key.Source), key.AttributeId, key.Context));
+            }
+
+            foreach (var set in new[] { _sessions, _generatingSources })
+            {
+                foreach (var source in set.ToList())
+                {
+                    set.Remove(source);
+                    set.Add(Rename(source));
+                }
+            }
+
+            foreach (var entry in _waveforms.ToList())
+            {
+                _waveforms.Remove(entry.Key);
+                _waveforms[Rename(entry.Key)] = entry.Value;
+            }
+
+            Device.Rename(oldDeviceName, newDeviceName);
+        }
+
+        public void GetAvailablePaths(string source, bool queryDesired, out string[] availablePaths)
+            => availablePaths = Device.AvailablePaths.ToArray();
+
+        #endregion
+
+        #region Waveforms
+
+        public bool TryClearWaveform(string source, string waveformName)
+            => Waveforms(source).Files.Remove(waveformName);
+
+        /// <summary>Fails when the file does not exist.</summary>
+        public void ReadAndDownloadWaveformFromFile(string source, string waveformName, string filePath)
+        {
+            if (!File.Exists(filePath))
+            {
+                throw new FileNotFoundException("The waveform file does not exist.", filePath);
+            }
+
+            Waveforms(source).Files[waveformName] = filePath;
+        }
+
+        /// <summary>The waveform is downloaded from its file and becomes the selected one.</summary>
+        public void AddNewWaveform(string source, string waveformName, string filePath)
+        {
+            ReadAndDownloadWaveformFromFile(source, waveformName, filePath);
+            Waveforms(source).Selected = waveformName;
+        }
+
+        public string GetSelectedWaveformOrEmpty(string source) => Waveforms(source).Selected;
+
+        public void SetSelectedWaveform(string source, string selectedWaveform) => Waveforms(source).Selected = selectedWaveform;
+
+        public string GetFilePathOrEmpty(string source, string waveformName)
+            => Waveforms(source).Files.TryGetValue(waveformName, out var filePath) ? filePath : string.Empty;
+
+        public IEnumerable<string> GetWaveformNames(string source) => Waveforms(source).Files.Keys.ToList();
+
+        public void SetMarkerEventLocations(string source, string waveformName, IEnumerable<double> locations, int markerIndex)
+            => Waveforms(source).MarkerEventLocations[(waveformName, markerIndex)] = locations.ToList();
+
+        public IEnumerable<double> GetMarkerEventLocations(IChannelParameters channelParameters, string waveformName, int markerIndex)
+            => Waveforms(channelParameters.Source).MarkerEventLocations.TryGetValue((waveformName, markerIndex), out var locations)
+                ? locations
+                : Enumerable.Empty<double>();
+
+        /// <summary>This device reads no samples from a waveform file, so it finds no bursts in it.</summary>
+        public IEnumerable<double> GetWaveformBurstStartLocations(IChannelParameters channelParameters, string selectedWaveform)
+            => Enumerable.Empty<double>();
+
+        public IEnumerable<double> GetWaveformBurstStopLocations(IChannelParameters channelParameters, string selectedWaveform)
+            => Enumerable.Empty<double>();
+
+        #endregion
+
+        private void Write(IChannelParameters channelParameters, int attributeId, string contextSpecifier, object value)
+        {
+            var key = (channelParameters.Source, attributeId, contextSpecifier);
+            _desiredValues[key] = value;
+            _userAuthored.Add(key);
+        }
+
+        private static T Read<T>(
+            Dictionary<(string Source, int AttributeId, string Context), object> values,
+            IChannelParameters channelParameters,
+            int attributeId,
+            string contextSpecifier)
+        {
+            if (!values.TryGetValue((channelParameters.Source, attributeId, contextSpecifier), out var value))
+            {
+                throw new InvalidOperationException($"Attribute {attributeId} has no value for '{channelParameters.Source}' in context '{contextSpecifier}'.");
+            }
+
+            return (T)value;
+        }
+
+        private SourceWaveforms Waveforms(string source)
+        {
+            if (!_waveforms.TryGetValue(source, out var waveforms))
+            {
+                waveforms = new SourceWaveforms();
+                _waveforms[source] = waveforms;
+            }
+
+            return waveforms;
+        }
+
+        private sealed class SourceWaveforms
+        {
+            public Dictionary<string, string> Files { get; } = new();
+
+            public string Selected { get; set; } = string.Empty;
+
+            public Dictionary<(string Waveform, int Marker), List<double>> MarkerEventLocations { get; } = new();
+        }
+    }
+}
