@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using NationalInstruments.InstrumentFramework.Controls;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
-using NationalInstruments.InstrumentFramework.Specifications.Internal;
 using UpdateBehavior = NationalInstruments.InstrumentFramework.UpdateBehavior;
 using Instrument = NationalInstruments.InstrumentFramework;
 

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using NationalInstruments.InstrumentFramework.RF;
-using NationalInstruments.InstrumentFramework.RF.Calibration;
-using NationalInstruments.InstrumentFramework.RF.Deembedding;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {

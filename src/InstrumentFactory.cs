@@ -1,9 +1,6 @@
-using NationalInstruments.Controls.Numerics;
 using NationalInstruments.InstrumentFramework.Plugins;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.ModelFramework;
 using System.ComponentModel.Composition;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen

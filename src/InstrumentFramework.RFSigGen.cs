@@ -2,21 +2,8 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Resources;
-using NationalInstruments.Core;
-using NationalInstruments.DAQmx.ModelFramework;
-using NationalInstruments.InstrumentFramework.Debug;
-using NationalInstruments.InstrumentFramework.Internal;
-using NationalInstruments.InstrumentFramework.Plugins;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.Shell;
-using NationalInstruments.InstrumentFramework.Shell.SourceModel;
-using NationalInstruments.ModelFramework;
-using NationalInstruments.Restricted;
-using NationalInstruments.SourceModel;
-using NationalInstruments.SourceModel.Envoys;
-using NationalInstruments.Utility.Resources;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {

@@ -25,7 +25,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         {
         }
 
-        private PlainEnumAttribute(PlainEnumAttribute<TEnumType> clone)
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PlainEnumAttribute{TEnumType}"/> class as a copy.
+        /// </summary>
+        /// <param name="clone">The attribute copied.</param>
+        protected PlainEnumAttribute(PlainEnumAttribute<TEnumType> clone)
             : base(clone)
         {
         }

@@ -28,6 +28,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <summary>
         /// Force Script Trigger 3.
         /// </summary>
-        ScriptTrigger3
+        ScriptTrigger3,
+
+        /// <summary>No software trigger.</summary>
+        None
     }
 }

@@ -1,9 +1,7 @@
 using NationalInstruments;
 using NationalInstruments.InstrumentFramework.Constants;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.Enums;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.MetadataModel;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
@@ -168,6 +166,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             attributes.AddRange(_waveformConfiguration.GetAttributesCausingLayoutChange());
             attributes.AddRange(_markerConfiguration.GetAttributesCausingLayoutChange());
             return attributes;
+        }
+
+        /// <summary>
+        /// Writes the changed Arb attributes, then hands the changes to the waveform, marker and
+        /// automatic attribute configurations, in the order Query reads them.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            foreach (var driverAttribute in _arbConfigurationAttributes.OfType<IDriverAttribute>().Where(changedAttributes.Contains))
+            {
+                driverAttribute.Configure(driverOperations, channelParameters);
+            }
+
+            _waveformConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+            _markerConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+            foreach (var autoAttributeConfiguration in _autoAttributeConfigurations)
+            {
+                autoAttributeConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+            }
         }
 
         public void Query(IDriverOperations driverOperations, IChannelParameters channelParameters,

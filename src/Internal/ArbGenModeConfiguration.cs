@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
 using System.ComponentModel.Composition;
-using NationalInstruments.InstrumentFramework.MetadataFactories;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
@@ -152,6 +151,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             };
         }
 
+        /// <summary>
+        /// Writes the changed repetition attributes, then hands the changes to the Arb
+        /// configuration.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            foreach (var attribute in _arbGenModeConfigurationAttributes.OfType<IDriverAttribute>().Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters);
+            }
+
+            _arbConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+        }
+
+        public IRFSigGenConfiguration Duplicate()
+        {
+            throw new System.NotImplementedException();
+        }
+
         /// <inheritdoc/>
         public void Query(
             IDriverOperations driverOperations,
@@ -208,7 +226,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// <inheritdoc/>
         public void UpdateInactiveInControllerModeAccess()
         {
-            _arbConfiguration.UpdateWaveformControlsAccessForGenerationMode(inControllerMode: true);
+            _arbConfiguration.UpdateWaveformControlsAccessForGenerationMode(enabled: true);
         }
 
         #endregion IGenerationModeConfiguration Methods

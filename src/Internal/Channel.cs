@@ -3,20 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 
-using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework;
-using NationalInstruments.InstrumentFramework.Controls;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.Device;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
-using NationalInstruments.InstrumentFramework.RF.Configuration;
-using NationalInstruments.InstrumentFramework.RF.PinMap;
-using NationalInstruments.InstrumentFramework.Plugin;
-using NationalInstruments.InstrumentFramework.Plugins;
-using NationalInstruments.Semiconductor.Specifications;
-using NationalInstruments.InstrumentFramework.RF.Resources;
-using NationalInstruments.Shell;
 
 using Strings = NationalInstruments.InstrumentFramework.RFSigGen.Resources.Strings;
 using InstrumentStrings = NationalInstruments.InstrumentFramework.RF.Resources.Strings;
@@ -121,9 +110,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             _allChannelAttributes = GetRFSigGenChannelAttributes();
         }
 
-        public override IEnumAttribute<string> Source { get; protected set; }
+        public override InstrumentFramework.IEnumAttribute<string> Source { get; protected set; }
 
-        public override IEnumAttribute<string> ActiveFunction { get; protected set; }
+        public override InstrumentFramework.IEnumAttribute<string> ActiveFunction { get; protected set; }
 
         public IStringAttribute DisplayColor { get; }
 

@@ -1,7 +1,5 @@
-using NationalInstruments.Controls.Shell;
 using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Controls;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
 using System.Collections.Generic;
@@ -173,8 +171,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// status is Unknown; ArbWaveform needs a known status.
         /// </summary>
         public bool ShouldDisplaySelectedWaveform => GenerationStatusIsKnown &&
-                                                     _channel.GenerationMode.CurrentValue == RF.GenerationMode.ArbWaveform ||
-                                                     _channel.GenerationMode.CurrentValue == RF.GenerationMode.Script;
+                                                     _channel.GenerationMode.CurrentValue == RFSigGen.GenerationMode.ArbWaveform ||
+                                                     _channel.GenerationMode.CurrentValue == RFSigGen.GenerationMode.Script;
 
         public bool GenerationStatusIsKnown => _channel.GenerationStatus.CurrentValue != RFSigGen.GenerationStatus.Unknown;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;
 

@@ -1,5 +1,4 @@
 using NationalInstruments;
-using NationalInstruments.Controls;
 using NationalInstruments.FeatureToggles;
 using NationalInstruments.InstrumentFramework;
 using NationalInstruments.InstrumentFramework.Converters;

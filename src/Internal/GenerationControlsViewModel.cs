@@ -1,11 +1,8 @@
 using NationalInstruments;
 using NationalInstruments.Composition;
-using NationalInstruments.Controls;
-using NationalInstruments.Controls.Shell;
 using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.Shell;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Constants;
-using NationalInstruments.InstrumentFramework.Controls;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.Utilities;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 

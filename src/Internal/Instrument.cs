@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using NationalInstruments;
 using NationalInstruments.Composition;
-using NationalInstruments.InstrumentFramework.Constants;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.DataCapture;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;
-using NationalInstruments.InstrumentFramework.TestStandIntegration;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Converters;
 using NationalInstruments.InstrumentFramework.Debug;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
-using NationalInstruments.InstrumentFramework.RF.Attributes;
-using NationalInstruments.InstrumentFramework.RF.Deembedding;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal

@@ -1,24 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using NationalInstruments.ComponentModel;
-using NationalInstruments.InstrumentFramework.Configuration;
-using NationalInstruments.InstrumentFramework.Controls.Menu;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.Data.Communications;
-using NationalInstruments.InstrumentFramework.Document.Design;
-using NationalInstruments.InstrumentFramework.Instrument;
-using NationalInstruments.InstrumentFramework.NotificationCalibration;
-using NationalInstruments.InstrumentFramework.Plugins;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
-using NationalInstruments.InstrumentFramework.RFSigGen.Converters;
-using NationalInstruments.InstrumentFramework.RFSigGen.Internal.Commands;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.SharedPanel;
-using NationalInstruments.InstrumentFramework.SharedPanel.ViewModels;
-using NationalInstruments.InstrumentFramework.SharedPanel.Views;
-using NationalInstruments.PinMap;
-using NationalInstruments.Shell;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
@@ -202,13 +187,17 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             base.OnChangeAttributes(instrument, attributes);
             // Any attribute change, whatever its content, turns capture on.
             _canCapture = true;
+            if (attributes.Contains(InstrumentMemento.RunStopContent))
+            {
+                OnRunStopContentChanged();
+            }
         }
 
         public void Preset()
         {
             // The cast assumes the instrument is the driver implementation type; the preset goes
             // through the update pipeline with attribute writes only.
-            var updateAction = new UpdateAction(() => ((Driver.Implementation.Instrument)Instrument).Preset(), UpdateBehavior.AttributeWritesOnly);
+            var updateAction = new UpdateAction(() => ((Instrument)Instrument).Preset(), UpdateBehavior.AttributeWritesOnly);
             Instrument.UpdateHardwareWithAction(updateAction);
         }
 

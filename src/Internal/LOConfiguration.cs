@@ -1,17 +1,7 @@
-using NationalInstruments.SemiconductorModularKernel.DeviceInterface;
-using NationalInstruments.SemiconductorModularKernel.SyncFramework;
-using NationalInstruments.SemiconductorModularKernel.SyncFramework.Json;
-using NationalInstruments.InstrumentFramework.PlatformFramework.Controller;
-using NationalInstruments.SemiconductorModularKernel.Utilities;
 using NationalInstruments.InstrumentFramework;
-using NationalInstruments.InstrumentFramework.Configuration.Editors;
 using NationalInstruments.InstrumentFramework.Constants;
-using NationalInstruments.InstrumentFramework.Controls;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.Internal;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.Specifications;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -131,7 +121,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             _rfInLOExportEnabledAttributeConfiguration = clone._rfInLOExportEnabledAttributeConfiguration.Duplicate();
             _loOutExportConfigureFromRfsaAttributeConfiguration = clone._loOutExportConfigureFromRfsaAttributeConfiguration.Duplicate();
             IndependentLOConfigurations = new List<IIndependentLOConfiguration>(
-                clone.IndependentLOConfigurations.Select(configuration => configuration.Duplicate()));
+                clone.IndependentLOConfigurations.Select(configuration => (IIndependentLOConfiguration)configuration.Duplicate()));
 
             // Collected again so the lists point at this instance's duplicates rather than at the
             // clone's attributes.
@@ -268,6 +258,32 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             }
 
             return attributes;
+        }
+
+        /// <summary>
+        /// Writes the changed LO attributes, the automatic ones and each independent LO's, then
+        /// makes the LO sources follow a change of the source specification or of the shared
+        /// source.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            foreach (IDriverAttribute attribute in _allAttributes.OfType<IDriverAttribute>().Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters);
+            }
+
+            foreach (IAutoAttributeConfiguration configuration in _allAutoAttributeConfigurations)
+            {
+                configuration.Configure(driverOperations, channelParameters, changedAttributes);
+            }
+
+            foreach (IIndependentLOConfiguration independentLOConfiguration in IndependentLOConfigurations)
+            {
+                independentLOConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+            }
+
+            ConfigureLOSourceSpecification(driverOperations, channelParameters, changedAttributes);
+            ConfigureSharedLOSource(driverOperations, channelParameters, changedAttributes);
         }
 
         /// <inheritdoc />
@@ -775,7 +791,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             DoubleValueFormatter valueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(
                 UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes));
 
-            IAttributeInfo<double> attributeInfo = _loAttributesInfo.UpconverterCenterFrequencyAttributeInfo;
+            IAttributeInfo attributeInfo = _loAttributesInfo.UpconverterCenterFrequencyAttributeInfo;
 
             // No range limit is set here; the full double range is accepted and limits are left to
             // the driver.
@@ -798,7 +814,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             DoubleValueFormatter valueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(
                 UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes));
 
-            IAttributeInfo<double> attributeInfo = _loAttributesInfo.UpconverterFrequencyOffsetAttributeInfo;
+            IAttributeInfo attributeInfo = _loAttributesInfo.UpconverterFrequencyOffsetAttributeInfo;
 
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
@@ -819,7 +835,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             DoubleValueFormatter valueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(
                 UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes));
 
-            IAttributeInfo<double> attributeInfo = _loAttributesInfo.LOFrequencyStepSizeAttributeInfo;
+            IAttributeInfo attributeInfo = _loAttributesInfo.LOFrequencyStepSizeAttributeInfo;
 
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
@@ -840,7 +856,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             DoubleValueFormatter valueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(
                 UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes));
 
-            IAttributeInfo<double> attributeInfo = _loAttributesInfo.LOVcoFrequencyStepSizeAttributeInfo;
+            IAttributeInfo attributeInfo = _loAttributesInfo.LOVcoFrequencyStepSizeAttributeInfo;
 
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,

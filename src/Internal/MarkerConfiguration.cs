@@ -168,6 +168,18 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return Enumerable.Empty<IAttributeDisplayInformation>();
         }
 
+        /// <summary>
+        /// Writes the changed marker attributes in the marker 0 context, the one Query reads them
+        /// from.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            foreach (IDriverAttribute attribute in _markerConfigurationAttributes.OfType<IDriverAttribute>().Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters, Marker0);
+            }
+        }
+
         public void Query(IDriverOperations driverOperations, IChannelParameters channelParameters, BatchedAttributeSetter attributeSetter, bool queryDesired, bool logDebugControlConfiguration)
         {
             // Every synchronized attribute is read on the "marker0" channel; attributes that are

@@ -6,15 +6,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using NationalInstruments.Controls;
 using NationalInstruments.FeatureToggles;
 using NationalInstruments.InstrumentFramework.Controls;
 using NationalInstruments.InstrumentFramework.Converters;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.Shell;
-using NationalInstruments.VI;
 using InstrumentFrameworkStrings = NationalInstruments.InstrumentFramework.Resources.Strings;
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
@@ -439,6 +435,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         }
         
         /// <summary>
+        /// Writes the changed RF attributes, the automatic ones and the port, in the order Query
+        /// reads them.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            foreach (var attribute in _allAttributes.OfType<IDriverAttribute>().Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters);
+            }
+
+            foreach (var autoAttributeConfiguration in _allAutoAttributeConfigurations)
+            {
+                autoAttributeConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
+            }
+
+            PortConfiguration.Configure(driverOperations, channelParameters.Source, changedAttributes);
+        }
+
+        /// <summary>
         /// Order matters. Plain attributes and auto configurations are queried first, then the
         /// port. De-embedding is queried with the port value that was just read, and the path list
         /// is refreshed last. Settling units are applied only after their attribute has been read.
@@ -773,12 +788,12 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// </summary>
         private void UpdateFrequencySettlingAttributeUnits()
         {
-            var frequencySettlingUnit = FrequencySettlingUnitsAttributeConfiguration.PrimaryAttribute.CurrentValue;
+            var frequencySettlingUnit = ((IEnumAttribute<FrequencySettlingUnits>)FrequencySettlingUnitsAttributeConfiguration.PrimaryAttribute).CurrentValue;
             switch (frequencySettlingUnit)
             {
                 case FrequencySettlingUnits.SecondsAfterIO:
                 case FrequencySettlingUnits.SecondsAfterLock:
-                    FrequencySettlingAttributeConfiguration.PrimaryAttribute.Units = UnitsFactory.CreateMetricUnits(
+                    ((DoubleAttribute)FrequencySettlingAttributeConfiguration.PrimaryAttribute).Units = UnitsFactory.CreateMetricUnits(
                         Units.Seconds,
                         new List<MetricPrefix>()
                         {
@@ -789,7 +804,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                     ((DoubleAttribute)FrequencySettlingAttributeConfiguration.PrimaryAttribute).UpdateFormatting(DoubleFormattingMode.SignificantDigits, 8);
                     break;
                 case FrequencySettlingUnits.Ppm:
-                    FrequencySettlingAttributeConfiguration.PrimaryAttribute.Units = UnitsFactory.CreateMetricUnits(Units.Counts);
+                    ((DoubleAttribute)FrequencySettlingAttributeConfiguration.PrimaryAttribute).Units = UnitsFactory.CreateMetricUnits(Units.Counts);
                     ((DoubleAttribute)FrequencySettlingAttributeConfiguration.PrimaryAttribute).UpdateFormatting(DoubleFormattingMode.SignificantDigits, SignificantPpmDigits);
                     break;
             }
@@ -854,7 +869,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IDoubleAttribute CreateFrequencyAttribute()
         {
             var frequencyValueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter
-                (UnitsFactory.CreateMetricUnits(Units.Hertz,Constants.UnitPrefixes.SupportedPrefixesForHertzAttributes));
+                (UnitsFactory.CreateMetricUnits(Units.Hertz,InstrumentFramework.Constants.UnitPrefixes.SupportedPrefixesForHertzAttributes));
             // Unbounded range with a default of 1e9 Hz, for example a display of 1 GHz.
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
                     UpdateBehavior.None, new HelpSource("Rfsg.RF.Frequency"),

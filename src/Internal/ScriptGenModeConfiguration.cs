@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.Shell;
 using NationalInstruments.InstrumentFramework.Controls;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
@@ -159,7 +158,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
                 foreach (SoftwareTriggerType trigger in triggersToForce)
                 {
-                    driverOperations.ForceTrigger(sourceIdentificationInformation: sourceIdInfo, triggerType: trigger);
+                    driverOperations.ForceTrigger(sourceIdInfo: sourceIdInfo, softwareTriggerType: trigger);
                 }
 
                 // Stores the reset in the memento so the saved state does not hold a pending force

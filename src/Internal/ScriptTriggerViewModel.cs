@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using NationalInstruments.Core;
-using NationalInstruments.Elements;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal

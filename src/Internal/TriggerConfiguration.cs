@@ -281,6 +281,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         }
 
         /// <summary>
+        /// Writes the changed trigger attributes in the order Query reads them, the trigger type
+        /// first. Force trigger is not a driver setting; Execute acts on it.
+        /// </summary>
+        public void Configure(IDriverOperations driverOperations, IChannelParameters channelParameters, IEnumerable<IAttribute> changedAttributes)
+        {
+            var triggerAttributes = new IDriverAttribute[]
+            {
+                StartTriggerType,
+                StartTriggerDigitalEdgeSource,
+                StartTriggerDigitalEdgeEdge,
+                StartTriggerExportOutputTerminal
+            };
+            foreach (var attribute in triggerAttributes.Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters);
+            }
+        }
+
+        /// <summary>
         /// Queries a channel's trigger configuration.
         /// </summary>
         /// <param name="driverOperations">Used to execute a common driver operation.</param>

@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using NationalInstruments.Converters;
-using NationalInstruments.Core;
-using NationalInstruments.Core.IO;
 using NationalInstruments.InstrumentFramework.Constants;
 using NationalInstruments.InstrumentFramework.Controls;
 using NationalInstruments.InstrumentFramework.Converters;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.Shell;
 using Newtonsoft.Json.Linq;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
@@ -815,6 +811,24 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                     channelParameters,
                     SelectedWaveformAttribute.CurrentValue);
             _burstStopLocationsAttribute.CurrentValue = GetBurstLocationsString(burstStopLocations);
+        }
+
+        /// <summary>
+        /// Writes the changed per-waveform attributes in the selected waveform's context, and the
+        /// marker 0 event at sample 0 on the selected waveform.
+        /// </summary>
+        private void ConfigureChangedWaveformAttributes(
+            IDriverOperations driverOperations,
+            IChannelParameters channelParameters,
+            IEnumerable<IAttribute> changedAttributes)
+        {
+            var context = WaveformConfigurationUtility.GetContext(SelectedWaveformAttribute.CurrentValue);
+            foreach (var attribute in _waveformAttributes.Where(changedAttributes.Contains))
+            {
+                attribute.Configure(driverOperations, channelParameters, context);
+            }
+
+            ConfigureMarkerZeroSampleZeroAttribute(driverOperations, channelParameters, changedAttributes);
         }
 
         private void ResetAllWaveformAttributeValues()

@@ -1,19 +1,7 @@
 using System.ComponentModel.Composition;
-using NationalInstruments.Core;
-using NationalInstruments.InstrumentFramework.Document;
-using NationalInstruments.InstrumentFramework.Document.SourceModel;
-using NationalInstruments.InstrumentFramework.RF;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.Shell;
 using NationalInstruments.InstrumentFramework.Shell.SourceModel;
-using NationalInstruments.InstrumentFramework.Shell.SourceModel.Envoys;
-using NationalInstruments.Shell;
-using NationalInstruments.SourceModel;
-using NationalInstruments.ProjectExplorer;
-using NationalInstruments.SourceModel.Envoys;
-using NationalInstruments.InstrumentFramework.Shell.Envoys;
-using NationalInstruments.SourceModel.Persistence;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.SourceModel
 {

@@ -1,13 +1,6 @@
 using System.ComponentModel.Composition;
-using NationalInstruments.InstrumentFramework.Document;
-using NationalInstruments.InstrumentFramework.Document.SourceModel;
-using NationalInstruments.InstrumentFramework.Document.SourceModel.Envoys;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
-using NationalInstruments.InstrumentFramework.Shell;
 using NationalInstruments.InstrumentFramework.Shell.SourceModel;
-using NationalInstruments.ProjectExplorer;
-using NationalInstruments.Shell;
-using NationalInstruments.SourceModel.Envoys;
 
 namespace NationalInstruments.InstrumentFramework.RFSigGen.SourceModel
 {
@@ -40,7 +33,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.SourceModel
         /// <summary>
         /// Lookup key for the Strings resource table. It is not the text shown to the user.
         /// </summary>
-        private const string NameResourceKey = "RF Signal Generator";
+        private const string NameResourceKey = "RFSigGen";
         private const string FileNameResourceKey = "RFSigGenDefaultFileName";
         /// <summary>
         /// The document icons, which must match the paths used by TaskDocumentType.

@@ -5,6 +5,30 @@ using NationalInstruments.InstrumentFramework;
 
 namespace NationalInstruments.Core
 {
+    /// <summary>Whether the user may change an attribute.</summary>
+    public enum AttributeAccess
+    {
+        ReadWrite,
+        ReadOnly
+    }
+
+    /// <summary>The file types a waveform can be loaded from.</summary>
+    public enum WaveformFileType
+    {
+        Tdms
+    }
+
+    /// <summary>The panel's view of a string attribute.</summary>
+    public interface IStringViewModelAttribute : IViewModelAttribute
+    {
+    }
+
+    public static class CommandExtensions
+    {
+        /// <summary>Asks every command whether it can execute now.</summary>
+        public static void InvalidateRequerySuggested() => System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+    }
+
     /// <summary>How one value of an enum attribute is shown.</summary>
     public class EnumValueInformation : IEnumValueInformation
     {

@@ -2,9 +2,12 @@
 // only the members the RF signal generator plug-in calls, overrides or passes on.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Controls;
+using NationalInstruments.InstrumentFramework.Converters;
 using NationalInstruments.InstrumentFramework.Specifications.Internal;
 
 namespace NationalInstruments.InstrumentFramework
@@ -56,7 +59,7 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Where the help for an attribute is found.</summary>
     public interface IHelpSource
     {
-        string HelpIdentifier { get; }
+        string Identifier { get; }
     }
 
     /// <summary>A help identifier.</summary>
@@ -67,12 +70,12 @@ namespace NationalInstruments.InstrumentFramework
         {
         }
 
-        public HelpSource(string helpIdentifier)
+        public HelpSource(string identifier)
         {
-            HelpIdentifier = helpIdentifier;
+            Identifier = identifier;
         }
 
-        public string HelpIdentifier { get; }
+        public string Identifier { get; }
     }
 
     /// <summary>A value of an instrument with its access and update behavior.</summary>
@@ -90,6 +93,9 @@ namespace NationalInstruments.InstrumentFramework
 
         IHelpSource HelpSource { get; }
 
+        /// <summary>Read-only when its behavior is always read-only or a modifier disables it.</summary>
+        AttributeAccess Access { get; }
+
         void MarkAvailable();
 
         void MarkNotAvailable();
@@ -99,16 +105,23 @@ namespace NationalInstruments.InstrumentFramework
         void RemoveAccessModifier(AttributeAccessModifier modifier);
 
         void MarkClean();
+
+        /// <summary>Marks the attribute changed without changing its value.</summary>
+        void MarkDirty();
     }
 
     /// <summary>Saving and restoring an attribute's value.</summary>
     public interface IAttributeExchange
     {
+        JToken ExportValue();
+
+        void ImportValue(JToken value);
     }
 
     /// <summary>Makes the update action that sets an attribute to a value.</summary>
     public interface IUpdateActionFactory
     {
+        UpdateAction CreateUpdateAction(object value, Action completed = null);
     }
 
     /// <summary>An attribute backed by the instrument driver.</summary>
@@ -129,6 +142,10 @@ namespace NationalInstruments.InstrumentFramework
     public interface IDoubleAttribute : IAttribute
     {
         double CurrentValue { get; set; }
+
+        DoubleValueFormatter ValueFormatter { get; }
+
+        void UpdateFormatting(DoubleFormattingMode formattingMode, int digits);
     }
 
     public interface IIntegerAttribute : IAttribute
@@ -145,6 +162,12 @@ namespace NationalInstruments.InstrumentFramework
     {
         TEnumType CurrentValue { get; set; }
 
+        string CurrentValueAsString { get; }
+
+        void UpdateSupportedEnumValuePairsAndValue(IDictionary<TEnumType, string> supportedEnumValuePairs, TEnumType value);
+
+        IEnumAttribute<TEnumType> Duplicate();
+
         IDictionary<TEnumType, IEnumValueInformation> SupportedEnumValueInformationPairs { get; }
 
         void UpdateSupportedEnumValueInformationPairs(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs);
@@ -153,8 +176,20 @@ namespace NationalInstruments.InstrumentFramework
     }
 
     /// <summary>A file path kept by the panel.</summary>
-    public interface IFilePathAttribute : IStringAttribute
+    public interface IFilePathAttribute : IStringAttribute, IStringViewModelAttributeFactory
     {
+        /// <summary>The name of the file the path names, or empty.</summary>
+        string FileName { get; }
+
+        /// <summary>Whether the file the path names exists.</summary>
+        bool FileExists { get; }
+
+        void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists);
+
+        /// <summary>Asks the user for a file and takes its path.</summary>
+        void LoadFile(IStringViewModelAttribute filePathViewModelAttribute, IReadOnlyDictionary<string, string> supportedFileExtensions, WaveformFileType defaultFileType);
+
+        IFilePathAttribute Duplicate();
     }
 
     /// <summary>How one value of an enum attribute is shown.</summary>
@@ -182,7 +217,8 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>
     /// The value, availability, label and change state every attribute keeps.
     /// </summary>
-    public abstract class Attribute<T> : IAttribute, IViewModelAttributeFactory
+    public abstract class Attribute<T> : IAttribute, IAttributeExchange, IUpdateActionFactory, IViewModelAttributeFactory,
+        IEnumViewModelAttributeFactory, IBooleanViewModelAttributeFactory, IDoubleViewModelAttributeFactory, IStringViewModelAttributeFactory
     {
         private readonly HashSet<AttributeAccessModifier> _accessModifiers;
         private T _currentValue;
@@ -221,6 +257,14 @@ namespace NationalInstruments.InstrumentFramework
 
         public IHelpSource HelpSource { get; }
 
+        public AttributeAccess Access
+            => AccessBehavior == AttributeAccessBehavior.AlwaysReadOnly || _accessModifiers.Contains(AttributeAccessModifier.Disabled)
+                ? AttributeAccess.ReadOnly
+                : AttributeAccess.ReadWrite;
+
+        /// <summary>The value as the panel shows it.</summary>
+        public virtual string CurrentValueAsString => Convert.ToString(CurrentValue, System.Globalization.CultureInfo.InvariantCulture);
+
         /// <summary>Setting a different value marks the attribute changed.</summary>
         public virtual T CurrentValue
         {
@@ -243,6 +287,8 @@ namespace NationalInstruments.InstrumentFramework
 
         public void MarkClean() => Changed = false;
 
+        public void MarkDirty() => Changed = true;
+
         public void MarkAvailable() => Available = true;
 
         public void MarkNotAvailable() => Available = false;
@@ -252,7 +298,50 @@ namespace NationalInstruments.InstrumentFramework
         public void RemoveAccessModifier(AttributeAccessModifier modifier) => _accessModifiers.Remove(modifier);
 
         public virtual IViewModelAttribute CreateViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent)
-            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, Label);
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, parent, Label);
+
+        public IEnumViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, null, Label);
+
+        public IEnumViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                                    string label, EnumControlType controlType)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, parent, label);
+
+        public IEnumViewModelAttribute CreateReadOnlyEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, null, Label, readOnly: true);
+
+        public IEnumViewModelAttribute CreateReadOnlyEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, parent, label, readOnly: true);
+
+        public IBooleanViewModelAttribute CreateBooleanViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, null, Label);
+
+        public IDoubleViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, null, Label);
+
+        public IDoubleViewModelAttribute CreateReadOnlyDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, parent, label, readOnly: true);
+
+        public IStringViewModelAttribute CreateStringViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, null, Label);
+
+        public IStringViewModelAttribute CreateReadOnlyStringViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                                                 string label, StringControlType controlType, ViewModelAttributeOptions options)
+            => new ViewModelAttribute<T>(this, attributeUpdateStrategy, parent, label, readOnly: true);
+
+        /// <summary>The action sets the value; the update then writes what changed.</summary>
+        public UpdateAction CreateUpdateAction(object value, Action completed = null)
+            => new UpdateAction(
+                () =>
+                {
+                    CurrentValue = (T)value;
+                    completed?.Invoke();
+                },
+                UpdateBehavior);
+
+        public JToken ExportValue() => JToken.FromObject(CurrentValue);
+
+        public void ImportValue(JToken value) => CurrentValue = value.ToObject<T>();
     }
 
     public class BooleanAttribute : Attribute<bool>, IBooleanAttribute
@@ -306,6 +395,19 @@ namespace NationalInstruments.InstrumentFramework
 
         public DoubleValueFormatter ValueFormatter { get; }
 
+        /// <summary>The units the value is shown with.</summary>
+        public IUnits Units
+        {
+            get => ValueFormatter.Units;
+            set => ValueFormatter.Units = value;
+        }
+
+        public void UpdateFormatting(DoubleFormattingMode formattingMode, int digits)
+        {
+            ValueFormatter.FormattingMode = formattingMode;
+            ValueFormatter.Digits = digits;
+        }
+
         /// <summary>The step follows the order of magnitude of the value, for example 0.1 for 0.25.</summary>
         public void UpdateIntervalBasedOnCurrentValue()
         {
@@ -315,7 +417,7 @@ namespace NationalInstruments.InstrumentFramework
 
         protected IViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
                                                                      string label, NumericTextBoxInteractionModes interactionModes)
-            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, label);
+            => new ViewModelAttribute<double>(this, attributeUpdateStrategy, parent, label);
     }
 
     public class IntegerAttribute : Attribute<long>, IIntegerAttribute
@@ -361,12 +463,52 @@ namespace NationalInstruments.InstrumentFramework
         }
     }
 
-    /// <summary>A file path the panel keeps; it is not written to a driver.</summary>
+    /// <summary>A file path the panel keeps, with the name and presence of its file; it is not written to a driver.</summary>
     public class FilePathAttribute : StringAttribute, IFilePathAttribute
     {
         public FilePathAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, string value)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
+        }
+
+        private FilePathAttribute(FilePathAttribute that)
+            : base(that)
+        {
+            FileName = that.FileName;
+            FileExists = that.FileExists;
+        }
+
+        public IFilePathAttribute Duplicate() => new FilePathAttribute(this);
+
+        public string FileName { get; private set; } = string.Empty;
+
+        public bool FileExists { get; private set; }
+
+        public void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists)
+        {
+            if (updateFileName)
+            {
+                FileName = string.IsNullOrEmpty(CurrentValue) ? string.Empty : Path.GetFileName(CurrentValue);
+            }
+
+            if (updateFileExists)
+            {
+                FileExists = File.Exists(CurrentValue);
+            }
+        }
+
+        /// <summary>The path comes from the file dialog; a cancelled dialog leaves the path as it is.</summary>
+        public void LoadFile(IStringViewModelAttribute filePathViewModelAttribute, IReadOnlyDictionary<string, string> supportedFileExtensions, WaveformFileType defaultFileType)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog
+            {
+                Filter = string.Join("|", supportedFileExtensions.Select(extension => extension.Key + "|" + extension.Value)),
+                DefaultExt = defaultFileType.ToString().ToLowerInvariant()
+            };
+            if (dialog.ShowDialog() == true)
+            {
+                CurrentValue = dialog.FileName;
+            }
         }
     }
 
@@ -391,23 +533,27 @@ namespace NationalInstruments.InstrumentFramework
 
         public bool AcceptsUserInput { get; }
 
+        public IEnumAttribute<TEnumType> Duplicate() => new EnumAttribute<TEnumType>(this);
+
         /// <summary>Each value is enabled and shown with its text.</summary>
         public static IDictionary<TEnumType, IEnumValueInformation> ConvertEnumStringPairsToInformationPairs(IDictionary<TEnumType, string> enumStringPairs)
             => enumStringPairs.ToDictionary(
                 pair => pair.Key,
                 pair => (IEnumValueInformation)new EnumValueInformation { Enabled = true, ValueAsString = pair.Value });
 
+        public override string CurrentValueAsString
+            => SupportedEnumValueInformationPairs.TryGetValue(CurrentValue, out var information) ? information.ValueAsString : base.CurrentValueAsString;
+
         public void UpdateSupportedEnumValueInformationPairs(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs)
             => SupportedEnumValueInformationPairs = supportedEnumValueInformationPairs;
+
+        public void UpdateSupportedEnumValuePairsAndValue(IDictionary<TEnumType, string> supportedEnumValuePairs, TEnumType value)
+            => UpdateSupportedEnumValueInformationPairsAndValue(ConvertEnumStringPairsToInformationPairs(supportedEnumValuePairs), value);
 
         public void UpdateSupportedEnumValueInformationPairsAndValue(IDictionary<TEnumType, IEnumValueInformation> supportedEnumValueInformationPairs, TEnumType value)
         {
             SupportedEnumValueInformationPairs = supportedEnumValueInformationPairs;
             CurrentValue = value;
         }
-
-        protected IViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
-                                                                   string label, EnumControlType controlType)
-            => new ViewModelAttribute(this, attributeUpdateStrategy, parent, label);
     }
 }

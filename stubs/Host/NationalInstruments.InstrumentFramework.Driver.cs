@@ -1,5 +1,7 @@
 // Stand-in for the instrument host framework's driver and device interfaces (namespace NationalInstruments.InstrumentFramework):
 // only the members the RF signal generator plug-in calls or implements.
+using System.Collections.Generic;
+
 namespace NationalInstruments.InstrumentFramework
 {
     /// <summary>Wraps an instrument driver's calls.</summary>
@@ -15,6 +17,10 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>What a device can do.</summary>
     public interface IDeviceCapabilities
     {
+        string ProductName { get; }
+
+        /// <summary>The sources a channel can generate on, such as "PXI1Slot2/0".</summary>
+        IEnumerable<string> Sources { get; }
     }
 
     /// <summary>Identifies the driver source a channel generates on.</summary>

@@ -1,34 +1,15 @@
-// Stand-in for the instrument host framework's RF namespaces: only what the RF signal generator plug-in names.
+// Stand-in for the instrument host framework's RF namespace: only what the RF signal generator plug-in names.
+using System.Collections.Generic;
+
 namespace NationalInstruments.InstrumentFramework.RF
 {
-    /// <summary>Driver calls shared by the RF instruments.</summary>
+    /// <summary>Driver calls shared by the RF instruments: the RF ports of a source.</summary>
     public interface IDriverOperations
     {
-    }
-}
+        IEnumerable<string> GetPorts(string source);
 
-namespace NationalInstruments.InstrumentFramework.RF.Calibration
-{
-    /// <summary>Self-calibration driver calls.</summary>
-    public interface ISelfCalOperations
-    {
-    }
+        string GetPort(string source, bool queryDesired);
 
-    /// <summary>What self-calibration a device offers.</summary>
-    public interface ISelfCalCapabilities
-    {
-    }
-}
-
-namespace NationalInstruments.InstrumentFramework.RF.Deembedding
-{
-    /// <summary>De-embedding driver calls.</summary>
-    public interface IDeembeddingOperations
-    {
-    }
-
-    /// <summary>What de-embedding a device offers.</summary>
-    public interface IDeembeddingCapabilities
-    {
+        void SetPort(string source, string port);
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the instrument host framework's units and number formatting (namespace NationalInstruments.InstrumentFramework):
 // only the members the RF signal generator plug-in calls.
 using System.Collections.Generic;
+using NationalInstruments.InstrumentFramework.Converters;
 using NationalInstruments.InstrumentFramework.Specifications.Internal;
 
 namespace NationalInstruments.InstrumentFramework
@@ -77,15 +78,21 @@ namespace NationalInstruments.InstrumentFramework
         }
     }
 
-    /// <summary>Formats a double with its units.</summary>
+    /// <summary>Formats a double with its units, to a number of digits in a formatting mode.</summary>
     public class DoubleValueFormatter : INumericValueFormatter
     {
-        public DoubleValueFormatter(IUnits units)
+        public DoubleValueFormatter(IUnits units, DoubleFormattingMode formattingMode = DoubleFormattingMode.DefaultFormatting, int digits = 0)
         {
             Units = units;
+            FormattingMode = formattingMode;
+            Digits = digits;
         }
 
-        public IUnits Units { get; }
+        public IUnits Units { get; set; }
+
+        public DoubleFormattingMode FormattingMode { get; set; }
+
+        public int Digits { get; set; }
     }
 
     /// <summary>Formats an integer with its units.</summary>
@@ -102,5 +109,22 @@ namespace NationalInstruments.InstrumentFramework
     public static class NumericValueFormatterFactory
     {
         public static DoubleValueFormatter CreateDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units);
+
+        /// <summary>Shows the value to the ones place, as for a frequency in hertz.</summary>
+        public static DoubleValueFormatter CreateOnesPlaceDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units, DoubleFormattingMode.DefaultFormatting, 0);
+
+        public static DoubleValueFormatter CreateOnesPlaceDoubleValueFormatter(IUnits units, MetricValueFormat valueFormat) => CreateOnesPlaceDoubleValueFormatter(units);
+
+        public static DoubleValueFormatter CreateDigitsOfPrecisionDoubleValueFormatter(IUnits units, int digitsOfPrecision)
+            => new DoubleValueFormatter(units, DoubleFormattingMode.DefaultFormatting, digitsOfPrecision);
+
+        public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits)
+            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
+
+        public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits, MetricValueFormat valueFormat)
+            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
+
+        public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits, bool useMetricPrefixes)
+            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
     }
 }

@@ -1,5 +1,13 @@
 // Stand-in for the instrument host framework's view-model attributes (namespace NationalInstruments.InstrumentFramework):
 // only the members the RF signal generator plug-in calls, overrides or passes on.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Linq.Expressions;
+using NationalInstruments.Core;
+using NationalInstruments.InstrumentFramework.Converters;
+
 namespace NationalInstruments.InstrumentFramework
 {
     /// <summary>How an enum attribute is shown.</summary>
@@ -16,6 +24,7 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Writes a view model's edits back to its attribute.</summary>
     public interface IAttributeUpdateStrategy
     {
+        void UpdateHardwareWithAction(UpdateAction updateAction);
     }
 
     /// <summary>The panel's view of one attribute.</summary>
@@ -24,10 +33,25 @@ namespace NationalInstruments.InstrumentFramework
         IAttribute Attribute { get; }
 
         string Label { get; }
+
+        AttributeAccess Access { get; }
+
+        IEnumerable<IViewModelAttributeActionList> CreateViewModelAttributeActionLists();
     }
 
     /// <summary>A view model attribute that holds others.</summary>
     public interface IGroupViewModelAttribute : IViewModelAttribute
+    {
+    }
+
+    public interface IEnumViewModelAttribute : IViewModelAttribute
+    {
+        string CurrentValueAsString { get; set; }
+
+        IEnumerable<IEnumValueInformation> SupportedValuesAndInformation { get; }
+    }
+
+    public interface IBooleanViewModelAttribute : IViewModelAttribute
     {
     }
 
@@ -39,10 +63,14 @@ namespace NationalInstruments.InstrumentFramework
 
     public interface IBooleanViewModelAttributeFactory
     {
+        IBooleanViewModelAttribute CreateBooleanViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy);
     }
 
     public interface IDoubleViewModelAttributeFactory
     {
+        IDoubleViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy);
+
+        IDoubleViewModelAttribute CreateReadOnlyDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label);
     }
 
     public interface IIntegerViewModelAttributeFactory
@@ -51,6 +79,10 @@ namespace NationalInstruments.InstrumentFramework
 
     public interface IStringViewModelAttributeFactory
     {
+        IStringViewModelAttribute CreateStringViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy);
+
+        IStringViewModelAttribute CreateReadOnlyStringViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                                          string label, StringControlType controlType, ViewModelAttributeOptions options);
     }
 
     public interface IColorViewModelAttributeFactory
@@ -59,6 +91,14 @@ namespace NationalInstruments.InstrumentFramework
 
     public interface IEnumViewModelAttributeFactory
     {
+        IEnumViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy);
+
+        IEnumViewModelAttribute CreateEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
+                                                             string label, EnumControlType controlType);
+
+        IEnumViewModelAttribute CreateReadOnlyEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy);
+
+        IEnumViewModelAttribute CreateReadOnlyEnumViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label);
     }
 
     public interface IKeyedEnumViewModelAttributeFactory
@@ -69,23 +109,116 @@ namespace NationalInstruments.InstrumentFramework
     {
     }
 
-    /// <summary>The plain view of one attribute: the attribute, its label and where edits go.</summary>
-    public class ViewModelAttribute : IViewModelAttribute
+    /// <summary>
+    /// The plain view of one attribute: its label, its value as text (for an enum, the text of a
+    /// supported value), and edits that go to the instrument as update actions.
+    /// </summary>
+    public class ViewModelAttribute<T> : IEnumViewModelAttribute, IBooleanViewModelAttribute, IDoubleViewModelAttribute, IStringViewModelAttribute, IGroupViewModelAttribute
     {
-        public ViewModelAttribute(IAttribute attribute, IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label)
+        private readonly Attribute<T> _attribute;
+        private readonly IAttributeUpdateStrategy _attributeUpdateStrategy;
+        private readonly bool _readOnly;
+
+        public ViewModelAttribute(Attribute<T> attribute, IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent, string label, bool readOnly = false)
         {
-            Attribute = attribute;
-            AttributeUpdateStrategy = attributeUpdateStrategy;
+            _attribute = attribute;
+            _attributeUpdateStrategy = attributeUpdateStrategy;
+            _readOnly = readOnly;
             Parent = parent;
             Label = label;
         }
 
-        public IAttribute Attribute { get; }
-
-        public IAttributeUpdateStrategy AttributeUpdateStrategy { get; }
+        public IAttribute Attribute => _attribute;
 
         public IGroupViewModelAttribute Parent { get; }
 
         public string Label { get; }
+
+        public AttributeAccess Access => _readOnly ? AttributeAccess.ReadOnly : _attribute.Access;
+
+        public string CurrentValueAsString
+        {
+            get => _attribute.CurrentValueAsString;
+            set
+            {
+                var chosen = _attribute is IEnumAttribute<T> enumAttribute
+                    ? enumAttribute.SupportedEnumValueInformationPairs.First(pair => pair.Value.ValueAsString == value).Key
+                    : (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+                _attributeUpdateStrategy.UpdateHardwareWithAction(_attribute.CreateUpdateAction(chosen));
+            }
+        }
+
+        public IEnumerable<IEnumValueInformation> SupportedValuesAndInformation
+            => _attribute is IEnumAttribute<T> enumAttribute ? enumAttribute.SupportedEnumValueInformationPairs.Values : Enumerable.Empty<IEnumValueInformation>();
+
+        /// <summary>The view model's properties follow the attribute.</summary>
+        public IEnumerable<IViewModelAttributeActionList> CreateViewModelAttributeActionLists()
+        {
+            var actionList = AttributeActionListFactory.CreateViewModelAttributeActionList(propertyName => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName)));
+            actionList.AddMany(_attribute, nameof(CurrentValueAsString), nameof(Access));
+            return new[] { actionList };
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+    }
+
+    /// <summary>What a view model does when attributes change.</summary>
+    public interface IViewModelAttributeActionList
+    {
+        void Add(IAttribute attribute, Action action);
+
+        void Add(IViewModelAttribute viewModelAttribute, Action action);
+
+        void Add<TProperty>(IAttribute attribute, Expression<Func<TProperty>> property);
+
+        void AddMany(IAttribute attribute, params string[] propertyNames);
+
+        void AddMany(IViewModelAttribute viewModelAttribute, params string[] propertyNames);
+
+        /// <summary>Runs the actions of the attributes among those changed.</summary>
+        void OnAttributesChanged(IEnumerable<IAttribute> changedAttributes);
+    }
+
+    public static class AttributeActionListFactory
+    {
+        public static IViewModelAttributeActionList CreateViewModelAttributeActionList(Action<string> notifyPropertyChanged)
+            => new ViewModelAttributeActionList(notifyPropertyChanged);
+
+        private sealed class ViewModelAttributeActionList : IViewModelAttributeActionList
+        {
+            private readonly Action<string> _notifyPropertyChanged;
+            private readonly List<(IAttribute Attribute, Action Action)> _actions = new();
+
+            public ViewModelAttributeActionList(Action<string> notifyPropertyChanged)
+            {
+                _notifyPropertyChanged = notifyPropertyChanged;
+            }
+
+            public void Add(IAttribute attribute, Action action) => _actions.Add((attribute, action));
+
+            public void Add(IViewModelAttribute viewModelAttribute, Action action) => Add(viewModelAttribute.Attribute, action);
+
+            public void Add<TProperty>(IAttribute attribute, Expression<Func<TProperty>> property)
+                => AddMany(attribute, ((MemberExpression)property.Body).Member.Name);
+
+            public void AddMany(IAttribute attribute, params string[] propertyNames)
+            {
+                foreach (var propertyName in propertyNames)
+                {
+                    Add(attribute, () => _notifyPropertyChanged(propertyName));
+                }
+            }
+
+            public void AddMany(IViewModelAttribute viewModelAttribute, params string[] propertyNames) => AddMany(viewModelAttribute.Attribute, propertyNames);
+
+            public void OnAttributesChanged(IEnumerable<IAttribute> changedAttributes)
+            {
+                var changed = changedAttributes.ToList();
+                foreach (var (attribute, action) in _actions.Where(entry => changed.Contains(entry.Attribute)).ToList())
+                {
+                    action();
+                }
+            }
+        }
     }
 }

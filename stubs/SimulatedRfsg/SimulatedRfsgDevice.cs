@@ -1,6 +1,8 @@
-// Stand-in for an RF signal generator device: its name, model, sources and capabilities. Every
-// capability is on unless it is turned off.
+// Stand-in for an RF signal generator device: its name, model, source, ports, terminals and
+// capabilities. Every capability is on unless it is turned off; self-calibration is not offered.
 using System.Collections.Generic;
+using System.Linq;
+using ITerminalsInformation = NationalInstruments.InstrumentFramework.ITerminalsInformation;
 using NationalInstruments.InstrumentFramework.RF.Calibration;
 using NationalInstruments.InstrumentFramework.RF.Deembedding;
 using NationalInstruments.InstrumentFramework.RFSigGen;
@@ -12,7 +14,10 @@ namespace SimulatedRfsg
         IRFCapabilities,
         ITriggerCapabilities,
         ILOCapabilities,
-        IArbCapabilities
+        IArbCapabilities,
+        IDeembeddingCapabilities,
+        ISelfCalCapabilities,
+        ITerminalsInformation
     {
         public SimulatedRfsgDevice(string name, string modelName)
         {
@@ -20,9 +25,20 @@ namespace SimulatedRfsg
             ModelName = modelName;
         }
 
-        public string Name { get; private set; }
+        public string Name { get; }
 
         public string ModelName { get; }
+
+        public string ProductName => ModelName;
+
+        /// <summary>The device has one RF output, its source 0.</summary>
+        public IEnumerable<string> Sources => new[] { Name + "/0" };
+
+        /// <summary>The RF ports of the source; the first is the driver's default.</summary>
+        public List<string> Ports { get; } = new() { string.Empty };
+
+        /// <summary>The terminals signals can be routed to, such as "PXI_Trig0".</summary>
+        public List<string> Terminals { get; } = new();
 
         public string SimulationSetup => ModelName;
 
@@ -44,9 +60,13 @@ namespace SimulatedRfsg
 
         public IArbCapabilities ArbCapabilities => this;
 
-        public IDeembeddingCapabilities DeembeddingCapabilities => null;
+        public IDeembeddingCapabilities DeembeddingCapabilities => this;
 
-        public ISelfCalCapabilities SelfCalCapabilities => null;
+        public ISelfCalCapabilities SelfCalCapabilities => this;
+
+        public bool DeembeddingSupported { get; set; } = true;
+
+        public bool SelfCalibrationSupported => false;
 
         public IEnumerable<GenerationMode> GenerationModesSupported { get; set; } =
             new[] { GenerationMode.CW, GenerationMode.ArbWaveform, GenerationMode.Script };
@@ -133,12 +153,7 @@ namespace SimulatedRfsg
 
         #endregion
 
-        internal void Rename(string oldName, string newName)
-        {
-            if (Name == oldName)
-            {
-                Name = newName;
-            }
-        }
+        /// <summary>The terminals by their full names, as in "/PXI1Slot2/PXI_Trig0".</summary>
+        public IEnumerable<string> GetAvailableTerminals() => Terminals.Select(terminal => "/" + Name + "/" + terminal);
     }
 }

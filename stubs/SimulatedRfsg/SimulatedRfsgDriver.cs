@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using NationalInstruments.InstrumentFramework;
+using NationalInstruments.InstrumentFramework.RF.Deembedding;
 using NationalInstruments.InstrumentFramework.RFSigGen;
 using IDriverOperations = NationalInstruments.InstrumentFramework.RFSigGen.IDriverOperations;
 
@@ -24,6 +25,7 @@ namespace SimulatedRfsg
         private readonly HashSet<string> _sessions = new();
         private readonly HashSet<string> _generatingSources = new();
         private readonly Dictionary<string, SourceWaveforms> _waveforms = new();
+        private readonly Dictionary<string, string> _ports = new();
 
         public SimulatedRfsgDriver(SimulatedRfsgDevice device)
         {
@@ -31,6 +33,9 @@ namespace SimulatedRfsg
         }
 
         public SimulatedRfsgDevice Device { get; }
+
+        /// <summary>The de-embedding tables loaded, in order, with the source each is for.</summary>
+        public List<(string Source, DeembeddingParameters Parameters)> DeembeddingTables { get; } = new();
 
         /// <summary>The software triggers forced so far, in order.</summary>
         public List<(string Source, SoftwareTriggerType Type)> ForcedTriggers { get; } = new();
@@ -178,12 +183,28 @@ namespace SimulatedRfsg
                 _waveforms.Remove(entry.Key);
                 _waveforms[Rename(entry.Key)] = entry.Value;
             }
-
-            Device.Rename(oldDeviceName, newDeviceName);
         }
 
         public void GetAvailablePaths(string source, bool queryDesired, out string[] availablePaths)
             => availablePaths = Device.AvailablePaths.ToArray();
+
+        public IEnumerable<string> GetPorts(string source) => Device.Ports;
+
+        /// <summary>A source uses the driver's default port until another is set.</summary>
+        public string GetPort(string source, bool queryDesired) => _ports.TryGetValue(source, out var port) ? port : Device.Ports.First();
+
+        public void SetPort(string source, string port) => _ports[source] = port;
+
+        /// <summary>Fails when the file does not exist.</summary>
+        public void LoadDeembeddingTableFromFile(DeembeddingParameters deembeddingParameters, string source)
+        {
+            if (!File.Exists(deembeddingParameters.FilePath))
+            {
+                throw new FileNotFoundException("The de-embedding table file does not exist.", deembeddingParameters.FilePath);
+            }
+
+            DeembeddingTables.Add((source, deembeddingParameters));
+        }
 
         #endregion
 
