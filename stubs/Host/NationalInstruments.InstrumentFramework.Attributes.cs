@@ -87,10 +87,6 @@ namespace NationalInstruments.InstrumentFramework
 
         bool Changed { get; }
 
-        AttributeAccessBehavior AccessBehavior { get; }
-
-        UpdateBehavior UpdateBehavior { get; }
-
         IHelpSource HelpSource { get; }
 
         /// <summary>Read-only when its behavior is always read-only or a modifier disables it.</summary>

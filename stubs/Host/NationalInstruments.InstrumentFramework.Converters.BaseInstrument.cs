@@ -35,16 +35,14 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>What TestStand may do with an instrument.</summary>
     public interface ITestStandIntegrationOperations
     {
-        bool IsSupported { get; }
     }
 
+    /// <summary>TestStand may do nothing with the instrument.</summary>
     public sealed class UnsupportedTestStandIntegrationOperations : ITestStandIntegrationOperations
     {
         public UnsupportedTestStandIntegrationOperations(object memento, IDriverOperations driverOperations, string driverName)
         {
         }
-
-        public bool IsSupported => false;
     }
 
     public abstract class BaseInstrument<TMemento, TDriverOperations, TDeviceCapabilities> : IInstrument, IQueryService
@@ -127,16 +125,15 @@ namespace NationalInstruments.InstrumentFramework.Converters
             UpdateHardwareWithAction(new UpdateAction(() => { }, HardwareChangeUpdateBehavior));
         }
 
-        /// <summary>Runs the action, then writes what changed (everything after a search) and queries the result.</summary>
+        /// <summary>Runs the action, then writes the attributes that changed and queries the result.</summary>
         public void UpdateHardwareWithAction(UpdateAction updateAction)
             => Run(() =>
             {
                 updateAction.HardwareUpdateAction();
-                var searched = (updateAction.UpdateBehavior & (UpdateBehavior.SearchRequired | UpdateBehavior.SearchAndDownloadAll)) != 0;
-                var changed = Memento.AllAttributes.Where(attribute => searched || attribute.Changed).ToList();
+                var changed = Memento.AllAttributes.Where(attribute => attribute.Changed).ToList();
                 InstrumentOperations.UpdateInstrumentConfiguration(Memento, new UpdateInformation(updateAction.UpdateBehavior, changed));
                 InstrumentOperations.QueryConfiguration(Memento);
-                OnAttributesUpdated(changed);
+                OnAttributesUpdated();
             });
 
         public void StartInstrument()
@@ -150,7 +147,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
             {
                 InstrumentOperations.Start(Memento);
                 IsRunning = true;
-                OnAttributesUpdated(Memento.AllAttributes.Where(attribute => attribute.Changed).ToList());
+                OnAttributesUpdated();
             });
         }
 
@@ -165,7 +162,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
             Run(() =>
             {
                 (InstrumentOperations as ITriggeredInstrumentOperations<TMemento, TDriverOperations>)?.Execute(Memento);
-                OnAttributesUpdated(Memento.AllAttributes.Where(attribute => attribute.Changed).ToList());
+                OnAttributesUpdated();
                 if (CreateRunModeInformation().ShouldStop)
                 {
                     StopInstrument();
@@ -187,7 +184,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
                 (InstrumentOperations as ITriggeredInstrumentOperations<TMemento, TDriverOperations>)?.Cancel();
                 InstrumentOperations.Stop(Memento);
                 IsRunning = false;
-                OnAttributesUpdated(Memento.AllAttributes.Where(attribute => attribute.Changed).ToList());
+                OnAttributesUpdated();
             });
 
         /// <summary>A running instrument stops without stopping the hardware, and starts again when the operations ask for it.</summary>
@@ -206,6 +203,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
                 Memento.MonitorMode.CurrentValue = monitorMode;
                 InstrumentOperations.ChangeMonitorMode(Memento, new UpdateInformation(UpdateBehavior.None, Memento.AllAttributes.Where(attribute => attribute.Changed)));
+                OnAttributesUpdated();
                 if (InstrumentOperations.ShouldStartAfterMonitorModeChange(Memento))
                 {
                     StartInstrument();
@@ -288,8 +286,10 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         protected abstract IExceptionTranslator GetCustomExceptionTranslator();
 
-        private void OnAttributesUpdated(IReadOnlyCollection<IAttribute> changed)
+        /// <summary>The view is told of every attribute the step changed, which then counts as applied.</summary>
+        private void OnAttributesUpdated()
         {
+            var changed = Memento.AllAttributes.Where(attribute => attribute.Changed).ToList();
             AttributesChanged?.Invoke(changed);
             foreach (var attribute in changed)
             {

@@ -131,27 +131,16 @@ namespace NationalInstruments.InstrumentFramework.Converters
         IDeviceDiscoveryNotificationFilter NotificationFilter { get; }
     }
 
+    /// <summary>Which device discovery events are handled, and how. This host discovers no devices.</summary>
     public interface IDeviceDiscoveryNotificationFilter
     {
-        bool Accepts(IEnumerable<DeviceIdentifier> devices);
-
-        UpdateBehavior GetUpdateBehavior(IEnumerable<DeviceIdentifier> devices);
     }
 
     public sealed class DeviceDiscoveryNotificationFilter : IDeviceDiscoveryNotificationFilter
     {
-        private readonly Predicate<IEnumerable<DeviceIdentifier>> _accepts;
-        private readonly Func<IEnumerable<DeviceIdentifier>, UpdateBehavior> _updateBehavior;
-
         public DeviceDiscoveryNotificationFilter(Predicate<IEnumerable<DeviceIdentifier>> accepts, Func<IEnumerable<DeviceIdentifier>, UpdateBehavior> updateBehavior)
         {
-            _accepts = accepts;
-            _updateBehavior = updateBehavior;
         }
-
-        public bool Accepts(IEnumerable<DeviceIdentifier> devices) => _accepts(devices);
-
-        public UpdateBehavior GetUpdateBehavior(IEnumerable<DeviceIdentifier> devices) => _updateBehavior(devices);
     }
 
     /// <summary>What a new channel is created for: its source on a device.</summary>
@@ -191,7 +180,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>Checks channel names.</summary>
     public interface INameValidator
     {
-        bool IsValid(string name);
     }
 
     /// <summary>Opening and closing the driver's sessions.</summary>

@@ -15,7 +15,6 @@ namespace NationalInstruments.InstrumentFramework.RF.Calibration
     /// <summary>What self-calibration a device offers.</summary>
     public interface ISelfCalCapabilities
     {
-        bool SelfCalibrationSupported { get; }
     }
 
     /// <summary>The self-calibration settings of a channel.</summary>

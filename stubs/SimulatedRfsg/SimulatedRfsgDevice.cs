@@ -66,8 +66,6 @@ namespace SimulatedRfsg
 
         public bool DeembeddingSupported { get; set; } = true;
 
-        public bool SelfCalibrationSupported => false;
-
         public IEnumerable<GenerationMode> GenerationModesSupported { get; set; } =
             new[] { GenerationMode.CW, GenerationMode.ArbWaveform, GenerationMode.Script };
 

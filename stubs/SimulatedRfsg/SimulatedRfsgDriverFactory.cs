@@ -1,5 +1,5 @@
 // Stand-in for the RF signal generator driver's factory: it hands the host one simulated driver
-// session for its device, the device's terminals, a name check and the translation of the
+// session for its device, the device's terminals, the channel-name validator and the translation of the
 // driver's errors.
 using System;
 using NationalInstruments.InstrumentFramework;
@@ -31,8 +31,6 @@ namespace SimulatedRfsg
         public IExceptionTranslator CreateDriverExceptionTranslator() => this;
 
         public string GetDriverName() => DriverName;
-
-        public bool IsValid(string name) => !string.IsNullOrWhiteSpace(name);
 
         /// <summary>A driver error is reported with the driver's name and its own message.</summary>
         public Exception Translate(Exception exception) => new InstrumentFrameworkException(DriverName + ": " + exception.Message, exception);
