@@ -106,12 +106,10 @@ namespace NationalInstruments.InstrumentFramework.Converters
                                         IDriverAttributeFactory driverAttributeFactory, INameValidator nameValidator,
                                         IQueryService instrumentServices, IDeviceManager deviceManager)
         {
-            InstrumentName = instrumentName;
             ChannelQueueManager = channelQueueManager;
             DebugConfiguration = debugConfiguration;
             NameValidator = nameValidator;
             InstrumentServices = instrumentServices;
-            DeviceManager = deviceManager;
             MonitorMode = new FrameworkEnumAttribute<MonitorMode>(monitorMode);
             DebugStatus = new FrameworkEnumAttribute<DebugStatus>(Debug.DebugStatus.None);
             ConnectionStatus = new FrameworkEnumAttribute<ConnectionStatus>(Converters.ConnectionStatus.Connected);
@@ -119,8 +117,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
             IsInteractionEnabled = new BooleanAttribute(AttributeAccessBehavior.AlwaysReadOnly, UpdateBehavior.None, new HelpSource(), true,
                                                         Resources.Strings.True, Resources.Strings.False);
         }
-
-        public string InstrumentName { get; }
 
         public IEnumerable<IChannel> Channels => _channels;
 
@@ -153,8 +149,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
         protected INameValidator NameValidator { get; }
 
         protected IQueryService InstrumentServices { get; }
-
-        protected IDeviceManager DeviceManager { get; }
 
         /// <summary>The pin-map site the channels belong to; without a pin map it is site 0.</summary>
         protected int ChosenSite => 0;
