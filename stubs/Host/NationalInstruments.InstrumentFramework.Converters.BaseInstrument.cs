@@ -1,7 +1,8 @@
 // Stand-in for the instrument host framework's base instrument (namespace NationalInstruments.InstrumentFramework.Converters):
 // it creates the memento and the operations through the plug-in's overrides, adds the default channels in a step
-// of its own, runs each update action and then writes what changed, starts, polls and stops. Only the members the
-// RF signal generator plug-in calls or overrides, and those the host calls, are here.
+// of its own, runs each update action and then writes what changed (everything after a search), starts again while
+// running, writes what changed before it starts, polls and stops. Only the members the RF signal generator plug-in
+// calls or overrides, and those the host calls, are here.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,8 +19,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>One item of a data capture.</summary>
     public interface IDataItem
     {
-        string Name { get; }
-
         string Value { get; }
     }
 
@@ -27,9 +26,9 @@ namespace NationalInstruments.InstrumentFramework.Converters
     {
         /// <summary>The instrument's exported configuration is captured as one item.</summary>
         public static void CollectInstrumentConfigurationData(IInstrument instrument, IList<IDataItem> dataItems)
-            => dataItems.Add(new DataItem("Configuration", instrument.ExportConfiguration().ToString()));
+            => dataItems.Add(new DataItem(instrument.ExportConfiguration().ToString()));
 
-        private sealed record DataItem(string Name, string Value) : IDataItem;
+        private sealed record DataItem(string Value) : IDataItem;
     }
 
     /// <summary>What TestStand may do with an instrument.</summary>
@@ -125,13 +124,17 @@ namespace NationalInstruments.InstrumentFramework.Converters
             UpdateHardwareWithAction(new UpdateAction(() => { }, HardwareChangeUpdateBehavior));
         }
 
-        /// <summary>Runs the action, then writes the attributes that changed and queries the result.</summary>
+        /// <summary>Runs the action, then writes what changed, starts again while running (the operations decide whether to initiate) and queries the result.</summary>
         public void UpdateHardwareWithAction(UpdateAction updateAction)
             => Run(() =>
             {
                 updateAction.HardwareUpdateAction();
-                var changed = Memento.AllAttributes.Where(attribute => attribute.Changed).ToList();
-                InstrumentOperations.UpdateInstrumentConfiguration(Memento, new UpdateInformation(updateAction.UpdateBehavior, changed));
+                WriteConfiguration(updateAction.UpdateBehavior);
+                if (IsRunning)
+                {
+                    InstrumentOperations.Start(Memento);
+                }
+
                 InstrumentOperations.QueryConfiguration(Memento);
                 OnAttributesUpdated();
             });
@@ -145,6 +148,8 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
             Run(() =>
             {
+                // What changed, such as the run button's content, is written before the start, as an update writes it.
+                WriteConfiguration(UpdateBehavior.None);
                 InstrumentOperations.Start(Memento);
                 IsRunning = true;
                 OnAttributesUpdated();
@@ -233,7 +238,15 @@ namespace NationalInstruments.InstrumentFramework.Converters
             Memento.OnChannelsRelinked(relinked, new DeviceListInformation(new[] { new DeviceIdentifier(newDeviceName) }), oldDeviceName, newDeviceName);
         }
 
-        public void AddChannelCollectionObserver(IChannelCollectionObserver observer) => _channelCollectionObservers.Add(observer);
+        /// <summary>An observer registered after channels exist is handed them.</summary>
+        public void AddChannelCollectionObserver(IChannelCollectionObserver observer)
+        {
+            _channelCollectionObservers.Add(observer);
+            if (Memento.Channels.Any())
+            {
+                observer.UpdateChannels(Memento, Memento.Channels.ToList());
+            }
+        }
 
         public void RemoveChannelCollectionObserver(IChannelCollectionObserver observer) => _channelCollectionObservers.Remove(observer);
 
@@ -285,6 +298,14 @@ namespace NationalInstruments.InstrumentFramework.Converters
         protected abstract IEnumerable<IDeviceInformation> GetPreferredDevices(IDeviceManager deviceManager);
 
         protected abstract IExceptionTranslator GetCustomExceptionTranslator();
+
+        /// <summary>Writes the attributes that changed, or every attribute when the update asks for a search or a full download.</summary>
+        private void WriteConfiguration(UpdateBehavior updateBehavior)
+        {
+            var writeAll = (updateBehavior & (UpdateBehavior.SearchRequired | UpdateBehavior.SearchAndDownloadAll)) != 0;
+            var attributes = Memento.AllAttributes.Where(attribute => writeAll || attribute.Changed).ToList();
+            InstrumentOperations.UpdateInstrumentConfiguration(Memento, new UpdateInformation(updateBehavior, attributes));
+        }
 
         /// <summary>The view is told of every attribute the step changed, which then counts as applied.</summary>
         private void OnAttributesUpdated()

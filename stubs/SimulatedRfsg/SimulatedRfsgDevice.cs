@@ -25,7 +25,8 @@ namespace SimulatedRfsg
             ModelName = modelName;
         }
 
-        public string Name { get; }
+        /// <summary>The device's name; the system sets it when the device is renamed.</summary>
+        public string Name { get; set; }
 
         public string ModelName { get; }
 

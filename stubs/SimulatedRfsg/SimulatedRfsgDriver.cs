@@ -1,6 +1,7 @@
 // Stand-in for the RF signal generator driver: keeps what is written per source, attribute id and
-// context, the sessions, the generation state, the waveforms with their files and their marker
-// locations, and returns them when read.
+// context, the sessions, the generation state, the forced software triggers, the ports, the loaded
+// de-embedding tables, and the waveforms with their files, selection and marker locations, and
+// returns them when read.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,14 +14,13 @@ using IDriverOperations = NationalInstruments.InstrumentFramework.RFSigGen.IDriv
 namespace SimulatedRfsg
 {
     /// <summary>
-    /// A written value is the desired value; initiating applies the desired values to the device,
-    /// which makes them the values read back as the device's own. Reading a value that was never
-    /// written or applied fails, as the driver does for an attribute without a value.
+    /// The simulated device coerces nothing, so a written value is both the desired value and the
+    /// device's own at once. Reading a value that was never written fails, as the driver does for
+    /// an attribute without a value.
     /// </summary>
     public sealed class SimulatedRfsgDriver : IDriverOperations
     {
-        private readonly Dictionary<(string Source, int AttributeId, string Context), object> _desiredValues = new();
-        private readonly Dictionary<(string Source, int AttributeId, string Context), object> _appliedValues = new();
+        private readonly Dictionary<(string Source, int AttributeId, string Context), object> _values = new();
         private readonly HashSet<(string Source, int AttributeId, string Context)> _userAuthored = new();
         private readonly HashSet<string> _sessions = new();
         private readonly HashSet<string> _generatingSources = new();
@@ -34,6 +34,16 @@ namespace SimulatedRfsg
 
         public SimulatedRfsgDevice Device { get; }
 
+        /// <summary>The attributes that have a value of their own per waveform.</summary>
+        private IEnumerable<IWaveformAttributeInfo> WaveformAttributeInfos
+        {
+            get
+            {
+                var infos = Device.AllAttributesInfo.WaveformAttributesInfo;
+                return new[] { infos.IQRateAttributeInfo, infos.PaprAttributeInfo, infos.RuntimeScalingAttributeInfo, infos.SignalBandwidthAttributeInfo };
+            }
+        }
+
         /// <summary>The de-embedding tables loaded, in order, with the source each is for.</summary>
         public List<(string Source, DeembeddingParameters Parameters)> DeembeddingTables { get; } = new();
 
@@ -42,7 +52,7 @@ namespace SimulatedRfsg
 
         /// <summary>The value written last to an attribute, or null when none is held.</summary>
         public object GetWrittenValue(string source, int attributeId, string contextSpecifier = "")
-            => _desiredValues.TryGetValue((source, attributeId, contextSpecifier), out var value) ? value : null;
+            => _values.TryGetValue((source, attributeId, contextSpecifier), out var value) ? value : null;
 
         #region Attributes
 
@@ -50,53 +60,52 @@ namespace SimulatedRfsg
             => Write(channelParameters, attributeId, contextSpecifier, value);
 
         public void GetDesiredBooleanAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out bool value)
-            => value = Read<bool>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<bool>(channelParameters, attributeId, contextSpecifier);
 
         public void GetBooleanAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out bool value)
-            => value = Read<bool>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<bool>(channelParameters, attributeId, contextSpecifier);
 
         public void SetDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, double value)
             => Write(channelParameters, attributeId, contextSpecifier, value);
 
         public void GetDesiredDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out double value)
-            => value = Read<double>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<double>(channelParameters, attributeId, contextSpecifier);
 
         public void GetDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out double value)
-            => value = Read<double>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<double>(channelParameters, attributeId, contextSpecifier);
 
         public void SetIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, int value)
             => Write(channelParameters, attributeId, contextSpecifier, value);
 
         public void GetDesiredIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out int value)
-            => value = Read<int>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<int>(channelParameters, attributeId, contextSpecifier);
 
         public void GetIntegerAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out int value)
-            => value = Read<int>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<int>(channelParameters, attributeId, contextSpecifier);
 
         public void SetLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, long value)
             => Write(channelParameters, attributeId, contextSpecifier, value);
 
         public void GetDesiredLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out long value)
-            => value = Read<long>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<long>(channelParameters, attributeId, contextSpecifier);
 
         public void GetLongAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out long value)
-            => value = Read<long>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<long>(channelParameters, attributeId, contextSpecifier);
 
         public void SetStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, string value)
             => Write(channelParameters, attributeId, contextSpecifier, value);
 
         public void GetDesiredStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out string value)
-            => value = Read<string>(_desiredValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<string>(channelParameters, attributeId, contextSpecifier);
 
         public void GetStringAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out string value)
-            => value = Read<string>(_appliedValues, channelParameters, attributeId, contextSpecifier);
+            => value = Read<string>(channelParameters, attributeId, contextSpecifier);
 
         /// <summary>The attribute goes back to having no value written by the user.</summary>
         public void ResetAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier)
         {
             var key = (channelParameters.Source, attributeId, contextSpecifier);
-            _desiredValues.Remove(key);
-            _appliedValues.Remove(key);
+            _values.Remove(key);
             _userAuthored.Remove(key);
         }
 
@@ -114,22 +123,13 @@ namespace SimulatedRfsg
         public void Reset()
         {
             _generatingSources.Clear();
-            _desiredValues.Clear();
-            _appliedValues.Clear();
+            _values.Clear();
             _userAuthored.Clear();
             _waveforms.Clear();
         }
 
-        /// <summary>The desired values become the device's values, and every source with a session generates.</summary>
-        public void Initiate()
-        {
-            foreach (var entry in _desiredValues)
-            {
-                _appliedValues[entry.Key] = entry.Value;
-            }
-
-            _generatingSources.UnionWith(_sessions);
-        }
+        /// <summary>Every source with a session generates.</summary>
+        public void Initiate() => _generatingSources.UnionWith(_sessions);
 
         public void Abort() => _generatingSources.Clear();
 
@@ -154,13 +154,10 @@ namespace SimulatedRfsg
                 ? newDeviceName + source.Substring(oldDeviceName.Length)
                 : source;
 
-            foreach (var values in new[] { _desiredValues, _appliedValues })
+            foreach (var entry in _values.ToList())
             {
-                foreach (var entry in values.ToList())
-                {
-                    values.Remove(entry.Key);
-                    values[(Rename(entry.Key.Source), entry.Key.AttributeId, entry.Key.Context)] = entry.Value;
-                }
+                _values.Remove(entry.Key);
+                _values[(Rename(entry.Key.Source), entry.Key.AttributeId, entry.Key.Context)] = entry.Value;
             }
 
             foreach (var key in _userAuthored.ToList())
@@ -260,17 +257,21 @@ namespace SimulatedRfsg
         private void Write(IChannelParameters channelParameters, int attributeId, string contextSpecifier, object value)
         {
             var key = (channelParameters.Source, attributeId, contextSpecifier);
-            _desiredValues[key] = value;
+            _values[key] = value;
             _userAuthored.Add(key);
         }
 
-        private static T Read<T>(
-            Dictionary<(string Source, int AttributeId, string Context), object> values,
-            IChannelParameters channelParameters,
-            int attributeId,
-            string contextSpecifier)
+        /// <summary>A per-waveform attribute read by its global id with no context answers for the selected waveform.</summary>
+        private T Read<T>(IChannelParameters channelParameters, int attributeId, string contextSpecifier)
         {
-            if (!values.TryGetValue((channelParameters.Source, attributeId, contextSpecifier), out var value))
+            var selected = Waveforms(channelParameters.Source).Selected;
+            var waveformInfo = contextSpecifier.Length == 0 && selected.Length > 0
+                ? WaveformAttributeInfos.FirstOrDefault(info => info.GlobalContextAttributeId == attributeId)
+                : null;
+            var key = waveformInfo == null
+                ? (channelParameters.Source, attributeId, contextSpecifier)
+                : (channelParameters.Source, waveformInfo.WaveformContextAttributeId, WaveformConfigurationUtility.GetContext(selected));
+            if (!_values.TryGetValue(key, out var value))
             {
                 throw new InvalidOperationException($"Attribute {attributeId} has no value for '{channelParameters.Source}' in context '{contextSpecifier}'.");
             }

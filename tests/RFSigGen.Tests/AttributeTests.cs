@@ -3,7 +3,6 @@ using NationalInstruments.InstrumentFramework;
 using NationalInstruments.InstrumentFramework.RFSigGen;
 using SimulatedRfsg;
 using Xunit;
-using IBooleanAttribute = NationalInstruments.InstrumentFramework.RFSigGen.IBooleanAttribute;
 using IDoubleAttribute = NationalInstruments.InstrumentFramework.RFSigGen.IDoubleAttribute;
 using IDriverAttribute = NationalInstruments.InstrumentFramework.RFSigGen.IDriverAttribute;
 
@@ -65,22 +64,6 @@ namespace RFSigGen.Tests
             Assert.Equal(7, count.CurrentValue);
             Assert.Equal(1L << 40, bufferSize.CurrentValue);
             Assert.Equal("abc", text.CurrentValue);
-        }
-
-        [Fact]
-        public void ActualValueIsReadOnlyOnceTheDeviceAppliedIt()
-        {
-            var power = CreatePowerLevel();
-            power.CurrentValue = -10;
-            power.Configure(_driver, _channel);
-
-            power.CurrentValue = 0;
-            power.Query(_driver, _channel);
-            Assert.Equal(0, power.CurrentValue);
-
-            _driver.Initiate();
-            power.Query(_driver, _channel);
-            Assert.Equal(-10, power.CurrentValue);
         }
 
         [Fact]

@@ -1,14 +1,12 @@
 using System.IO;
 using System.Linq;
 using NationalInstruments.InstrumentFramework;
-using NationalInstruments.InstrumentFramework.Converters;
 using NationalInstruments.InstrumentFramework.RFSigGen;
 using NationalInstruments.InstrumentFramework.RFSigGen.Internal;
 using SimulatedRfsg;
 using Xunit;
 using IBooleanAttribute = NationalInstruments.InstrumentFramework.RFSigGen.IBooleanAttribute;
 using IDoubleAttribute = NationalInstruments.InstrumentFramework.RFSigGen.IDoubleAttribute;
-using IInstrumentMemento = NationalInstruments.InstrumentFramework.IInstrumentMemento;
 
 namespace RFSigGen.Tests
 {
@@ -57,9 +55,16 @@ namespace RFSigGen.Tests
             Assert.Equal(new[] { (Source, SoftwareTriggerType.Start) }, _driver.ForcedTriggers);
             Assert.False(trigger.ForceTrigger.CurrentValue);
 
+            // The host's rename reaches the device, the driver and the configuration; the next
+            // update writes the renamed source, and a query keeps it among the renamed terminals.
+            _device.Name = "PXI1Slot3";
+            _driver.OnDeviceRenameOrRelink("PXI1Slot2", "PXI1Slot3");
             trigger.UpdateTriggerSourcesForRenamedDevice("PXI1Slot2", "PXI1Slot3");
+            var renamed = new ChannelParameters("PXI1Slot3/0");
+            trigger.Configure(_driver, renamed, new IAttribute[] { trigger.StartTriggerDigitalEdgeSource });
+            trigger.Query(_driver, renamed, new BatchedAttributeSetter(null), false, false);
             Assert.Equal("/PXI1Slot3/PFI0", trigger.StartTriggerDigitalEdgeSource.CurrentValue);
-            Assert.Contains("/PXI1Slot3/PXI_Trig0", trigger.StartTriggerDigitalEdgeSource.SupportedEnumValueInformationPairs.Keys);
+            Assert.Equal(new[] { "/PXI1Slot3/PFI0", "/PXI1Slot3/PXI_Trig0" }, trigger.StartTriggerDigitalEdgeSource.SupportedEnumValueInformationPairs.Keys);
         }
 
         [Fact]
@@ -115,10 +120,22 @@ namespace RFSigGen.Tests
                 Assert.Equal(file, waveform.FilePathAttribute.CurrentValue);
 
                 waveform.SelectedWaveformAttribute.CurrentValue = "Waveform1";
-                waveform.PaprAttribute.CurrentValue = 7;
+                waveform.PaprAttribute.CurrentValue = 6.5;
                 waveform.Configure(_driver, _channel, new IAttribute[] { waveform.SelectedWaveformAttribute, waveform.PaprAttribute });
                 Assert.Equal("Waveform1", _driver.GetSelectedWaveformOrEmpty(Source));
-                Assert.Equal(7.0, _driver.GetWrittenValue(Source, paprIds.WaveformContextAttributeId, "waveform::Waveform1"));
+                Assert.Equal(6.5, _driver.GetWrittenValue(Source, paprIds.WaveformContextAttributeId, "waveform::Waveform1"));
+
+                // Each waveform keeps its own value, and a query shows the selected waveform's.
+                waveform.SelectedWaveformAttribute.CurrentValue = "Waveform2";
+                waveform.PaprAttribute.CurrentValue = 9.25;
+                waveform.Configure(_driver, _channel, new IAttribute[] { waveform.SelectedWaveformAttribute, waveform.PaprAttribute });
+                foreach (var (name, papr) in new[] { ("Waveform1", 6.5), ("Waveform2", 9.25), ("Waveform1", 6.5) })
+                {
+                    waveform.SelectedWaveformAttribute.CurrentValue = name;
+                    waveform.Configure(_driver, _channel, new IAttribute[] { waveform.SelectedWaveformAttribute });
+                    waveform.Query(_driver, _channel, new BatchedAttributeSetter(null), false, false);
+                    Assert.Equal(papr, waveform.PaprAttribute.CurrentValue);
+                }
 
                 // Deleting the first of two waveforms selects the one after it.
                 delete.CurrentValue = true;

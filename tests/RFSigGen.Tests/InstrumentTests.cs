@@ -53,16 +53,22 @@ namespace RFSigGen.Tests
         }
 
         [Fact]
-        public void PresetResetsTheDriverAndLeavesRunStopAtRun()
+        public void PresetFromThePanelResetsTheDriverAndGenerates()
         {
+            // The panel runs the preset inside an update.
+            var preset = new UpdateAction(() => _instrument.Preset(), UpdateBehavior.AttributeWritesOnly);
             _instrument.StartInstrument();
             Driver.SetDoubleAttribute(new ChannelParameters(Source), 1, string.Empty, 1e9);
 
-            _instrument.Preset();
-
+            _instrument.UpdateHardwareWithAction(preset);
             Assert.Null(Driver.GetWrittenValue(Source, 1));
-            Assert.Equal(GenerationStatus.NotGenerating, Status);
-            Assert.Equal(RunStopContent.Run, RunStop);
+            Assert.Equal(GenerationStatus.Generating, Status);
+            Assert.Equal(RunStopContent.Stop, RunStop);
+
+            _instrument.StopInstrument();
+            _instrument.UpdateHardwareWithAction(preset);
+            Assert.True(_instrument.IsRunning);
+            Assert.Equal(GenerationStatus.Generating, Status);
         }
 
         [Fact]
