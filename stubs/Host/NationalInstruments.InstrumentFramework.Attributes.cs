@@ -2,7 +2,6 @@
 // only the members the RF signal generator plug-in calls, overrides or passes on.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using NationalInstruments.Core;
@@ -174,12 +173,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>A file path kept by the panel.</summary>
     public interface IFilePathAttribute : IStringAttribute, IStringViewModelAttributeFactory
     {
-        /// <summary>The name of the file the path names, or empty.</summary>
-        string FileName { get; }
-
-        /// <summary>Whether the file the path names exists.</summary>
-        bool FileExists { get; }
-
         void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists);
 
         /// <summary>Asks the user for a file and takes its path.</summary>
@@ -459,7 +452,7 @@ namespace NationalInstruments.InstrumentFramework
         }
     }
 
-    /// <summary>A file path the panel keeps, with the name and presence of its file; it is not written to a driver.</summary>
+    /// <summary>A file path the panel keeps; it is not written to a driver.</summary>
     public class FilePathAttribute : StringAttribute, IFilePathAttribute
     {
         public FilePathAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, string value)
@@ -470,27 +463,13 @@ namespace NationalInstruments.InstrumentFramework
         private FilePathAttribute(FilePathAttribute that)
             : base(that)
         {
-            FileName = that.FileName;
-            FileExists = that.FileExists;
         }
 
         public IFilePathAttribute Duplicate() => new FilePathAttribute(this);
 
-        public string FileName { get; private set; } = string.Empty;
-
-        public bool FileExists { get; private set; }
-
+        /// <summary>Nothing here reads the file's name or presence, so there is nothing to update.</summary>
         public void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists)
         {
-            if (updateFileName)
-            {
-                FileName = string.IsNullOrEmpty(CurrentValue) ? string.Empty : Path.GetFileName(CurrentValue);
-            }
-
-            if (updateFileExists)
-            {
-                FileExists = File.Exists(CurrentValue);
-            }
         }
 
         /// <summary>The path comes from the file dialog; a cancelled dialog leaves the path as it is.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for the instrument host framework's controls (namespace NationalInstruments.InstrumentFramework.Controls):
 // only what the RF signal generator plug-in names.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 
@@ -16,24 +15,14 @@ namespace NationalInstruments.InstrumentFramework.Controls
     /// <summary>Makes a custom visual of a panel when the panel shows it.</summary>
     public sealed class CustomVisualFactory
     {
-        private readonly Func<FrameworkElement> _createVisual;
-
         public CustomVisualFactory(Func<FrameworkElement> createVisual)
         {
-            _createVisual = createVisual;
         }
-
-        public FrameworkElement CreateVisual() => _createVisual();
     }
 
     /// <summary>Where a settings panel section leads in tier two.</summary>
     public interface ISettingsPanelGroupTierTwoInformation
     {
-        string TierTwoWindowIdentifier { get; }
-
-        string TierTwoItemIdentifier { get; }
-
-        IHelpSource HelpSource { get; }
     }
 
     /// <summary>The panel resources the plug-in's views use.</summary>

@@ -6,9 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
-using NationalInstruments.Composition;
-using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Debug;
 
 namespace NationalInstruments.InstrumentFramework.Converters
@@ -27,8 +24,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     public enum ConnectionStatus
     {
-        Connected,
-        Disconnected
+        Connected
     }
 
     public enum DevicePresence
@@ -128,7 +124,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>Device discovery events a channel or memento is told of.</summary>
     public interface IDeviceDiscoveryObserver
     {
-        IDeviceDiscoveryNotificationFilter NotificationFilter { get; }
     }
 
     /// <summary>Which device discovery events are handled, and how. This host discovers no devices.</summary>
@@ -289,8 +284,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         void QueryConfiguration(TMemento instrumentMemento);
 
-        void UpdateImmediateAttributes(TMemento instrumentMemento, IEnumerable<IAttribute> changedImmediateDriverAttributes);
-
         void UpdateInstrumentConfiguration(TMemento instrumentMemento, IUpdateInformation updateInformation);
 
         void ChangeMonitorMode(TMemento instrumentMemento, IUpdateInformation updateInformation);
@@ -305,7 +298,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>Operations the host runs at a regular interval while the instrument runs.</summary>
     public interface IPollingInstrumentOperations<TMemento, TDriverOperations> : IInstrumentOperations<TMemento, TDriverOperations>
     {
-        double GetPollInterval(TMemento instrumentMemento);
     }
 
     /// <summary>Operations that execute while the instrument runs and can be cancelled.</summary>

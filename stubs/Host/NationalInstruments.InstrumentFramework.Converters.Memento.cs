@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using NationalInstruments.Composition;
 using NationalInstruments.InstrumentFramework.Debug;
 
 namespace NationalInstruments.InstrumentFramework.Converters
@@ -51,7 +50,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     public interface IStandardPinSiteAwareHardwareChannelAttributes
     {
-        PinSiteConfiguration PinSiteConfiguration { get; }
     }
 
     /// <summary>Queues channel additions and removals of a memento.</summary>
@@ -68,10 +66,9 @@ namespace NationalInstruments.InstrumentFramework.Converters
     {
     }
 
-    /// <summary>Saves and restores a memento's configuration.</summary>
+    /// <summary>A memento whose configuration the host saves and restores.</summary>
     public interface IMemento
     {
-        void ExchangeConfiguration(IConfigurationLexicon lexicon, JContainer container, bool export);
     }
 
     /// <summary>A part of a configuration that is saved and restored through a lexicon.</summary>
@@ -141,8 +138,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
         public abstract string ChannelType { get; }
 
         public abstract int PreferredNumberOfChannels { get; }
-
-        public IDeviceDiscoveryNotificationFilter NotificationFilter => FilterForDeviceEvents;
 
         protected IChannelQueueManager ChannelQueueManager { get; }
 

@@ -11,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using NationalInstruments.Composition;
 using NationalInstruments.Core;
-using NationalInstruments.InstrumentFramework.Controls;
 
 namespace NationalInstruments.InstrumentFramework.Converters
 {
@@ -51,7 +50,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     [Flags]
     public enum ViewModelAttributeOptions
     {
-        None = 0,
         CopyTextOption = 1
     }
 
@@ -85,9 +83,9 @@ namespace NationalInstruments.InstrumentFramework.Converters
     public static class AttributeDisplayInformationFactory
     {
         public static IAttributeDisplayInformation CreateChannelAttributeDisplayInformation(string name, string label, string value)
-            => new AttributeDisplayInformation(name, label, value);
+            => new AttributeDisplayInformation();
 
-        private sealed record AttributeDisplayInformation(string Name, string Label, string Value) : IAttributeDisplayInformation;
+        private sealed record AttributeDisplayInformation : IAttributeDisplayInformation;
     }
 
     /// <summary>The help identifier of a visual.</summary>
@@ -125,11 +123,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>A command of the host's shell.</summary>
     public interface ICommandEx : ICommand
     {
-        string UIType { get; set; }
-
-        string UniqueId { get; set; }
-
-        string LabelTitle { get; set; }
     }
 
     /// <summary>A shell command made of a handler and a can-execute check.</summary>
@@ -190,9 +183,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>A menu item.</summary>
     public interface IMenuItem
     {
-        string Label { get; }
-
-        double Weight { get; }
     }
 
     public interface IMenuBuilder
@@ -226,14 +216,13 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     public static class MenuItemFactory
     {
-        public static IMenuItem CreateMenuItem(ICommand command, string label, double weight, object commandParameter)
-            => new MenuItem(label, weight, command);
+        public static IMenuItem CreateMenuItem(ICommand command, string label, double weight, object commandParameter) => new MenuItem();
 
-        public static IMenuItem CreateMenuItem(string label, double weight) => new MenuItem(label, weight, null);
+        public static IMenuItem CreateMenuItem(string label, double weight) => new MenuItem();
 
-        public static IMenuItem CreateSeparator(double weight) => new MenuItem(string.Empty, weight, null);
+        public static IMenuItem CreateSeparator(double weight) => new MenuItem();
 
-        private sealed record MenuItem(string Label, double Weight, ICommand Command) : IMenuItem;
+        private sealed record MenuItem : IMenuItem;
     }
 
     /// <summary>The layout of a settings panel row.</summary>
@@ -354,12 +343,11 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     /// <summary>
     /// The view model of an instrument's panels: it runs the attribute action lists of the attributes
-    /// each update changes, and keeps the observers told when the view model is finished with.
+    /// each update changes.
     /// </summary>
     public abstract class BaseInstrumentPanelsInstrumentViewModel : BaseViewModel, IInstrumentViewModel
     {
         private readonly List<IViewModelAttributeActionList> _attributeActionLists = new();
-        private readonly List<IFinalizeViewModelObserver> _finalizeObservers = new();
         private readonly List<object> _stateObservers = new();
 
         protected BaseInstrumentPanelsInstrumentViewModel(IInstrument instrument, ICompositionHost host)
@@ -402,18 +390,12 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         public void RemoveAttributeActionList(IViewModelAttributeActionList attributeActionList) => _attributeActionLists.Remove(attributeActionList);
 
-        public void AddFinalizeObserver(IFinalizeViewModelObserver observer) => _finalizeObservers.Add(observer);
+        /// <summary>This host never finishes with a view model, so it tells no observer.</summary>
+        public void AddFinalizeObserver(IFinalizeViewModelObserver observer)
+        {
+        }
 
         public void AddStateObserver(object observer) => _stateObservers.Add(observer);
-
-        /// <summary>The view model is finished with.</summary>
-        public void FinalizeViewModel()
-        {
-            foreach (var observer in _finalizeObservers)
-            {
-                observer.FinalizeViewModel();
-            }
-        }
 
         public virtual void OnChangeAttributes(IInstrument instrument, IReadOnlyCollection<IAttribute> attributes)
         {

@@ -54,8 +54,6 @@ namespace NationalInstruments.InstrumentFramework
         IEnumAttribute<ConnectionStatus> ConnectionStatus { get; }
 
         ValueAttribute<ServerInformation> Server { get; }
-
-        IBooleanAttribute IsInteractionEnabled { get; }
     }
 
     /// <summary>The channels of an instrument.</summary>
@@ -265,11 +263,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>An attribute as a TestStand export shows it.</summary>
     public interface IAttributeDisplayInformation
     {
-        string Name { get; }
-
-        string Label { get; }
-
-        string Value { get; }
     }
 
     /// <summary>The values of a memento and its channels, by key, in a JSON object.</summary>

@@ -54,7 +54,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Told when a view model is finished with.</summary>
     public interface IFinalizeViewModelObserver
     {
-        void FinalizeViewModel();
     }
 
     /// <summary>An instrument's visualization.</summary>
@@ -77,47 +76,28 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Makes the view-model attributes of a panel when the panel is shown.</summary>
     public delegate IEnumerable<IViewModelAttribute> ViewModelAttributeListCreatorDelegate();
 
-    /// <summary>An item of a tier-two list: a title and the attributes it shows.</summary>
+    /// <summary>An item of a tier-two list.</summary>
     public interface IInstrumentPanelsTierTwoListItem
     {
-        string Title { get; }
-
-        string Identifier { get; }
-
-        IEnumerable<IViewModelAttribute> CreateViewModelAttributes();
     }
 
     public static class InstrumentPanelsTierTwoListItemFactory
     {
         public static IInstrumentPanelsTierTwoListItem CreateInstrumentPanelsTierTwoListItem(string title, string identifier,
                                                                                            ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator)
-            => new TierTwoListItem(title, identifier, viewModelAttributeListCreator);
+            => new TierTwoListItem();
 
         private sealed class TierTwoListItem : IInstrumentPanelsTierTwoListItem
         {
-            private readonly ViewModelAttributeListCreatorDelegate _creator;
-
-            public TierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate creator)
-            {
-                Title = title;
-                Identifier = identifier;
-                _creator = creator;
-            }
-
-            public string Title { get; }
-
-            public string Identifier { get; }
-
-            public IEnumerable<IViewModelAttribute> CreateViewModelAttributes() => _creator();
         }
     }
 
     public static class SettingsPanelGroupTierTwoInformationFactory
     {
         public static ISettingsPanelGroupTierTwoInformation CreateSettingsPanelTierTwoInformation(string tierTwoWindowIdentifier, string tierTwoItemIdentifier, IHelpSource helpSource)
-            => new TierTwoInformation(tierTwoWindowIdentifier, tierTwoItemIdentifier, helpSource);
+            => new TierTwoInformation();
 
-        private sealed record TierTwoInformation(string TierTwoWindowIdentifier, string TierTwoItemIdentifier, IHelpSource HelpSource) : ISettingsPanelGroupTierTwoInformation;
+        private sealed record TierTwoInformation : ISettingsPanelGroupTierTwoInformation;
     }
 
     /// <summary>Collects view-model attributes; groups and rows are scopes that close when disposed.</summary>
@@ -126,8 +106,6 @@ namespace NationalInstruments.InstrumentFramework
         IAttributeUpdateStrategy AttributeUpdater { get; }
 
         IGroupViewModelAttribute Parent { get; }
-
-        IEnumerable<IViewModelAttribute> ViewModelAttributes { get; }
 
         void AddItem(IViewModelAttribute viewModelAttribute);
 
@@ -141,13 +119,9 @@ namespace NationalInstruments.InstrumentFramework
 
     public interface ISettingsPanelViewModelAttributeBuilder : IViewModelAttributeBuilder
     {
-        IDisposable AddBlock();
-
         IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation);
 
         IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation, CustomVisualFactory headerFactory);
-
-        IDisposable AddSection(string title, IInstrumentPanelsTierTwoListItem tierTwoListItem, CustomVisualFactory headerFactory);
 
         IDisposable AddRow();
 
@@ -211,8 +185,6 @@ namespace NationalInstruments.InstrumentFramework
         public IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation) => Open(title);
 
         public IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation, CustomVisualFactory headerFactory) => Open(title);
-
-        public IDisposable AddSection(string title, IInstrumentPanelsTierTwoListItem tierTwoListItem, CustomVisualFactory headerFactory) => Open(title);
 
         public IDisposable AddRow() => Open(string.Empty);
 

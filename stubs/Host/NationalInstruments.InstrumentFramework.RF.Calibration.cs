@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using NationalInstruments.InstrumentFramework.Converters;
 
 namespace NationalInstruments.InstrumentFramework.RF.Calibration
 {

@@ -8,8 +8,6 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
     /// <summary>A soft front panel the host can open for a document.</summary>
     public interface ISoftFrontPanel
     {
-        /// <summary>The name documents use to ask for this panel.</summary>
-        string Name { get; }
     }
 
     /// <summary>Base of a soft front panel: keeps the name it is given.</summary>

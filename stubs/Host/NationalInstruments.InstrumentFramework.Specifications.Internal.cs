@@ -4,6 +4,5 @@ namespace NationalInstruments.InstrumentFramework.Specifications.Internal
     /// <summary>Formats a number with its units.</summary>
     public interface INumericValueFormatter
     {
-        NationalInstruments.InstrumentFramework.IUnits Units { get; }
     }
 }

@@ -51,30 +51,18 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Units with the metric prefixes a value may be shown with.</summary>
     public interface IUnits
     {
-        Units Units { get; }
-
-        IEnumerable<MetricPrefix> Prefixes { get; }
     }
 
     public static class UnitsFactory
     {
-        public static IUnits CreateMetricUnits(Units units) => new MetricUnits(units, new[] { MetricPrefix.None });
+        public static IUnits CreateMetricUnits(Units units) => new MetricUnits();
 
-        public static IUnits CreateMetricUnits(Units units, IEnumerable<MetricPrefix> prefixes) => new MetricUnits(units, prefixes);
+        public static IUnits CreateMetricUnits(Units units, IEnumerable<MetricPrefix> prefixes) => new MetricUnits();
 
-        public static IUnits CreateIntegerUnits(Units units) => new MetricUnits(units, new[] { MetricPrefix.None });
+        public static IUnits CreateIntegerUnits(Units units) => new MetricUnits();
 
         private sealed class MetricUnits : IUnits
         {
-            public MetricUnits(Units units, IEnumerable<MetricPrefix> prefixes)
-            {
-                Units = units;
-                Prefixes = prefixes;
-            }
-
-            public Units Units { get; }
-
-            public IEnumerable<MetricPrefix> Prefixes { get; }
         }
     }
 
