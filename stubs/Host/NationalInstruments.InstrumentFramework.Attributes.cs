@@ -339,20 +339,12 @@ namespace NationalInstruments.InstrumentFramework
                                 string trueValueAsString, string falseValueAsString)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            TrueValueAsString = trueValueAsString;
-            FalseValueAsString = falseValueAsString;
         }
 
         protected BooleanAttribute(BooleanAttribute that)
             : base(that)
         {
-            TrueValueAsString = that.TrueValueAsString;
-            FalseValueAsString = that.FalseValueAsString;
         }
-
-        public string TrueValueAsString { get; }
-
-        public string FalseValueAsString { get; }
     }
 
     public class DoubleAttribute : Attribute<double>, IDoubleAttribute
@@ -361,26 +353,14 @@ namespace NationalInstruments.InstrumentFramework
                                double minimum, double maximum, double value, double interval, DoubleValueFormatter valueFormatter)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            Minimum = minimum;
-            Maximum = maximum;
-            Interval = interval;
             ValueFormatter = valueFormatter;
         }
 
         protected DoubleAttribute(DoubleAttribute that)
             : base(that)
         {
-            Minimum = that.Minimum;
-            Maximum = that.Maximum;
-            Interval = that.Interval;
             ValueFormatter = that.ValueFormatter;
         }
-
-        public double Minimum { get; }
-
-        public double Maximum { get; }
-
-        public double Interval { get; private set; }
 
         public DoubleValueFormatter ValueFormatter { get; }
 
@@ -391,17 +371,14 @@ namespace NationalInstruments.InstrumentFramework
             set => ValueFormatter.Units = value;
         }
 
+        /// <summary>Nothing here shows the value, so the formatting is not kept.</summary>
         public void UpdateFormatting(DoubleFormattingMode formattingMode, int digits)
         {
-            ValueFormatter.FormattingMode = formattingMode;
-            ValueFormatter.Digits = digits;
         }
 
-        /// <summary>The step follows the order of magnitude of the value, for example 0.1 for 0.25.</summary>
+        /// <summary>Nothing here steps the value, so there is no interval to update.</summary>
         public void UpdateIntervalBasedOnCurrentValue()
         {
-            var magnitude = Math.Abs(CurrentValue);
-            Interval = magnitude == 0 || double.IsInfinity(magnitude) ? 1.0 : Math.Pow(10, Math.Floor(Math.Log10(magnitude)));
         }
 
         protected IViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
@@ -415,28 +392,12 @@ namespace NationalInstruments.InstrumentFramework
                                 long minimum, long maximum, long value, long interval, INumericValueFormatter valueFormatter)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            Minimum = minimum;
-            Maximum = maximum;
-            Interval = interval;
-            ValueFormatter = valueFormatter;
         }
 
         protected IntegerAttribute(IntegerAttribute that)
             : base(that)
         {
-            Minimum = that.Minimum;
-            Maximum = that.Maximum;
-            Interval = that.Interval;
-            ValueFormatter = that.ValueFormatter;
         }
-
-        public long Minimum { get; }
-
-        public long Maximum { get; }
-
-        public long Interval { get; }
-
-        public INumericValueFormatter ValueFormatter { get; }
     }
 
     public class StringAttribute : Attribute<string>, IStringAttribute
@@ -494,19 +455,15 @@ namespace NationalInstruments.InstrumentFramework
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
             SupportedEnumValueInformationPairs = supportedEnumValuePairs;
-            AcceptsUserInput = acceptsUserInput;
         }
 
         protected EnumAttribute(EnumAttribute<TEnumType> that)
             : base(that)
         {
             SupportedEnumValueInformationPairs = new Dictionary<TEnumType, IEnumValueInformation>(that.SupportedEnumValueInformationPairs);
-            AcceptsUserInput = that.AcceptsUserInput;
         }
 
         public IDictionary<TEnumType, IEnumValueInformation> SupportedEnumValueInformationPairs { get; private set; }
-
-        public bool AcceptsUserInput { get; }
 
         public IEnumAttribute<TEnumType> Duplicate() => new EnumAttribute<TEnumType>(this);
 

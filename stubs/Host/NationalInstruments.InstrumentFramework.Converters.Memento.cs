@@ -467,17 +467,14 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>The port is chosen among those the driver lists for the source.</summary>
     public sealed class PortConfiguration : IPortConfiguration
     {
-        private readonly IPinMapService _pinMapService;
-
         public PortConfiguration(IPinMapService pinMapService)
-            : this(pinMapService, new EnumAttribute<string>(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.Immediate, new HelpSource("RF.Port"),
-                                                            new Dictionary<string, IEnumValueInformation>(), string.Empty, false))
+            : this(new EnumAttribute<string>(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.Immediate, new HelpSource("RF.Port"),
+                                             new Dictionary<string, IEnumValueInformation>(), string.Empty, false))
         {
         }
 
-        private PortConfiguration(IPinMapService pinMapService, IEnumAttribute<string> port)
+        private PortConfiguration(IEnumAttribute<string> port)
         {
-            _pinMapService = pinMapService;
             Port = port;
         }
 
@@ -485,7 +482,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         public bool IsPortConfigurable => Port.SupportedEnumValueInformationPairs.Count > 1;
 
-        public IPortConfiguration Duplicate() => new PortConfiguration(_pinMapService, Port.Duplicate());
+        public IPortConfiguration Duplicate() => new PortConfiguration(Port.Duplicate());
 
         public IEnumerable<IAttribute> CollectSynchronizedAttributes() => new IAttribute[] { Port };
 

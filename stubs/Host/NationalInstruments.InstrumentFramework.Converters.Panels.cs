@@ -266,19 +266,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
         public InstrumentPanelsTierTwoHostInformation(IEnumerable<IInstrumentPanelsTierTwoListItem> listItems, bool showItemTitles,
                                                       InstrumentPanelsTierTwoMode mode, string displayName)
         {
-            ListItems = listItems.ToList();
-            ShowItemTitles = showItemTitles;
-            Mode = mode;
-            DisplayName = displayName;
         }
-
-        public IReadOnlyList<IInstrumentPanelsTierTwoListItem> ListItems { get; }
-
-        public bool ShowItemTitles { get; }
-
-        public InstrumentPanelsTierTwoMode Mode { get; }
-
-        public string DisplayName { get; }
     }
 
     /// <summary>A command a tier-two window offers beside its items.</summary>
@@ -348,7 +336,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     public abstract class BaseInstrumentPanelsInstrumentViewModel : BaseViewModel, IInstrumentViewModel
     {
         private readonly List<IViewModelAttributeActionList> _attributeActionLists = new();
-        private readonly List<object> _stateObservers = new();
 
         protected BaseInstrumentPanelsInstrumentViewModel(IInstrument instrument, ICompositionHost host)
         {
@@ -395,7 +382,10 @@ namespace NationalInstruments.InstrumentFramework.Converters
         {
         }
 
-        public void AddStateObserver(object observer) => _stateObservers.Add(observer);
+        /// <summary>This host tells no observer of state changes, so it keeps none.</summary>
+        public void AddStateObserver(object observer)
+        {
+        }
 
         public virtual void OnChangeAttributes(IInstrument instrument, IReadOnlyCollection<IAttribute> attributes)
         {

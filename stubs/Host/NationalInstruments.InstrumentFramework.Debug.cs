@@ -22,14 +22,9 @@ namespace NationalInstruments.InstrumentFramework.Debug
     /// <summary>The instrument's debug state.</summary>
     public sealed class DebugConfiguration
     {
-        public MonitorMode MonitorMode { get; private set; }
-
-        public DebugStatus DebugStatus { get; private set; }
-
+        /// <summary>Nothing here reads the debug state, so it is not kept.</summary>
         public void UpdateInstrumentDebugState(MonitorMode monitorMode, DebugStatus debugStatus)
         {
-            MonitorMode = monitorMode;
-            DebugStatus = debugStatus;
         }
     }
 

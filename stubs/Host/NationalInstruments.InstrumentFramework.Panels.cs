@@ -137,7 +137,7 @@ namespace NationalInstruments.InstrumentFramework
 
     /// <summary>
     /// Collects the view-model attributes of a panel in order; a section, group, row or heading is an
-    /// item of its own, titled, that holds the items added inside it.
+    /// item of its own, titled. The items added inside one are not kept, as nothing reads them.
     /// </summary>
     public class ViewModelAttributeBuilder : ISettingsPanelViewModelAttributeBuilder, ITierTwoViewModelAttributeBuilder
     {
@@ -161,10 +161,6 @@ namespace NationalInstruments.InstrumentFramework
             {
                 _viewModelAttributes.Add(viewModelAttribute);
             }
-            else
-            {
-                _groups.Peek().Items.Add(viewModelAttribute);
-            }
         }
 
         public void AddAutoBooleanCompositeItem(IViewModelAttribute primaryViewModelAttribute, IBooleanAttribute autoAttribute)
@@ -176,9 +172,9 @@ namespace NationalInstruments.InstrumentFramework
             }
         }
 
-        public void AddCustomItem(CustomVisualFactory customVisualFactory) => AddItem(new CustomVisualItem(customVisualFactory, GridLength.Auto));
+        public void AddCustomItem(CustomVisualFactory customVisualFactory) => AddItem(new CustomVisualItem());
 
-        public void AddCustomItem(CustomVisualFactory customVisualFactory, GridLength height) => AddItem(new CustomVisualItem(customVisualFactory, height));
+        public void AddCustomItem(CustomVisualFactory customVisualFactory, GridLength height) => AddItem(new CustomVisualItem());
 
         public IDisposable AddBlock() => Open(string.Empty);
 
@@ -202,15 +198,13 @@ namespace NationalInstruments.InstrumentFramework
             return new Scope(() => _groups.Pop());
         }
 
-        /// <summary>A titled item that holds other items.</summary>
+        /// <summary>A titled item: a section, group, row or heading.</summary>
         public sealed class PanelGroup : IGroupViewModelAttribute
         {
             public PanelGroup(string label)
             {
                 Label = label;
             }
-
-            public List<IViewModelAttribute> Items { get; } = new();
 
             public IAttribute Attribute => null;
 
@@ -224,16 +218,6 @@ namespace NationalInstruments.InstrumentFramework
         /// <summary>A visual the panel makes when it shows the item.</summary>
         public sealed class CustomVisualItem : IViewModelAttribute
         {
-            public CustomVisualItem(CustomVisualFactory factory, GridLength height)
-            {
-                Factory = factory;
-                Height = height;
-            }
-
-            public CustomVisualFactory Factory { get; }
-
-            public GridLength Height { get; }
-
             public IAttribute Attribute => null;
 
             public string Label => string.Empty;

@@ -30,8 +30,8 @@ namespace NationalInstruments.InstrumentFramework.Plugins
     }
 
     /// <summary>
-    /// Exports an instrument factory; keeps every value it is given, so the host can read the
-    /// instrument's name, strings and icons without creating the factory.
+    /// Exports an instrument factory; keeps the values the host reads without creating the factory:
+    /// where the instrument's name and description strings are, and its icons.
     /// </summary>
     [MetadataAttribute]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
@@ -42,17 +42,13 @@ namespace NationalInstruments.InstrumentFramework.Plugins
             string nineGridSmallIconResource, string nineGridLargeIconResource)
             : base(typeof(IInstrumentFactory))
         {
-            Name = name;
             ResourceStringTableType = resourceStringTableType;
             InstrumentNameKey = instrumentNameKey;
             InstrumentDescriptionKey = instrumentDescriptionKey;
-            RootCategory = rootCategory;
             NineGridImageResourceType = nineGridImageResourceType;
             NineGridSmallIconResource = nineGridSmallIconResource;
             NineGridLargeIconResource = nineGridLargeIconResource;
         }
-
-        public string Name { get; }
 
         /// <summary>The resource table in which the name and description keys are looked up.</summary>
         public Type ResourceStringTableType { get; }
@@ -60,8 +56,6 @@ namespace NationalInstruments.InstrumentFramework.Plugins
         public string InstrumentNameKey { get; }
 
         public string InstrumentDescriptionKey { get; }
-
-        public RootCategory RootCategory { get; }
 
         /// <summary>A type of the assembly that holds the nine grid icons.</summary>
         public Type NineGridImageResourceType { get; }

@@ -28,16 +28,11 @@ namespace NationalInstruments.InstrumentFramework.RF.Calibration
 
     public sealed class SelfCalConfiguration : ISelfCalConfiguration
     {
-        private readonly ISelfCalCapabilities _capabilities;
-        private readonly UpdateBehavior _updateBehavior;
-
         public SelfCalConfiguration(ISelfCalCapabilities capabilities, UpdateBehavior updateBehavior)
         {
-            _capabilities = capabilities;
-            _updateBehavior = updateBehavior;
         }
 
-        public ISelfCalConfiguration Duplicate() => new SelfCalConfiguration(_capabilities, _updateBehavior);
+        public ISelfCalConfiguration Duplicate() => (ISelfCalConfiguration)MemberwiseClone();
 
         public void Configure(InstrumentFramework.IDriverOperations driverOperations, string source, IEnumerable<IAttribute> changedAttributes)
         {

@@ -53,14 +53,11 @@ namespace NationalInstruments.InstrumentFramework.RF.Deembedding
     /// <summary>The tables themselves live in the driver, so the channel keeps no de-embedding attribute.</summary>
     public sealed class DeembeddingConfiguration : IDeembeddingConfiguration
     {
-        private readonly IDeembeddingCapabilities _capabilities;
-
         public DeembeddingConfiguration(IDeembeddingCapabilities capabilities)
         {
-            _capabilities = capabilities;
         }
 
-        public IDeembeddingConfiguration Duplicate() => new DeembeddingConfiguration(_capabilities);
+        public IDeembeddingConfiguration Duplicate() => (IDeembeddingConfiguration)MemberwiseClone();
 
         public IEnumerable<IAttribute> CollectSynchronizedAttributes() => Enumerable.Empty<IAttribute>();
 

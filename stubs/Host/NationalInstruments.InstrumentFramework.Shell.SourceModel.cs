@@ -60,7 +60,7 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
     {
     }
 
-    /// <summary>Exports a document type that is not saved to a file; keeps every value it is given.</summary>
+    /// <summary>Exports a document type that is not saved to a file; keeps its images.</summary>
     [MetadataAttribute]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ExportDocumentTypeAttribute : ExportAttribute
@@ -69,34 +69,20 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
             string smallImageUri, string largeImageUri, string fileExtension)
             : base(typeof(object))
         {
-            ResourceTableType = resourceTableType;
-            ModelDefinitionType = modelDefinitionType;
-            NameResourceKey = nameResourceKey;
             SmallImageUri = smallImageUri;
             LargeImageUri = largeImageUri;
-            FileExtension = fileExtension;
         }
-
-        /// <summary>The resource table in which the name key is looked up.</summary>
-        public Type ResourceTableType { get; }
-
-        public string ModelDefinitionType { get; }
-
-        /// <summary>Null when the document type has no name of its own.</summary>
-        public string NameResourceKey { get; }
 
         public string SmallImageUri { get; }
 
         public string LargeImageUri { get; }
-
-        public string FileExtension { get; }
 
         public bool UserAddable { get; set; }
 
         public double Relevance { get; set; }
     }
 
-    /// <summary>Exports a document type and its file type; keeps every value it is given.</summary>
+    /// <summary>Exports a document type and its file type; keeps where its strings are, and its images.</summary>
     [MetadataAttribute]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ExportDocumentAndFileTypeAttribute : ExportAttribute
@@ -108,7 +94,6 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
             string smallImageUri, string largeImageUri)
             : base(typeof(object))
         {
-            ModelDefinitionType = modelDefinitionType;
             NameResourceTableType = nameResourceTableType;
             NameResourceKey = nameResourceKey;
             FileNameResourceTableType = fileNameResourceTableType;
@@ -118,8 +103,6 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
             SmallImageUri = smallImageUri;
             LargeImageUri = largeImageUri;
         }
-
-        public string ModelDefinitionType { get; }
 
         public Type NameResourceTableType { get; }
 
@@ -161,7 +144,7 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
         public string LargeIconSpecifier { get; set; }
     }
 
-    /// <summary>Exports a factory of the envoy service named by <see cref="ServiceType"/>.</summary>
+    /// <summary>Exports a factory of the envoy service its argument names.</summary>
     [MetadataAttribute]
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class ExportEnvoyServiceFactoryAttribute : ExportAttribute
@@ -169,10 +152,7 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
         public ExportEnvoyServiceFactoryAttribute(Type serviceType)
             : base(typeof(object))
         {
-            ServiceType = serviceType;
         }
-
-        public Type ServiceType { get; }
     }
 
     /// <summary>Names the model definition type an envoy service factory serves.</summary>
@@ -182,10 +162,7 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
     {
         public BindsToModelDefinitionTypeAttribute(string modelDefinitionType)
         {
-            ModelDefinitionType = modelDefinitionType;
         }
-
-        public string ModelDefinitionType { get; }
     }
 
     /// <summary>Names a further interface an envoy service factory's service provides.</summary>
@@ -195,9 +172,6 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
     {
         public ProvidedInterfaceAttribute(Type interfaceType)
         {
-            InterfaceType = interfaceType;
         }
-
-        public Type InterfaceType { get; }
     }
 }

@@ -66,21 +66,15 @@ namespace NationalInstruments.InstrumentFramework
         }
     }
 
-    /// <summary>Formats a double with its units, to a number of digits in a formatting mode.</summary>
+    /// <summary>Formats a double with its units.</summary>
     public class DoubleValueFormatter : INumericValueFormatter
     {
-        public DoubleValueFormatter(IUnits units, DoubleFormattingMode formattingMode = DoubleFormattingMode.DefaultFormatting, int digits = 0)
+        public DoubleValueFormatter(IUnits units)
         {
             Units = units;
-            FormattingMode = formattingMode;
-            Digits = digits;
         }
 
         public IUnits Units { get; set; }
-
-        public DoubleFormattingMode FormattingMode { get; set; }
-
-        public int Digits { get; set; }
     }
 
     /// <summary>Formats an integer with its units.</summary>
@@ -88,10 +82,7 @@ namespace NationalInstruments.InstrumentFramework
     {
         public IntegerValueFormatter(IUnits units)
         {
-            Units = units;
         }
-
-        public IUnits Units { get; }
     }
 
     public static class NumericValueFormatterFactory
@@ -99,20 +90,20 @@ namespace NationalInstruments.InstrumentFramework
         public static DoubleValueFormatter CreateDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units);
 
         /// <summary>Shows the value to the ones place, as for a frequency in hertz.</summary>
-        public static DoubleValueFormatter CreateOnesPlaceDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units, DoubleFormattingMode.DefaultFormatting, 0);
+        public static DoubleValueFormatter CreateOnesPlaceDoubleValueFormatter(IUnits units) => new DoubleValueFormatter(units);
 
         public static DoubleValueFormatter CreateOnesPlaceDoubleValueFormatter(IUnits units, MetricValueFormat valueFormat) => CreateOnesPlaceDoubleValueFormatter(units);
 
         public static DoubleValueFormatter CreateDigitsOfPrecisionDoubleValueFormatter(IUnits units, int digitsOfPrecision)
-            => new DoubleValueFormatter(units, DoubleFormattingMode.DefaultFormatting, digitsOfPrecision);
+            => new DoubleValueFormatter(units);
 
         public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits)
-            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
+            => new DoubleValueFormatter(units);
 
         public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits, MetricValueFormat valueFormat)
-            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
+            => new DoubleValueFormatter(units);
 
         public static DoubleValueFormatter CreateSignificantDigitsDoubleValueFormatter(IUnits units, int significantDigits, bool useMetricPrefixes)
-            => new DoubleValueFormatter(units, DoubleFormattingMode.SignificantDigits, significantDigits);
+            => new DoubleValueFormatter(units);
     }
 }
