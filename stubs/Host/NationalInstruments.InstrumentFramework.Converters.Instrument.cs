@@ -1,8 +1,8 @@
 // Stand-in for the instrument host framework's instrument runtime (namespace NationalInstruments.InstrumentFramework.Converters):
-// the instrument, its memento, hardware channels and operations, with only the members the RF signal generator
-// plug-in calls, overrides or passes on. The instrument creates its memento and operations through the plug-in's
-// overrides, adds its channels in a step of its own, and runs each update action followed by the update its
-// behavior asks for.
+// monitor modes and instrument states with the attributes only the framework keeps, devices and device discovery,
+// the driver factory interfaces, update information and notifications, and the operations: their interfaces and the
+// InstrumentOperations base class, which writes what changed in the session the instrument prefers and starts and
+// stops generation. Only the members the RF signal generator plug-in calls, overrides or passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

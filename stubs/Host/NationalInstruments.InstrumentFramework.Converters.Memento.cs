@@ -1,6 +1,9 @@
-// Stand-in for the instrument host framework's instrument, memento and hardware channels
-// (namespace NationalInstruments.InstrumentFramework.Converters): only the members the RF signal generator
-// plug-in calls, overrides or passes on.
+// Stand-in for the instrument host framework's memento and hardware channels
+// (namespace NationalInstruments.InstrumentFramework.Converters): the services the instrument offers them and the
+// pin map (none is loaded), the channel queue and display settings, saving and restoring a configuration through a
+// lexicon, the memento base class, the hardware channel base class with its constructor parameters and driver
+// source, and the RF port configuration. Only the members the RF signal generator plug-in calls, overrides or
+// passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;

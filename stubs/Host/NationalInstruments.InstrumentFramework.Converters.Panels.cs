@@ -413,7 +413,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         public abstract FrameworkElement CreateHeaderPanelCustomSection();
 
-        /// <summary>The channels' devices, after the given content.</summary>
+        /// <summary>The given content alone: this host adds no device names to the header subtitle.</summary>
         protected string GetHeaderSubtitle(string customContent, IInstrument instrument) => customContent;
 
         protected string BuildDeviceInformationDisplayString(DeviceIdentifier deviceIdentifier, IInstrument instrument) => deviceIdentifier.Name;

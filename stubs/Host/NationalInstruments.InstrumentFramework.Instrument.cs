@@ -1,5 +1,7 @@
 // Stand-in for the instrument host framework's instrument interfaces (namespace NationalInstruments.InstrumentFramework):
-// only the members the RF signal generator plug-in calls, implements or passes on.
+// the instrument, memento, channel, device and error-strategy interfaces, with the device manager, the instrument's
+// constructor parameters, update actions, the batched attribute setter, the composite device capabilities and the
+// configuration lexicon base class. Only the members the RF signal generator plug-in calls, implements or passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
