@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using NationalInstruments.InstrumentFramework.RFSigGen.Resources;
@@ -165,9 +166,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             _arbConfiguration.Configure(driverOperations, channelParameters, changedAttributes);
         }
 
+        /// <summary>
+        /// Only the overload taking an arb configuration can build a copy, because the arb
+        /// configuration is not copied here.
+        /// </summary>
         public IRFSigGenConfiguration Duplicate()
         {
-            throw new System.NotImplementedException();
+            throw new NotImplementedException();
         }
 
         /// <inheritdoc/>

@@ -195,8 +195,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public void Preset()
         {
-            // The cast assumes the instrument is the driver implementation type; the preset goes
-            // through the update pipeline with attribute writes only.
+            // Only the plug-in's Instrument makes this view model, and Preset is its own; the
+            // preset goes through the update pipeline with attribute writes only.
             var updateAction = new UpdateAction(() => ((Instrument)Instrument).Preset(), UpdateBehavior.AttributeWritesOnly);
             Instrument.UpdateHardwareWithAction(updateAction);
         }

@@ -1,4 +1,3 @@
-
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
     /// <summary>
