@@ -2,7 +2,6 @@
 // only the members the RF signal generator plug-in calls, overrides or passes on.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using NationalInstruments.Core;
@@ -174,12 +173,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>A file path kept by the panel.</summary>
     public interface IFilePathAttribute : IStringAttribute, IStringViewModelAttributeFactory
     {
-        /// <summary>The name of the file the path names, or empty.</summary>
-        string FileName { get; }
-
-        /// <summary>Whether the file the path names exists.</summary>
-        bool FileExists { get; }
-
         void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists);
 
         /// <summary>Asks the user for a file and takes its path.</summary>
@@ -346,20 +339,12 @@ namespace NationalInstruments.InstrumentFramework
                                 string trueValueAsString, string falseValueAsString)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            TrueValueAsString = trueValueAsString;
-            FalseValueAsString = falseValueAsString;
         }
 
         protected BooleanAttribute(BooleanAttribute that)
             : base(that)
         {
-            TrueValueAsString = that.TrueValueAsString;
-            FalseValueAsString = that.FalseValueAsString;
         }
-
-        public string TrueValueAsString { get; }
-
-        public string FalseValueAsString { get; }
     }
 
     public class DoubleAttribute : Attribute<double>, IDoubleAttribute
@@ -368,26 +353,14 @@ namespace NationalInstruments.InstrumentFramework
                                double minimum, double maximum, double value, double interval, DoubleValueFormatter valueFormatter)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            Minimum = minimum;
-            Maximum = maximum;
-            Interval = interval;
             ValueFormatter = valueFormatter;
         }
 
         protected DoubleAttribute(DoubleAttribute that)
             : base(that)
         {
-            Minimum = that.Minimum;
-            Maximum = that.Maximum;
-            Interval = that.Interval;
             ValueFormatter = that.ValueFormatter;
         }
-
-        public double Minimum { get; }
-
-        public double Maximum { get; }
-
-        public double Interval { get; private set; }
 
         public DoubleValueFormatter ValueFormatter { get; }
 
@@ -398,17 +371,14 @@ namespace NationalInstruments.InstrumentFramework
             set => ValueFormatter.Units = value;
         }
 
+        /// <summary>Nothing here shows the value, so the formatting is not kept.</summary>
         public void UpdateFormatting(DoubleFormattingMode formattingMode, int digits)
         {
-            ValueFormatter.FormattingMode = formattingMode;
-            ValueFormatter.Digits = digits;
         }
 
-        /// <summary>The step follows the order of magnitude of the value, for example 0.1 for 0.25.</summary>
+        /// <summary>Nothing here steps the value, so there is no interval to update.</summary>
         public void UpdateIntervalBasedOnCurrentValue()
         {
-            var magnitude = Math.Abs(CurrentValue);
-            Interval = magnitude == 0 || double.IsInfinity(magnitude) ? 1.0 : Math.Pow(10, Math.Floor(Math.Log10(magnitude)));
         }
 
         protected IViewModelAttribute CreateDoubleViewModelAttribute(IAttributeUpdateStrategy attributeUpdateStrategy, IGroupViewModelAttribute parent,
@@ -422,28 +392,12 @@ namespace NationalInstruments.InstrumentFramework
                                 long minimum, long maximum, long value, long interval, INumericValueFormatter valueFormatter)
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
-            Minimum = minimum;
-            Maximum = maximum;
-            Interval = interval;
-            ValueFormatter = valueFormatter;
         }
 
         protected IntegerAttribute(IntegerAttribute that)
             : base(that)
         {
-            Minimum = that.Minimum;
-            Maximum = that.Maximum;
-            Interval = that.Interval;
-            ValueFormatter = that.ValueFormatter;
         }
-
-        public long Minimum { get; }
-
-        public long Maximum { get; }
-
-        public long Interval { get; }
-
-        public INumericValueFormatter ValueFormatter { get; }
     }
 
     public class StringAttribute : Attribute<string>, IStringAttribute
@@ -459,7 +413,7 @@ namespace NationalInstruments.InstrumentFramework
         }
     }
 
-    /// <summary>A file path the panel keeps, with the name and presence of its file; it is not written to a driver.</summary>
+    /// <summary>A file path the panel keeps; it is not written to a driver.</summary>
     public class FilePathAttribute : StringAttribute, IFilePathAttribute
     {
         public FilePathAttribute(AttributeAccessBehavior accessBehavior, UpdateBehavior updateBehavior, IHelpSource helpSource, string value)
@@ -470,27 +424,13 @@ namespace NationalInstruments.InstrumentFramework
         private FilePathAttribute(FilePathAttribute that)
             : base(that)
         {
-            FileName = that.FileName;
-            FileExists = that.FileExists;
         }
 
         public IFilePathAttribute Duplicate() => new FilePathAttribute(this);
 
-        public string FileName { get; private set; } = string.Empty;
-
-        public bool FileExists { get; private set; }
-
+        /// <summary>Nothing here reads the file's name or presence, so there is nothing to update.</summary>
         public void UpdateFilePathInformationAttribute(bool updateFileName, bool updateFileExists)
         {
-            if (updateFileName)
-            {
-                FileName = string.IsNullOrEmpty(CurrentValue) ? string.Empty : Path.GetFileName(CurrentValue);
-            }
-
-            if (updateFileExists)
-            {
-                FileExists = File.Exists(CurrentValue);
-            }
         }
 
         /// <summary>The path comes from the file dialog; a cancelled dialog leaves the path as it is.</summary>
@@ -515,19 +455,15 @@ namespace NationalInstruments.InstrumentFramework
             : base(accessBehavior, updateBehavior, helpSource, value)
         {
             SupportedEnumValueInformationPairs = supportedEnumValuePairs;
-            AcceptsUserInput = acceptsUserInput;
         }
 
         protected EnumAttribute(EnumAttribute<TEnumType> that)
             : base(that)
         {
             SupportedEnumValueInformationPairs = new Dictionary<TEnumType, IEnumValueInformation>(that.SupportedEnumValueInformationPairs);
-            AcceptsUserInput = that.AcceptsUserInput;
         }
 
         public IDictionary<TEnumType, IEnumValueInformation> SupportedEnumValueInformationPairs { get; private set; }
-
-        public bool AcceptsUserInput { get; }
 
         public IEnumAttribute<TEnumType> Duplicate() => new EnumAttribute<TEnumType>(this);
 

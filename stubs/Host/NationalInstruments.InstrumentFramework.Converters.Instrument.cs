@@ -1,14 +1,11 @@
 // Stand-in for the instrument host framework's instrument runtime (namespace NationalInstruments.InstrumentFramework.Converters):
-// the instrument, its memento, hardware channels and operations, with only the members the RF signal generator
-// plug-in calls, overrides or passes on. The instrument creates its memento and operations through the plug-in's
-// overrides, adds its channels in a step of its own, and runs each update action followed by the update its
-// behavior asks for.
+// monitor modes and instrument states with the attributes only the framework keeps, devices and device discovery,
+// the driver factory interfaces, update information and notifications, and the operations: their interfaces and the
+// InstrumentOperations base class, which writes what changed in the session the instrument prefers and starts and
+// stops generation. Only the members the RF signal generator plug-in calls, overrides or passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
-using NationalInstruments.Composition;
-using NationalInstruments.Core;
 using NationalInstruments.InstrumentFramework.Debug;
 
 namespace NationalInstruments.InstrumentFramework.Converters
@@ -27,8 +24,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     public enum ConnectionStatus
     {
-        Connected,
-        Disconnected
+        Connected
     }
 
     public enum DevicePresence
@@ -128,7 +124,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>Device discovery events a channel or memento is told of.</summary>
     public interface IDeviceDiscoveryObserver
     {
-        IDeviceDiscoveryNotificationFilter NotificationFilter { get; }
     }
 
     /// <summary>Which device discovery events are handled, and how. This host discovers no devices.</summary>
@@ -289,8 +284,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         void QueryConfiguration(TMemento instrumentMemento);
 
-        void UpdateImmediateAttributes(TMemento instrumentMemento, IEnumerable<IAttribute> changedImmediateDriverAttributes);
-
         void UpdateInstrumentConfiguration(TMemento instrumentMemento, IUpdateInformation updateInformation);
 
         void ChangeMonitorMode(TMemento instrumentMemento, IUpdateInformation updateInformation);
@@ -305,7 +298,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>Operations the host runs at a regular interval while the instrument runs.</summary>
     public interface IPollingInstrumentOperations<TMemento, TDriverOperations> : IInstrumentOperations<TMemento, TDriverOperations>
     {
-        double GetPollInterval(TMemento instrumentMemento);
     }
 
     /// <summary>Operations that execute while the instrument runs and can be cancelled.</summary>

@@ -1,11 +1,13 @@
-// Stand-in for the instrument host framework's instrument, memento and hardware channels
-// (namespace NationalInstruments.InstrumentFramework.Converters): only the members the RF signal generator
-// plug-in calls, overrides or passes on.
+// Stand-in for the instrument host framework's memento and hardware channels
+// (namespace NationalInstruments.InstrumentFramework.Converters): the services the instrument offers them and the
+// pin map (none is loaded), the channel queue and display settings, saving and restoring a configuration through a
+// lexicon, the memento base class, the hardware channel base class with its constructor parameters and driver
+// source, and the RF port configuration. Only the members the RF signal generator plug-in calls, overrides or
+// passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using NationalInstruments.Composition;
 using NationalInstruments.InstrumentFramework.Debug;
 
 namespace NationalInstruments.InstrumentFramework.Converters
@@ -51,7 +53,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
     public interface IStandardPinSiteAwareHardwareChannelAttributes
     {
-        PinSiteConfiguration PinSiteConfiguration { get; }
     }
 
     /// <summary>Queues channel additions and removals of a memento.</summary>
@@ -68,10 +69,9 @@ namespace NationalInstruments.InstrumentFramework.Converters
     {
     }
 
-    /// <summary>Saves and restores a memento's configuration.</summary>
+    /// <summary>A memento whose configuration the host saves and restores.</summary>
     public interface IMemento
     {
-        void ExchangeConfiguration(IConfigurationLexicon lexicon, JContainer container, bool export);
     }
 
     /// <summary>A part of a configuration that is saved and restored through a lexicon.</summary>
@@ -141,8 +141,6 @@ namespace NationalInstruments.InstrumentFramework.Converters
         public abstract string ChannelType { get; }
 
         public abstract int PreferredNumberOfChannels { get; }
-
-        public IDeviceDiscoveryNotificationFilter NotificationFilter => FilterForDeviceEvents;
 
         protected IChannelQueueManager ChannelQueueManager { get; }
 
@@ -472,17 +470,14 @@ namespace NationalInstruments.InstrumentFramework.Converters
     /// <summary>The port is chosen among those the driver lists for the source.</summary>
     public sealed class PortConfiguration : IPortConfiguration
     {
-        private readonly IPinMapService _pinMapService;
-
         public PortConfiguration(IPinMapService pinMapService)
-            : this(pinMapService, new EnumAttribute<string>(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.Immediate, new HelpSource("RF.Port"),
-                                                            new Dictionary<string, IEnumValueInformation>(), string.Empty, false))
+            : this(new EnumAttribute<string>(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.Immediate, new HelpSource("RF.Port"),
+                                             new Dictionary<string, IEnumValueInformation>(), string.Empty, false))
         {
         }
 
-        private PortConfiguration(IPinMapService pinMapService, IEnumAttribute<string> port)
+        private PortConfiguration(IEnumAttribute<string> port)
         {
-            _pinMapService = pinMapService;
             Port = port;
         }
 
@@ -490,7 +485,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
 
         public bool IsPortConfigurable => Port.SupportedEnumValueInformationPairs.Count > 1;
 
-        public IPortConfiguration Duplicate() => new PortConfiguration(_pinMapService, Port.Duplicate());
+        public IPortConfiguration Duplicate() => new PortConfiguration(Port.Duplicate());
 
         public IEnumerable<IAttribute> CollectSynchronizedAttributes() => new IAttribute[] { Port };
 

@@ -1,5 +1,7 @@
 // Stand-in for the instrument host framework's instrument interfaces (namespace NationalInstruments.InstrumentFramework):
-// only the members the RF signal generator plug-in calls, implements or passes on.
+// the instrument, memento, channel, device and error-strategy interfaces, with the device manager, the instrument's
+// constructor parameters, update actions, the batched attribute setter, the composite device capabilities and the
+// configuration lexicon base class. Only the members the RF signal generator plug-in calls, implements or passes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,8 +56,6 @@ namespace NationalInstruments.InstrumentFramework
         IEnumAttribute<ConnectionStatus> ConnectionStatus { get; }
 
         ValueAttribute<ServerInformation> Server { get; }
-
-        IBooleanAttribute IsInteractionEnabled { get; }
     }
 
     /// <summary>The channels of an instrument.</summary>
@@ -265,11 +265,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>An attribute as a TestStand export shows it.</summary>
     public interface IAttributeDisplayInformation
     {
-        string Name { get; }
-
-        string Label { get; }
-
-        string Value { get; }
     }
 
     /// <summary>The values of a memento and its channels, by key, in a JSON object.</summary>

@@ -54,7 +54,6 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Told when a view model is finished with.</summary>
     public interface IFinalizeViewModelObserver
     {
-        void FinalizeViewModel();
     }
 
     /// <summary>An instrument's visualization.</summary>
@@ -77,47 +76,28 @@ namespace NationalInstruments.InstrumentFramework
     /// <summary>Makes the view-model attributes of a panel when the panel is shown.</summary>
     public delegate IEnumerable<IViewModelAttribute> ViewModelAttributeListCreatorDelegate();
 
-    /// <summary>An item of a tier-two list: a title and the attributes it shows.</summary>
+    /// <summary>An item of a tier-two list.</summary>
     public interface IInstrumentPanelsTierTwoListItem
     {
-        string Title { get; }
-
-        string Identifier { get; }
-
-        IEnumerable<IViewModelAttribute> CreateViewModelAttributes();
     }
 
     public static class InstrumentPanelsTierTwoListItemFactory
     {
         public static IInstrumentPanelsTierTwoListItem CreateInstrumentPanelsTierTwoListItem(string title, string identifier,
                                                                                            ViewModelAttributeListCreatorDelegate viewModelAttributeListCreator)
-            => new TierTwoListItem(title, identifier, viewModelAttributeListCreator);
+            => new TierTwoListItem();
 
         private sealed class TierTwoListItem : IInstrumentPanelsTierTwoListItem
         {
-            private readonly ViewModelAttributeListCreatorDelegate _creator;
-
-            public TierTwoListItem(string title, string identifier, ViewModelAttributeListCreatorDelegate creator)
-            {
-                Title = title;
-                Identifier = identifier;
-                _creator = creator;
-            }
-
-            public string Title { get; }
-
-            public string Identifier { get; }
-
-            public IEnumerable<IViewModelAttribute> CreateViewModelAttributes() => _creator();
         }
     }
 
     public static class SettingsPanelGroupTierTwoInformationFactory
     {
         public static ISettingsPanelGroupTierTwoInformation CreateSettingsPanelTierTwoInformation(string tierTwoWindowIdentifier, string tierTwoItemIdentifier, IHelpSource helpSource)
-            => new TierTwoInformation(tierTwoWindowIdentifier, tierTwoItemIdentifier, helpSource);
+            => new TierTwoInformation();
 
-        private sealed record TierTwoInformation(string TierTwoWindowIdentifier, string TierTwoItemIdentifier, IHelpSource HelpSource) : ISettingsPanelGroupTierTwoInformation;
+        private sealed record TierTwoInformation : ISettingsPanelGroupTierTwoInformation;
     }
 
     /// <summary>Collects view-model attributes; groups and rows are scopes that close when disposed.</summary>
@@ -126,8 +106,6 @@ namespace NationalInstruments.InstrumentFramework
         IAttributeUpdateStrategy AttributeUpdater { get; }
 
         IGroupViewModelAttribute Parent { get; }
-
-        IEnumerable<IViewModelAttribute> ViewModelAttributes { get; }
 
         void AddItem(IViewModelAttribute viewModelAttribute);
 
@@ -141,13 +119,9 @@ namespace NationalInstruments.InstrumentFramework
 
     public interface ISettingsPanelViewModelAttributeBuilder : IViewModelAttributeBuilder
     {
-        IDisposable AddBlock();
-
         IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation);
 
         IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation, CustomVisualFactory headerFactory);
-
-        IDisposable AddSection(string title, IInstrumentPanelsTierTwoListItem tierTwoListItem, CustomVisualFactory headerFactory);
 
         IDisposable AddRow();
 
@@ -163,7 +137,7 @@ namespace NationalInstruments.InstrumentFramework
 
     /// <summary>
     /// Collects the view-model attributes of a panel in order; a section, group, row or heading is an
-    /// item of its own, titled, that holds the items added inside it.
+    /// item of its own, titled. The items added inside one are not kept, as nothing reads them.
     /// </summary>
     public class ViewModelAttributeBuilder : ISettingsPanelViewModelAttributeBuilder, ITierTwoViewModelAttributeBuilder
     {
@@ -187,10 +161,6 @@ namespace NationalInstruments.InstrumentFramework
             {
                 _viewModelAttributes.Add(viewModelAttribute);
             }
-            else
-            {
-                _groups.Peek().Items.Add(viewModelAttribute);
-            }
         }
 
         public void AddAutoBooleanCompositeItem(IViewModelAttribute primaryViewModelAttribute, IBooleanAttribute autoAttribute)
@@ -202,17 +172,15 @@ namespace NationalInstruments.InstrumentFramework
             }
         }
 
-        public void AddCustomItem(CustomVisualFactory customVisualFactory) => AddItem(new CustomVisualItem(customVisualFactory, GridLength.Auto));
+        public void AddCustomItem(CustomVisualFactory customVisualFactory) => AddItem(new CustomVisualItem());
 
-        public void AddCustomItem(CustomVisualFactory customVisualFactory, GridLength height) => AddItem(new CustomVisualItem(customVisualFactory, height));
+        public void AddCustomItem(CustomVisualFactory customVisualFactory, GridLength height) => AddItem(new CustomVisualItem());
 
         public IDisposable AddBlock() => Open(string.Empty);
 
         public IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation) => Open(title);
 
         public IDisposable AddSection(string title, ISettingsPanelGroupTierTwoInformation tierTwoInformation, CustomVisualFactory headerFactory) => Open(title);
-
-        public IDisposable AddSection(string title, IInstrumentPanelsTierTwoListItem tierTwoListItem, CustomVisualFactory headerFactory) => Open(title);
 
         public IDisposable AddRow() => Open(string.Empty);
 
@@ -230,15 +198,13 @@ namespace NationalInstruments.InstrumentFramework
             return new Scope(() => _groups.Pop());
         }
 
-        /// <summary>A titled item that holds other items.</summary>
+        /// <summary>A titled item: a section, group, row or heading.</summary>
         public sealed class PanelGroup : IGroupViewModelAttribute
         {
             public PanelGroup(string label)
             {
                 Label = label;
             }
-
-            public List<IViewModelAttribute> Items { get; } = new();
 
             public IAttribute Attribute => null;
 
@@ -252,16 +218,6 @@ namespace NationalInstruments.InstrumentFramework
         /// <summary>A visual the panel makes when it shows the item.</summary>
         public sealed class CustomVisualItem : IViewModelAttribute
         {
-            public CustomVisualItem(CustomVisualFactory factory, GridLength height)
-            {
-                Factory = factory;
-                Height = height;
-            }
-
-            public CustomVisualFactory Factory { get; }
-
-            public GridLength Height { get; }
-
             public IAttribute Attribute => null;
 
             public string Label => string.Empty;
