@@ -61,16 +61,7 @@ namespace NationalInstruments.Core
     {
         public ExposeFeatureToggleAttribute(string category, string description, string name)
         {
-            Category = category;
-            Description = description;
-            Name = name;
         }
-
-        public string Category { get; }
-
-        public string Description { get; }
-
-        public string Name { get; }
     }
 
     /// <summary>

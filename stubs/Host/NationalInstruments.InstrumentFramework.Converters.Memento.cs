@@ -40,13 +40,7 @@ namespace NationalInstruments.InstrumentFramework.Converters
     {
         public PinSiteConfiguration(IChannel channel, IPinMapService pinMapService, int chosenSite)
         {
-            PinMapService = pinMapService;
-            ChosenSite = chosenSite;
         }
-
-        public IPinMapService PinMapService { get; }
-
-        public int ChosenSite { get; }
 
         public PinSiteConfiguration Duplicate() => (PinSiteConfiguration)MemberwiseClone();
     }

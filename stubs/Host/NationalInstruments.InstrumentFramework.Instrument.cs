@@ -80,12 +80,10 @@ namespace NationalInstruments.InstrumentFramework
         void ExchangeConfiguration(IConfigurationLexicon lexicon, JContainer container, bool export);
     }
 
-    /// <summary>Told when channels are added to or removed from an instrument.</summary>
+    /// <summary>Told of an instrument's channels: those it adds, and those it has when the observer registers.</summary>
     public interface IChannelCollectionObserver
     {
         void OnAddChannels(IChannelCollection channelCollection, IEnumerable<IChannel> channels);
-
-        void OnRemoveChannels(IChannelCollection channelCollection, IEnumerable<IChannel> channels);
 
         void UpdateChannels(IChannelCollection channelCollection, IEnumerable<IChannel> channels);
     }

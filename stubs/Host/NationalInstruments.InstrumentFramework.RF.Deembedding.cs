@@ -27,15 +27,9 @@ namespace NationalInstruments.InstrumentFramework.RF.Deembedding
         public DeembeddingParameters(string filePath, string tableName, string port)
         {
             FilePath = filePath;
-            TableName = tableName;
-            Port = port;
         }
 
         public string FilePath { get; }
-
-        public string TableName { get; }
-
-        public string Port { get; }
     }
 
     /// <summary>The de-embedding settings of a channel.</summary>

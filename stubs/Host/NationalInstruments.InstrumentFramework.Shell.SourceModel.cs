@@ -10,15 +10,12 @@ namespace NationalInstruments.InstrumentFramework.Shell.SourceModel
     {
     }
 
-    /// <summary>Base of a soft front panel: keeps the name it is given.</summary>
+    /// <summary>Base of a soft front panel.</summary>
     public abstract class BaseSoftFrontPanel : ISoftFrontPanel
     {
         protected BaseSoftFrontPanel(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 
     /// <summary>The service that initializes a document's envoy.</summary>
