@@ -147,9 +147,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private void UpdateAttributeAccessModifiers()
         {
-            // While auto is checked the UserAuthored modifier is added to the primary, and while
-            // it is unchecked the modifier is removed.
-            if (AutoBooleanAttribute.CurrentValue)
+            // While auto is unchecked the UserAuthored modifier is added to the primary, and while
+            // it is checked the modifier is removed.
+            if (IsUserAuthored())
             {
                 PrimaryAttribute.AddAccessModifier(AttributeAccessModifier.UserAuthored);
             }

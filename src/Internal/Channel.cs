@@ -84,6 +84,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             : base(clone, channelCollection)
         {
             Source = clone.Source.Duplicate();
+            DisplayColor = clone.DisplayColor.Duplicate();
             GenerationStatus = clone.GenerationStatus.Duplicate();
             PinSiteConfiguration = clone.PinSiteConfiguration.Duplicate();
             // GenerationMode is taken from the collection, not duplicated. All channels of that
@@ -108,6 +109,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // The field is still null here, so the list holds this copy's attributes, not the
             // clone source's.
             _allChannelAttributes = GetRFSigGenChannelAttributes();
+
+            _notificationFilter = clone._notificationFilter;
         }
 
         public override InstrumentFramework.IEnumAttribute<string> Source { get; protected set; }

@@ -100,11 +100,15 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                     return _enumViewModelAttribute.CurrentValueAsString == Name;
                 }
 
-                // Any assignment, including false, selects this value; unchecking never clears the
-                // attribute.
+                // Only checking selects this value; unchecking, as when another option is checked,
+                // leaves the attribute to that option.
                 set
                 {
-                    _enumViewModelAttribute.CurrentValueAsString = Name;
+                    if (value)
+                    {
+                        _enumViewModelAttribute.CurrentValueAsString = Name;
+                    }
+
                     NotifyPropertyChanged(nameof(IsChecked));
                 }
             }

@@ -59,10 +59,10 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         // attributes carrying over their availability state.
         LOSourceAttribute = clone.LOSourceAttribute.DuplicateEnum();
         _loInPowerAttributeConfiguration = clone._loInPowerAttributeConfiguration.Duplicate();
-        // The toggle view model is built from _loOutEnabledAttribute, so it is duplicated
-        // separately from its configuration.
-        _loOutEnabledAttribute = clone._loOutEnabledAttribute.Duplicate();
         _loOutEnabledAttributeConfiguration = clone._loOutEnabledAttributeConfiguration.Duplicate();
+        // The toggle view model is built from _loOutEnabledAttribute, so it is the duplicated
+        // configuration's own attribute.
+        _loOutEnabledAttribute = (IBooleanAttribute)_loOutEnabledAttributeConfiguration.PrimaryAttribute;
         _loOutPowerAttributeConfiguration = clone._loOutPowerAttributeConfiguration.Duplicate();
 
         _allAutoAttributeConfigurations = CollectLOAttributeConfigurations();

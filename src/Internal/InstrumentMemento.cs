@@ -156,7 +156,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// <summary>
         /// Gets the preferred number of channels to include when creating a default instrument.
         /// </summary>
-        public override int PreferredNumberOfChannels => 32;
+        public override int PreferredNumberOfChannels => 1;
 
         /// <summary>
         /// Gets an attribute representing whether the instrument is in RUN or STOP mode.

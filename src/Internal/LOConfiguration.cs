@@ -111,9 +111,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             SharedLOSourceAttribute = clone.SharedLOSourceAttribute.Duplicate();
             _upconverterFrequencyOffsetModeAttribute = clone._upconverterFrequencyOffsetModeAttribute.DuplicateEnum();
             _upconverterFrequencyOffsetModeInteractiveAttributeConfiguration = clone._upconverterFrequencyOffsetModeInteractiveAttributeConfiguration.Duplicate();
-            // The interactive attribute field is not set by a factory method here, so it is
-            // duplicated on its own; it is not taken from the duplicated configuration.
-            _upconverterFrequencyOffsetModeInteractiveAttribute = clone._upconverterFrequencyOffsetModeInteractiveAttribute.DuplicateEnum();
+            // The interactive attribute field is not set by a factory method here, so it is taken
+            // from the duplicated configuration.
+            _upconverterFrequencyOffsetModeInteractiveAttribute =
+                (IEnumAttribute<FrequencyOffsetMode>)_upconverterFrequencyOffsetModeInteractiveAttributeConfiguration.PrimaryAttribute;
             _upconverterCenterFrequencyAttributeConfiguration = clone._upconverterCenterFrequencyAttributeConfiguration.Duplicate();
             _upconverterFrequencyOffsetAttributeConfiguration = clone._upconverterFrequencyOffsetAttributeConfiguration.Duplicate();
             _loFrequencyStepSizeAttributeConfiguration = clone._loFrequencyStepSizeAttributeConfiguration.Duplicate();

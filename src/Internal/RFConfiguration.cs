@@ -255,12 +255,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         /// <summary>
         /// Copy constructor used by Duplicate. Each attribute is duplicated, so edits to the copy
-        /// do not affect the source. _rfCapabilities and _pinMapService are not assigned here and
-        /// stay null in the copy.
+        /// do not affect the source. The capabilities and the pin map service are shared.
         /// </summary>
         private RFConfiguration(RFConfiguration clone, IRFAttributesInfo rfAttributesInfo)
         {
             _rfAttributesInfo = rfAttributesInfo;
+            _rfCapabilities = clone._rfCapabilities;
+            _pinMapService = clone._pinMapService;
             Frequency = clone.Frequency.Duplicate();
             PowerLevel = clone.PowerLevel.Duplicate();
             OutputEnabled = clone.OutputEnabled.Duplicate();
@@ -965,7 +966,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             const MetricPrefix rangePrefix = MetricPrefix.Micro;
             var commonModeOffsetFormatter = NumericValueFormatterFactory.CreateSignificantDigitsDoubleValueFormatter
-                (UnitsFactory.CreateMetricUnits(Units.Ampere,
+                (UnitsFactory.CreateMetricUnits(Units.Volts,
                 new List<MetricPrefix>() { rangePrefix, MetricPrefix.Milli, MetricPrefix.None }),
                 5);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,

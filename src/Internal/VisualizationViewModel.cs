@@ -120,8 +120,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             {
                 IViewModelAttributeActionList attributeNotificationList = CollectAttributeNotificationList(channel);
 
-                // The indexer replaces an existing entry, so updating the same channel twice keeps
-                // only the newest list in the lookup.
+                // Updating the same channel again replaces its list, so the older one is
+                // unregistered first.
+                if (_channelViewModelAttributeActionListLookup.TryGetValue(channel, out var previousNotificationList))
+                {
+                    _instrumentViewModel.RemoveAttributeActionList(previousNotificationList);
+                }
+
                 _channelViewModelAttributeActionListLookup[channel] = attributeNotificationList;
 
                 _instrumentViewModel.AddAttributeActionList(attributeNotificationList);

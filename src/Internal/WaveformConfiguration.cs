@@ -1001,9 +1001,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             UpdateMarkerZeroSampleZeroAttribute(eventLocations);
             if (logDebugControlConfiguration)
             {
-                // Starts false because this flag covers only markers 1 to 3; the other two flags
-                // already include marker 0.
-                var haveEventLocations = false;
+                var haveEventLocations = eventLocations.Any();
                 var haveEventLocationsGreaterThanZero = eventLocations.Any(location => location != 0);
                 var haveMultipleEventsPerMarker = eventLocations.Length > 1;
                 // Starts at 1 because marker 0 was already read above and seeded the three flags.

@@ -10,7 +10,6 @@ namespace NationalInstruments.InstrumentFramework
     public enum Units
     {
         None,
-        Ampere,
         AmplitudeDb,
         Bytes,
         Celsius,

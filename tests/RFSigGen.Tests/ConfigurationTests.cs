@@ -248,6 +248,10 @@ namespace RFSigGen.Tests
             automatic.CurrentValue = true;
             lo.Query(_driver, _channel, new BatchedAttributeSetter(null), true, false);
             Assert.False(automatic.CurrentValue);
+
+            // A copy's layout follows the frequency offset mode that the copy writes and reads.
+            var copy = (LOConfiguration)new LOConfiguration(Ids.LOAttributesInfo, _device).Duplicate();
+            Assert.Contains(copy.GetAttributesCausingLayoutChange().First(), copy.CollectSynchronizedAttributes());
         }
 
         private void AddWaveform(WaveformConfiguration waveform, string file)

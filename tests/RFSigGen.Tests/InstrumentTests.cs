@@ -148,6 +148,24 @@ namespace RFSigGen.Tests
         }
 
         [Fact]
+        public void ABitfileOptionCheckedInTheHeaderStaysChosenWhenTheOldOneIsUnchecked()
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(folder, _device.ModelName + " A.lvbitx"), string.Empty);
+            File.WriteAllText(Path.Combine(folder, _device.ModelName + " B.lvbitx"), string.Empty);
+            _device.CustomBitfilesFolderName = folder;
+            var instrument = (Instrument)new InstrumentFactory().CreateInstrument(new InstrumentConstructorParameters(_deviceManager, _driverFactory));
+            Directory.Delete(folder, true);
+            var bitfile = instrument.Memento.BitfileAttribute.CreateEnumViewModelAttribute(instrument);
+            var options = bitfile.SupportedValuesAndInformation.Select(value => new CustomHeaderViewModel.CheckableEnumValue(value, bitfile)).ToList();
+
+            // A radio group checks the new option, then unchecks the old one.
+            options[1].IsChecked = true;
+            options[0].IsChecked = false;
+            Assert.Equal(options[1].Name, instrument.Memento.BitfileAttribute.CurrentValue);
+        }
+
+        [Fact]
         public void CompositeCapabilitiesAnswerFromTheActiveDevice()
         {
             var other = new SimulatedRfsgDevice("PXI1Slot5", "Other RFSG") { MonitorModeSupported = false };
