@@ -325,7 +325,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // Carrier frequency, bandwidth, digital gain and delays use
             // MonitorModeOrInactiveInControllerModeReadOnly. The IQ and buffer attributes use
             // MonitorModeReadOnly, so their edit access follows a different rule.
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.ArbCarrierFrequency"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.ArbCarrierFrequencyAttributeInfo.AttributeId, Strings.ArbCarrierFrequency, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.ArbCarrierFrequency), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.ArbCarrierFrequencyAttributeInfo.AttributeId, Strings.ArbCarrierFrequency, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.ArbCarrierFrequencyAttributeInfo, attribute);
         }
 
@@ -334,20 +334,20 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var numericValueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes), MetricValueFormat.Metric);
             // Sample clock rate is always read-only. It is only read back from the driver and
             // displayed.
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.AlwaysReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.ArbSampleClockRate"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.ArbSampleClockRateAttributeInfo.AttributeId, Strings.ArbSampleClockRate, numericValueFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.AlwaysReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.ArbSampleClockRate), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.ArbSampleClockRateAttributeInfo.AttributeId, Strings.ArbSampleClockRate, numericValueFormatter);
         }
 
         private IAutoAttributeConfiguration CreateDeviceInstantaneousBandwidthAttributeConfiguration()
         {
             var numericValueFormatter = NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Hertz, UnitPrefixes.SupportedPrefixesForHertzAttributes), MetricValueFormat.Metric);
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.DeviceInstantaneousBandwidth"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.DeviceInstantaneousBandwidthAttributeInfo.AttributeId, Strings.DeviceInstantaneousBandwidth, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.DeviceInstantaneousBandwidth), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.DeviceInstantaneousBandwidthAttributeInfo.AttributeId, Strings.DeviceInstantaneousBandwidth, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.DeviceInstantaneousBandwidthAttributeInfo, attribute);
         }
 
         private IAutoAttributeConfiguration CreateDigitalGainAttributeConfiguration()
         {
             var numericValueFormatter = NumericValueFormatterFactory.CreateDigitsOfPrecisionDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Decibel), 2);
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.DigitalGain"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.DigitalGainAttributeInfo.AttributeId, Strings.DigitalGain, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.DigitalGain), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.DigitalGainAttributeInfo.AttributeId, Strings.DigitalGain, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.DigitalGainAttributeInfo, attribute);
         }
 
@@ -355,30 +355,30 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             // Default host DMA buffer size is 8000000 bytes. The range is the full long span, so
             // no size limit is applied here.
-            return AttributeFactory.CreateLongAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.HostDmaBufferSize"), UnitsFactory.CreateIntegerUnits(Units.Bytes), long.MinValue, long.MaxValue, 8000000, _arbAttributesInfo.HostDmaBufferSizeAttributeInfo.AttributeId, Strings.HostDmaBufferSize);
+            return AttributeFactory.CreateLongAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.HostDmaBufferSize), UnitsFactory.CreateIntegerUnits(Units.Bytes), long.MinValue, long.MaxValue, 8000000, _arbAttributesInfo.HostDmaBufferSizeAttributeInfo.AttributeId, Strings.HostDmaBufferSize);
         }
 
         private IBooleanAttribute CreateIQSwapAttribute()
         {
-            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.IQSwap"), false, _arbAttributesInfo.IQSwapAttributeInfo.AttributeId, Strings.IQSwap, Strings.IQSwapEnabled, Strings.IQSwapDisabled);
+            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.IQSwap), false, _arbAttributesInfo.IQSwapAttributeInfo.AttributeId, Strings.IQSwap, Strings.IQSwapEnabled, Strings.IQSwapDisabled);
         }
 
         private IEnumAttribute<OverflowErrorReporting> CreateOverflowErrorReportingAttribute()
         {
-            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.OverflowErrorReporting"), _overflowErrorReportingEnumValuePairs, _arbAttributesInfo.OverflowErrorReportingAttributeInfo, OverflowErrorReporting.Warning, Strings.OverflowErrorReporting, false);
+            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.OverflowErrorReporting), _overflowErrorReportingEnumValuePairs, _arbAttributesInfo.OverflowErrorReportingAttributeInfo, OverflowErrorReporting.Warning, Strings.OverflowErrorReporting, false);
         }
 
         private IAutoAttributeConfiguration CreateEventsDelayAttributeConfiguration()
         {
             var numericValueFormatter = CreateTimeValueFormatter();
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.EventsDelay"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.EventsDelayAttributeInfo.AttributeId, Strings.EventsDelay, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.EventsDelay), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.EventsDelayAttributeInfo.AttributeId, Strings.EventsDelay, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.EventsDelayAttributeInfo, attribute);
         }
 
         private IAutoAttributeConfiguration CreateAbsoluteDelayAttributeConfiguration()
         {
             var numericValueFormatter = CreateTimeValueFormatter();
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.AbsoluteDelay"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.AbsoluteDelayAttributeInfo.AttributeId, Strings.AbsoluteDelay, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.AbsoluteDelay), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.AbsoluteDelayAttributeInfo.AttributeId, Strings.AbsoluteDelay, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.AbsoluteDelayAttributeInfo, attribute);
         }
 
@@ -387,18 +387,18 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var numericValueFormatter = CreateTimeValueFormatter();
             // Relative delay has a minimum of 0, while the other delays accept any double.
             // Negative relative delays are therefore rejected by the attribute's range.
-            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.RelativeDelay"), 0, double.MaxValue, 0, _arbAttributesInfo.RelativeDelayAttributeInfo.AttributeId, Strings.RelativeDelay, numericValueFormatter);
+            var attribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.RelativeDelay), 0, double.MaxValue, 0, _arbAttributesInfo.RelativeDelayAttributeInfo.AttributeId, Strings.RelativeDelay, numericValueFormatter);
             return new AutoAttributeConfiguration(_arbAttributesInfo.RelativeDelayAttributeInfo, attribute);
         }
 
         private IBooleanAttribute CreateIQImpairmentEnabledAttribute()
         {
-            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.IQImpairmentEnabled"), true, _arbAttributesInfo.IQImpairmentEnabledAttributeInfo.AttributeId, Strings.IQImpairmentEnabled);
+            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.IQImpairmentEnabled), true, _arbAttributesInfo.IQImpairmentEnabledAttributeInfo.AttributeId, Strings.IQImpairmentEnabled);
         }
 
         private IEnumAttribute<Units> CreateOffsetUnitsAttribute()
         {
-            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.OffsetUnits"), _offsetUnitsEnumValuePairs, _arbAttributesInfo.OffsetUnitsAttributeInfo, Units.Percent, Strings.OffsetUnits, false);
+            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.OffsetUnits), _offsetUnitsEnumValuePairs, _arbAttributesInfo.OffsetUnitsAttributeInfo, Units.Percent, Strings.OffsetUnits, false);
         }
 
         private IDoubleAttribute CreateIOffsetAttribute()
@@ -407,25 +407,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // UpdateIOffsetAndQOffsetAttributesUnits replaces the units when the queried unit
             // changes.
             var numericValueFormatter = NumericValueFormatterFactory.CreateSignificantDigitsDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Percent), 3, true);
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.IOffset"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.IOffsetAttributeInfo.AttributeId, Strings.IOffset, numericValueFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.IOffset), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.IOffsetAttributeInfo.AttributeId, Strings.IOffset, numericValueFormatter);
         }
 
         private IDoubleAttribute CreateQOffsetAttribute()
         {
             var numericValueFormatter = NumericValueFormatterFactory.CreateSignificantDigitsDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Percent), 3, true);
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.QOffset"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.QOffsetAttributeInfo.AttributeId, Strings.QOffset, numericValueFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.QOffset), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.QOffsetAttributeInfo.AttributeId, Strings.QOffset, numericValueFormatter);
         }
 
         private IDoubleAttribute CreateGainImbalanceAttribute()
         {
             var numericValueFormatter = NumericValueFormatterFactory.CreateDigitsOfPrecisionDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Decibel), 2);
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.GainImbalance"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.GainImbalanceAttributeInfo.AttributeId, Strings.GainImbalance, numericValueFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.GainImbalance), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.GainImbalanceAttributeInfo.AttributeId, Strings.GainImbalance, numericValueFormatter);
         }
 
         private IDoubleAttribute CreateIQSkewAttribute()
         {
             var numericValueFormatter = NumericValueFormatterFactory.CreateSignificantDigitsDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Degrees), 3, true);
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource("Rfsg.Arb.IQSkew"), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.IQSkewAttributeInfo.AttributeId, Strings.IQSkew, numericValueFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.OnSet, new HelpSource(HelpIdentifier.IQSkew), double.MinValue, double.MaxValue, 0, _arbAttributesInfo.IQSkewAttributeInfo.AttributeId, Strings.IQSkew, numericValueFormatter);
         }
 
         /// <summary>

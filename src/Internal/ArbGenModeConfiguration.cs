@@ -92,7 +92,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                     .CreateSettingsPanelTierTwoInformation(
                         "RF Signal Generator Settings",
                         TierTwoItemIdentifier,
-                        new HelpSource("Rfsg.ArbSettings"));
+                        new HelpSource(HelpIdentifier.ArbSettings));
 
             // The section is disposed when the block ends, so the arb configuration's items fall
             // under the arb waveform header.
@@ -244,7 +244,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateBooleanAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.DeviceSideAlteration,
-                new HelpSource("Rfsg.Arb.IsWaveformRepeatCountFinite"),
+                new HelpSource(HelpIdentifier.IsWaveformRepeatCountFinite),
                 value: false,
                 attributeId: _arbGenModeAttributesInfo.IsWaveformRepeatCountFiniteAttributeInfo.AttributeId,
                 label: Strings.ArbWaveformRepeatMode,
@@ -260,7 +260,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.ExternallyModified,
-                new HelpSource("Rfsg.Arb.WaveformRepeatCount"),
+                new HelpSource(HelpIdentifier.WaveformRepeatCount),
                 UnitsFactory.CreateIntegerUnits(NationalInstruments.InstrumentFramework.Units.None),
                 minimum: 1,
                 maximum: int.MaxValue,

@@ -166,7 +166,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return new BooleanAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly, 
                 UpdateBehavior.ExternallyModified,
-                new HelpSource("Rfsg.AutoAttributeReset"), 
+                new HelpSource(HelpIdentifier.AutoAttributeReset), 
                 value: true,
                 attributeDriverOperations: new AutoBooleanAttributeDriverOperations(primaryAttributesInfo.AttributeId),
                 label: string.Empty,

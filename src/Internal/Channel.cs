@@ -413,7 +413,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             => AttributeFactory.CreateEnumAttribute(
                 AttributeAccessBehavior.AlwaysReadOnly,
                 UpdateBehavior.Manual,
-                new HelpSource("Rfsg.Channel.GenerationStatus"),
+                new HelpSource(HelpIdentifier.GenerationStatus),
                 _generationStatusEnumValuePairs,
                 NationalInstruments.InstrumentFramework.RFSigGen.GenerationStatus.Unknown);
 

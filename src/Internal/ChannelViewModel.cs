@@ -155,10 +155,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             {
                 // WaitingForTrigger has no help id and yields an empty string.
                 if (_channel.GenerationStatus.CurrentValue == RFSigGen.GenerationStatus.Generating)
-                    return "Rfsg.Channel.GenerationStatusGenerating";
+                    return HelpIdentifier.GenerationStatusGenerating;
                 if (_channel.GenerationStatus.CurrentValue == RFSigGen.GenerationStatus.NotGenerating)
-                    return "Rfsg.Channel.GenerationStatusNotGenerating";
-                return _channel.GenerationStatus.CurrentValue == RFSigGen.GenerationStatus.Unknown ? "Rfsg.Channel.GenerationStatusUnknown" : string.Empty;
+                    return HelpIdentifier.GenerationStatusNotGenerating;
+                return _channel.GenerationStatus.CurrentValue == RFSigGen.GenerationStatus.Unknown ? HelpIdentifier.GenerationStatusUnknown : string.Empty;
             }
         }
 

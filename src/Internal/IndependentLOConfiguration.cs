@@ -232,7 +232,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
             (
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 updateBehavior: UpdateBehavior.SearchRequired,
-                new HelpSource("Rfsg.LO.PLLFractionalModeEnabled"),
+                new HelpSource(HelpIdentifier.LOPllFractionalModeEnabled),
                 _lOPllFractionModeEnabledEnumValuePairs,
                 _loAttributesInfo.LOPllFractionalModeEnabledAttributeInfo,
                 LOPllFractionalModeEnabled.Enabled,
@@ -255,7 +255,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         var loFrequencyAttribute = AttributeFactory.CreateDoubleAttribute(
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             UpdateBehavior.SearchRequired,
-            new HelpSource("Rfsg.LO.Frequency"),
+            new HelpSource(HelpIdentifier.LOFrequency),
             double.MinValue,
             double.MaxValue,
             value: default,
@@ -274,7 +274,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         (
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             updateBehavior: UpdateBehavior.SearchRequired,
-            helpSource: new HelpSource("Rfsg.LO.Source"),
+            helpSource: new HelpSource(HelpIdentifier.LOSource),
             Constants.LOSourceEnumValuePairs,
             _loAttributesInfo.LOSourceAttributeInfo,
             loSourceOnboard,
@@ -292,7 +292,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         var loInPowerAttribute = AttributeFactory.CreateDoubleAttribute(
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             UpdateBehavior.SearchRequired,
-            new HelpSource("Rfsg.LO.InPower"),
+            new HelpSource(HelpIdentifier.LOInPower),
             double.MinValue,
             double.MaxValue,
             value: default,
@@ -309,7 +309,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         (
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             updateBehavior: UpdateBehavior.SearchRequired,
-            new HelpSource("Rfsg.LO.LoopBandwidth"),
+            new HelpSource(HelpIdentifier.LoopBandwidth),
             _loopBandwidthEnumValuePairs,
             _loAttributesInfo.LoopBandwidthAttributeInfo,
             LoopBandwidth.Narrow,
@@ -324,7 +324,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         (
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             UpdateBehavior.SearchRequired,
-            new HelpSource("Rfsg.LO.OutEnabled"),
+            new HelpSource(HelpIdentifier.LOOutEnabled),
             value: default,
             _loAttributesInfo.LOOutEnabledAttributeInfo.AttributeId,
             Strings.LOOutEnabled,
@@ -348,7 +348,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
         var loOutPowerAttribute = AttributeFactory.CreateDoubleAttribute(
             AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
             UpdateBehavior.SearchRequired,
-            new HelpSource("Rfsg.LO.OutPower"),
+            new HelpSource(HelpIdentifier.LOOutPower),
             double.MinValue,
             double.MaxValue,
             value: default,

@@ -262,7 +262,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateBooleanAttribute(
                 AttributeAccessBehavior.AlwaysReadOnly,
                 UpdateBehavior.CommitRequired,
-                new HelpSource("Rfsg.IsInstrumentConfigurationComplete"),
+                new HelpSource(HelpIdentifier.IsInstrumentConfigurationComplete),
                 true);
         }
 
@@ -273,7 +273,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.RestartRequired,
-                new HelpSource("Rfsg.Channel.GenerationMode"),
+                new HelpSource(HelpIdentifier.GenerationMode),
                 _generationModeEnumValuePairs,
                 generationModeAttributeInfo,
                 RFSigGen.GenerationMode.CW,

@@ -740,7 +740,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             AttributeFactory.CreateEnumAttribute<LOSourceSpecification>(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.SourceSpecification"),
+                new HelpSource(HelpIdentifier.LOSourceSpecification),
                 _lOSourceSpecificationEnumValuePairs,
                 LOSourceSpecification.AllLOs);
 
@@ -751,7 +751,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             AttributeFactory.CreateEnumAttribute<string>(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.Source"),
+                new HelpSource(HelpIdentifier.LOSource),
                 Constants.LOSourceEnumValuePairs,
                 "Onboard");
 
@@ -759,7 +759,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.UpconverterFrequencyOffsetMode"),
+                new HelpSource(HelpIdentifier.UpconverterFrequencyOffsetMode),
                 _upconverterFrequencyOffsetModeEnumValuePairs,
                 _loAttributesInfo.UpconverterFrequencyOffsetModeAttributeInfo,
                 FrequencyOffsetMode.Automatic,
@@ -774,7 +774,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeFactory.CreateIntegerEnumAttribute(
                     AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                     UpdateBehavior.OnPropertyChanged,
-                    new HelpSource("Rfsg.LO.UpconverterFrequencyOffsetMode"),
+                    new HelpSource(HelpIdentifier.UpconverterFrequencyOffsetMode),
                     _upconverterFrequencyOffsetModeEnumValuePairs,
                     attributeInfo,
                     FrequencyOffsetMode.Automatic,
@@ -799,7 +799,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.UpconverterCenterFrequency"),
+                new HelpSource(HelpIdentifier.UpconverterCenterFrequency),
                 double.MinValue,
                 double.MaxValue,
                 0.0,
@@ -820,7 +820,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.UpconverterFrequencyOffset"),
+                new HelpSource(HelpIdentifier.UpconverterFrequencyOffset),
                 double.MinValue,
                 double.MaxValue,
                 0.0,
@@ -841,7 +841,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.FrequencyStepSize"),
+                new HelpSource(HelpIdentifier.LOFrequencyStepSize),
                 double.MinValue,
                 double.MaxValue,
                 0.0,
@@ -862,7 +862,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IDoubleAttribute attribute = AttributeFactory.CreateDoubleAttribute(
                AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                UpdateBehavior.OnPropertyChanged,
-               new HelpSource("Rfsg.LO.VCOFrequencyStepSize"),
+               new HelpSource(HelpIdentifier.LOVcoFrequencyStepSize),
                double.MinValue,
                double.MaxValue,
                0.0,
@@ -881,7 +881,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IEnumAttribute<RFInLOExportEnabled> attribute = AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.RFInLOExportEnabled"),
+                new HelpSource(HelpIdentifier.RFInLOExportEnabled),
                 _rFInLOExportEnabledEnumValuePairs,
                 attributeInfo,
                 RFInLOExportEnabled.Unspecified,
@@ -898,7 +898,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             IEnumAttribute<LOOutExportConfigureFromRfsa> attribute = AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
-                new HelpSource("Rfsg.LO.OutExportConfigureFromRfsa"),
+                new HelpSource(HelpIdentifier.LOOutExportConfigureFromRfsa),
                 _lOOutExportConfigureFromRfsaEnumValuePairs,
                 attributeInfo,
                 LOOutExportConfigureFromRfsa.Disabled,

@@ -229,7 +229,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Arb.MarkerEventPulseWidth"),
+                new HelpSource(HelpIdentifier.MarkerEventPulseWidth),
                 double.MinValue,
                 double.MaxValue,
                 2e-7,
@@ -243,7 +243,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Arb.MarkerEventPulseWidthUnits"),
+                new HelpSource(HelpIdentifier.MarkerEventPulseWidthUnits),
                 _pulseWidthUnitsEnumValuePairs,
                 _markerAttributesInfo.MarkerEventPulseWidthUnitsAttributeInfo,
                 Units.Seconds,
@@ -256,7 +256,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Arb.MarkerEventToggleInitialState"),
+                new HelpSource(HelpIdentifier.MarkerEventToggleInitialState),
                 _toggleInitialStateEnumValuePairs,
                 _markerAttributesInfo.MarkerEventToggleInitialStateAttributeInfo,
                 MarkerEventToggleInitialState.DigitalLow,
@@ -269,7 +269,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Arb.MarkerEventOutputBehavior"),
+                new HelpSource(HelpIdentifier.MarkerEventOutputBehavior),
                 _outputBehaviorEnumValuePairs,
                 _markerAttributesInfo.MarkerEventOutputBehaviorAttributeInfo,
                 MarkerEventOutputBehavior.Pulse,
@@ -282,7 +282,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Arb.ExportMarkerEventOutputTerminal"),
+                new HelpSource(HelpIdentifier.ExportMarkerEventOutputTerminal),
                 _startTriggerDigitalEdgeSourceEnumValuePairs,
                 _markerAttributesInfo.ExportMarkerEventOutputTerminalAttributeInfo,
                 "Do not export",

@@ -365,7 +365,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var tierTwoListItem = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation(
                                         "RF Signal Generator Settings", TierTwoItemIdentifier,
-                                        new HelpSource("Rfsg.RfSettings"));
+                                        new HelpSource(HelpIdentifier.RfSettings));
             var tierTwoBasedHeader = new CustomVisualFactory(() => channelViewModel.CreateRFHeaderView(this));
             using (builder.AddSection(Strings.RFHeader, tierTwoListItem, tierTwoBasedHeader))
             {
@@ -873,7 +873,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 (UnitsFactory.CreateMetricUnits(Units.Hertz,InstrumentFramework.Constants.UnitPrefixes.SupportedPrefixesForHertzAttributes));
             // Unbounded range with a default of 1e9 Hz, for example a display of 1 GHz.
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.Frequency"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.Frequency),
                     Double.MinValue, Double.MaxValue, 1e9,
                     _rfAttributesInfo.FrequencyAttributeInfo.AttributeId, Strings.Frequency, frequencyValueFormatter);
         }
@@ -885,7 +885,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 (UnitsFactory.CreateMetricUnits(Units.DecibelMilliwatts,new List<MetricPrefix>(){rangePrefix}), 
                 2);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.PowerLevel"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.PowerLevel),
                     Double.MinValue, Double.MaxValue, 0,
                     _rfAttributesInfo.PowerLevelAttributeInfo.AttributeId, Strings.PowerLevel, powerLevelValueFormatter);
         }
@@ -893,7 +893,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IBooleanAttribute CreateOutputEnabledAttribute()
         {
             return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.OutputEnabled"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.OutputEnabled),
                     false,
                     _rfAttributesInfo.OutputEnabledAttributeInfo.AttributeId, Strings.OutputEnabled, Strings.On, Strings.Off);
         }
@@ -901,7 +901,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IEnumAttribute<string> CreateReferenceClockSourceAttribute()
         {
             return AttributeFactory.CreateStringEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.ReferenceClock.Source"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.ReferenceClockSource),
                     _referenceClockSourceEnumValuePairs,
                     _rfAttributesInfo.ReferenceClockSourceAttributeInfo, "Onboard clock",
                     Strings.ReferenceClockSource);
@@ -915,7 +915,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 (UnitsFactory.CreateMetricUnits(Units.Hertz, new List<MetricPrefix>() { rangePrefix }),
                 5);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.ReferenceClock.Rate"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.ReferenceClockRate),
                     0, Double.MaxValue, 0,
                     _rfAttributesInfo.ReferenceClockRateAttributeInfo.AttributeId, Strings.ReferenceClockRateShortName,
                     referenceClockRateFormatter);
@@ -929,7 +929,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 2);
             // Infinite bounds, so any external gain in dB is accepted.
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly, 
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.ExternalGain"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.ExternalGain),
                 Double.NegativeInfinity, Double.PositiveInfinity, 0,
                 _rfAttributesInfo.ExternalGainAttributeInfo.AttributeId,
                 Strings.ExternalGain,  externalGainFormatter);
@@ -939,7 +939,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             return AttributeFactory.CreateStringEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.None,
-                new HelpSource("Rfsg.ReferenceClock.ExportOutputTerminal"),
+                new HelpSource(HelpIdentifier.ReferenceClockExportOutputTerminal),
                 _referenceClockExportOutputTerminalEnumValuePairs, _rfAttributesInfo.ReferenceClockExportOutputTerminalAttributeInfo,
                 "Do not export",
                 Strings.ReferenceClockExportOutputTerminal);
@@ -957,7 +957,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 new List<MetricPrefix>() { rangePrefix, MetricPrefix.None }),
                 5);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.IQOutPortLevel"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.IQOutPortLevel),
                     double.MinValue, double.MaxValue, 0,
                     _rfAttributesInfo.IQOutPortLevelAttributeInfo.AttributeId, Strings.PowerLevel, iqLevelValueFormatter);
         }
@@ -970,7 +970,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 new List<MetricPrefix>() { rangePrefix, MetricPrefix.Milli, MetricPrefix.None }),
                 5);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.IQOutPortCommonModeOffset"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.IQOutPortCommonModeOffset),
                     double.MinValue, double.MaxValue, 0,
                     _rfAttributesInfo.IQOutPortCommonModeOffsetAttributeInfo.AttributeId, 
                     Strings.CommonModeOffset, commonModeOffsetFormatter);
@@ -987,7 +987,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 5,
                 false);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.IQOutPortLoadImpedance"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.IQOutPortLoadImpedance),
                     0, double.MaxValue, 0,
                     _rfAttributesInfo.IQOutPortLoadImpedanceAttributeInfo.AttributeId, Strings.LoadImpedance,
                     iqLoadImpedanceFormatter);
@@ -996,7 +996,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IEnumAttribute<AllowOutOfSpecificationUserSettings> CreateAllowOutOfSpecificationUserSettingsAttribute()
         {
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.AllowOutOfSpecificationUserSettings"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.AllowOutOfSpecificationUserSettings),
                     _allowOutOfSpecificationUserSettingsEnumValuePairs,
                     _rfAttributesInfo.AllowOutOfSpecificationUserSettingsAttributeInfo,
                     AllowOutOfSpecificationUserSettings.Disable, Strings.AllowOutOfSpecificationUserSettings);
@@ -1028,7 +1028,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
             // Always read-only, because the type is only reported by the driver.
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.AlwaysReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PowerLevelType"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PowerLevelType),
                 powerLevelTypeEnumValuePairs, _rfAttributesInfo.PowerLevelTypeAttributeInfo,
                 defaultValue, Strings.PowerLevelType);
         }
@@ -1040,7 +1040,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 (UnitsFactory.CreateMetricUnits(Units.DecibelMilliwatts, new List<MetricPrefix>() { rangePrefix }),
                 2);
             return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.AlwaysReadOnly,
-                    UpdateBehavior.None, new HelpSource("Rfsg.RF.PeakEnvelopePower"),
+                    UpdateBehavior.None, new HelpSource(HelpIdentifier.PeakEnvelopePower),
                     Double.MinValue, Double.MaxValue, 0,
                     _rfAttributesInfo.PeakEnvelopePowerAttributeInfo.AttributeId, Strings.PeakEnvelopePower,
                     peakEnvelopePowerValueFormatter);
@@ -1054,7 +1054,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
             var amplitudeSettlingAttribute = AttributeFactory.CreateDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None,
-                new HelpSource("Rfsg.RF.AmplitudeSettling"),
+                new HelpSource(HelpIdentifier.AmplitudeSettling),
                 0, double.MaxValue,
                 0.5, _rfAttributesInfo.AmplitudeSettlingAttributeInfo.AttributeId,
                 Strings.AmplitudeSettling,
@@ -1067,7 +1067,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var phaseOffsetValueFormatter = NumericValueFormatterFactory.CreateDigitsOfPrecisionDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Degrees), 2);
 
-            var phaseOffsetAttribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.PhaseOffset"), Double.MinValue, Double.MaxValue, 0, _rfAttributesInfo.PhaseOffsetAttributeInfo.AttributeId, Strings.PhaseOffset, phaseOffsetValueFormatter);
+            var phaseOffsetAttribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.PhaseOffset), Double.MinValue, Double.MaxValue, 0, _rfAttributesInfo.PhaseOffsetAttributeInfo.AttributeId, Strings.PhaseOffset, phaseOffsetValueFormatter);
 
             return new AutoAttributeConfiguration(_rfAttributesInfo.PhaseOffsetAttributeInfo, phaseOffsetAttribute);
         }
@@ -1075,7 +1075,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IAutoAttributeConfiguration CreateFrequencySettlingUnitsAttributeConfiguration()
         {
             var units = _frequencySettlingUnitsEnumValuePairs;
-            var frequencySettlingUnitsAttribute = AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.FrequencySettlingUnits"), units, _rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, FrequencySettlingUnits.Ppm, Strings.FrequencySettlingUnits);
+            var frequencySettlingUnitsAttribute = AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.FrequencySettlingUnits), units, _rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, FrequencySettlingUnits.Ppm, Strings.FrequencySettlingUnits);
             return new AutoAttributeConfiguration(_rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, frequencySettlingUnitsAttribute);
         }
 
@@ -1086,7 +1086,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var frequencySettlingFormatter = NumericValueFormatterFactory.CreateSignificantDigitsDoubleValueFormatter(UnitsFactory.CreateMetricUnits(Units.Counts), SignificantPpmDigits, false);
 
             // Range 0 to max with a default of 1 in the initial ppm unit.
-            var frequencySettlingAttribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.FrequencySettling"), 0, Double.MaxValue, 1, _rfAttributesInfo.FrequencySettlingAttributeInfo.AttributeId, Strings.FrequencySettling, frequencySettlingFormatter);
+            var frequencySettlingAttribute = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.FrequencySettling), 0, Double.MaxValue, 1, _rfAttributesInfo.FrequencySettlingAttributeInfo.AttributeId, Strings.FrequencySettling, frequencySettlingFormatter);
 
             return new AutoAttributeConfiguration(_rfAttributesInfo.FrequencySettlingAttributeInfo, frequencySettlingAttribute);
         }
@@ -1094,20 +1094,20 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IDoubleAttribute CreateCorrectionTemperatureAttribute()
         {
             var correctionTemperatureFormatter = MakeTemperatureValueFormatter();
-            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.AlwaysReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.CorrectionTemperature"), Double.MinValue, Double.MaxValue, 0, _rfAttributesInfo.CorrectionTemperatureAttributeInfo.AttributeId, Strings.CorrectionTemperature, correctionTemperatureFormatter);
+            return AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.AlwaysReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.CorrectionTemperature), Double.MinValue, Double.MaxValue, 0, _rfAttributesInfo.CorrectionTemperatureAttributeInfo.AttributeId, Strings.CorrectionTemperature, correctionTemperatureFormatter);
         }
 
         private IEnumAttribute<AutomaticThermalCorrection> CreateAutomaticThermalCorrectionAttribute()
         {
             var automaticThermalCorrectionEnumValuePairs = _automaticThermalCorrectionEnumValuePairs;
-            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.AutomaticThermalCorrection"), automaticThermalCorrectionEnumValuePairs, _rfAttributesInfo.AutomaticThermalCorrectionAttributeInfo, AutomaticThermalCorrection.Enabled, Strings.AutomaticThermalCorrection);
+            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.AutomaticThermalCorrection), automaticThermalCorrectionEnumValuePairs, _rfAttributesInfo.AutomaticThermalCorrectionAttributeInfo, AutomaticThermalCorrection.Enabled, Strings.AutomaticThermalCorrection);
         }
 
         private IAutoAttributeConfiguration CreateThermalCorrectionHeadroomRangeAttributeConfiguration()
         {
             var thermalCorrectionHeadroomRangeFormatter = MakeTemperatureValueFormatter();
             // Default is 5 °C with a lower bound of 0.
-            IDoubleAttribute thermalCorrectionHeadroomRange = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.ThermalCorrectionHeadroomRange"), 0, Double.MaxValue, 5, _rfAttributesInfo.ThermalCorrectionHeadroomRangeAttributeInfo.AttributeId, Strings.ThermalCorrectionHeadroomRange, thermalCorrectionHeadroomRangeFormatter);
+            IDoubleAttribute thermalCorrectionHeadroomRange = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.ThermalCorrectionHeadroomRange), 0, Double.MaxValue, 5, _rfAttributesInfo.ThermalCorrectionHeadroomRangeAttributeInfo.AttributeId, Strings.ThermalCorrectionHeadroomRange, thermalCorrectionHeadroomRangeFormatter);
             return new AutoAttributeConfiguration(_rfAttributesInfo.ThermalCorrectionHeadroomRangeAttributeInfo, thermalCorrectionHeadroomRange);
         }
 
@@ -1115,14 +1115,14 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var thermalCorrectionTemperatureResolutionFormatter = MakeTemperatureValueFormatter();
             // Default is 0.2 °C with a lower bound of 0.
-            IDoubleAttribute thermalCorrectionTemperatureResolution = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource("Rfsg.RF.ThermalCorrectionTemperatureResolution"), 0, Double.MaxValue, 0.2, _rfAttributesInfo.ThermalCorrectionTemperatureResolutionAttributeInfo.AttributeId, Strings.ThermalCorrectionTemperatureResolution, thermalCorrectionTemperatureResolutionFormatter);
+            IDoubleAttribute thermalCorrectionTemperatureResolution = AttributeFactory.CreateDoubleAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.ThermalCorrectionTemperatureResolution), 0, Double.MaxValue, 0.2, _rfAttributesInfo.ThermalCorrectionTemperatureResolutionAttributeInfo.AttributeId, Strings.ThermalCorrectionTemperatureResolution, thermalCorrectionTemperatureResolutionFormatter);
             return new AutoAttributeConfiguration(_rfAttributesInfo.ThermalCorrectionTemperatureResolutionAttributeInfo, thermalCorrectionTemperatureResolution);
         }
                 
         private IBooleanAttribute CreatePulseModulationEnabledAttribute()
         {
             return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PulseModulationEnabled"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationEnabled),
                 false,
                 _rfAttributesInfo.PulseModulationEnabledAttributeInfo.AttributeId, 
                 Strings.PulseModulationEnabledLabel,
@@ -1134,7 +1134,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var pulseModulationActiveLevelTypeEnumValuePairs = _pulseModulationActiveLevelTypeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PulseModulationActiveLevel"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationActiveLevel),
                 pulseModulationActiveLevelTypeEnumValuePairs, _rfAttributesInfo.PulseModulationActiveLevelAttributeInfo,
                 PulseModulationActiveLevel.ActiveHigh, Strings.PulseModulationActiveLevel);
         }
@@ -1143,7 +1143,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var pulseModulationModeEnumValuePairs = _pulseModualtionModeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PulseModulationMode"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationMode),
                 pulseModulationModeEnumValuePairs, _rfAttributesInfo.PulseModulationModeAttributeInfo,
                 PulseModulationMode.Analog, Strings.PulseModulationMode);
         }
@@ -1152,7 +1152,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             var exportedPulseModulationEventActiveLevelEnumValuePairs = _exportedPulseModulationEventActiveLevelTypeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PulseModulationEventActiveLevel"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationEventActiveLevel),
                 exportedPulseModulationEventActiveLevelEnumValuePairs, _rfAttributesInfo.ExportedPulseModulationEventActiveLevelAttributeInfo,
                 ExportedPulseModulationEventActiveLevel.ActiveHigh, Strings.ExportedPulseModulationEventActiveLevel);
         }
@@ -1160,7 +1160,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IEnumAttribute<string> CreatePulseModulationSourceAttribute()
         {
             return AttributeFactory.CreateStringEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.PulseModulationSource"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationSource),
                 _pulseModulationSourceEnumValuePairs,
                 _rfAttributesInfo.PulseModulationSourceAttributeInfo, "PulseIn",
                 Strings.PulseModulationSource);
@@ -1170,7 +1170,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             // This help topic key differs from the other pulse modulation keys.
             return AttributeFactory.CreateStringEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.Arb.ExportMarkerEventOutputTerminal"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.ExportMarkerEventOutputTerminal),
                 _exportedPulseModulationEventOutputTerminal,
                 _rfAttributesInfo.ExportedPulseModulationEventOutputTerminalAttributeInfo,
                 "Do not export", Strings.ExportedPulseModulationEventOutputTerminal);
@@ -1179,7 +1179,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IEnumAttribute<string> CreateSelectedPathAttribute()
         {
             return AttributeFactory.CreateStringEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
-                UpdateBehavior.None, new HelpSource("Rfsg.RF.SelectedPath"),
+                UpdateBehavior.None, new HelpSource(HelpIdentifier.SelectedPath),
                 _selectedPathDummyEnumValuePairs, _rfAttributesInfo.SelectedPathAttributeInfo,
                 DummyDefaultPath, Strings.SelectedPath, true);
         }

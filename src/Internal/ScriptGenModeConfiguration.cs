@@ -57,7 +57,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public void AddTierOneSettingsPanelViewModelAttributes(ISettingsPanelViewModelAttributeBuilder builder, IChannelViewModel channelViewModel)
         {
-            ISettingsPanelGroupTierTwoInformation tierTwoObject = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation("RF Signal Generator Settings", TierTwoItemIdentifier, new HelpSource("Rfsg.ScriptSettings"));
+            ISettingsPanelGroupTierTwoInformation tierTwoObject = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation("RF Signal Generator Settings", TierTwoItemIdentifier, new HelpSource(HelpIdentifier.ScriptSettings));
 
             using (builder.AddSection(Strings.GenerationModeScript, tierTwoObject, new CustomVisualFactory(() => channelViewModel.CreateForceScriptTriggerButtonForTierOne(this))))
             {
@@ -249,7 +249,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateBooleanAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Script.ForceScriptTrigger"),
+                new HelpSource(HelpIdentifier.ForceScriptTrigger),
                 value: false);
         }
 
@@ -258,7 +258,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
-                new HelpSource("Rfsg.Script.ScriptTriggerType"),
+                new HelpSource(HelpIdentifier.ScriptTriggerType),
                 _scriptTriggerTypeEnumValuePairs,
                 value: RFSigGen.ScriptTriggerType.All);
         }

@@ -61,8 +61,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// disabled add command.
         /// </summary>
         public string AddWaveformHelpSourceId => WaveformConfigurationUtility.IsUnnamedWaveformSelected(_selectedWaveformAttribute)
-            ? "Rfsg.Arb.Waveform.SelectedWaveform.AddWaveformWhenUnnamedSelectedWaveform"
-            : "Rfsg.Arb.Waveform.SelectedWaveform.AddWaveform";
+            ? HelpIdentifier.AddWaveformWhenSelectedWaveformIsUnnamed
+            : HelpIdentifier.AddWaveform;
 
         /// <summary>
         /// Selection is allowed only for a read-write attribute with no monitor mode active; a null

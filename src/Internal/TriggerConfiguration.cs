@@ -212,7 +212,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             ISettingsPanelGroupTierTwoInformation tierTwoInformation = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation(
                     "RF Signal Generator Settings",
                     TierTwoItemIdentifier,
-                    new HelpSource("Rfsg.TriggerSettings"));
+                    new HelpSource(HelpIdentifier.TriggerSettings));
 
             using (builder.AddSection(
                 Resources.Strings.TriggerHeader,
@@ -490,7 +490,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.StoppedAcquisitionWriteRequired,
-                new HelpSource("Rfsg.Triggers.Start.Type"),
+                new HelpSource(HelpIdentifier.StartTriggerType),
                 _startTriggerTypeEnumValuePairs,
                 _triggerAttributesInfo.StartTriggerTypeAttributeInfo,
                 RFSigGen.StartTriggerType.None,
@@ -507,7 +507,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.StoppedAcquisitionWriteRequired,
-                new HelpSource("Rfsg.Triggers.Start.DigitalEdge.Source"),
+                new HelpSource(HelpIdentifier.StartTriggerDigitalEdgeSource),
                 triggerSourcePairs,
                 _triggerAttributesInfo.StartTriggerDigitalEdgeSourceAttributeInfo,
                 GetDefaultDigitalEdgeTriggerSource(triggerSourcePairs),
@@ -520,7 +520,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.StoppedAcquisitionWriteRequired,
-                new HelpSource("Rfsg.Triggers.Start.DigitalEdge.Edge"),
+                new HelpSource(HelpIdentifier.StartTriggerDigitalEdge),
                 _triggerEdgeEnumValuePairs,
                 _triggerAttributesInfo.StartTriggerDigitalEdgeEdgeAttributeInfo,
                 TriggerEdge.Rising,
@@ -534,7 +534,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringEnumAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.StoppedAcquisitionWriteRequired,
-                new HelpSource("Rfsg.Triggers.Start.ExportedOutputTerminal"),
+                new HelpSource(HelpIdentifier.StartTriggerExportedOutputTerminal),
                 _startTriggerExportedOutputTerminalEnumValuePairs,
                 _triggerAttributesInfo.StartTriggerExportOutputTerminalAttributeInfo,
                 "Do not export",
@@ -546,7 +546,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             // Unlike the other attributes, force trigger may be written while generation is
             // running.
-            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.StoppedAcquisitionWriteAllowed, new HelpSource("Rfsg.Triggers.ForceTrigger"), false);
+            return AttributeFactory.CreateBooleanAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.StoppedAcquisitionWriteAllowed, new HelpSource(HelpIdentifier.ForceTrigger), false);
         }
 
         #endregion // Attribute creation methods

@@ -468,7 +468,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var attribute = AttributeFactory.CreateFilePathAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Arb.Waveform.SelectedWaveform.LoadWaveformFile"),
+                new HelpSource(HelpIdentifier.WaveformFilePath),
                 string.Empty);
 
             // The file information is refreshed and the attribute marked clean so the initial
@@ -502,7 +502,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateWaveformDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.IQRate"),
+                new HelpSource(HelpIdentifier.WaveformIQRate),
                 double.MinValue,
                 double.MaxValue,
                 double.NaN,
@@ -521,7 +521,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateWaveformDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.Papr"),
+                new HelpSource(HelpIdentifier.WaveformPapr),
                 double.MinValue,
                 double.MaxValue,
                 double.NaN,
@@ -540,7 +540,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateWaveformDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.RuntimeScaling"),
+                new HelpSource(HelpIdentifier.WaveformRuntimeScaling),
                 double.MinValue,
                 double.MaxValue,
                 double.NaN,
@@ -560,7 +560,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateWaveformDoubleAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.SignalBandwidth"),
+                new HelpSource(HelpIdentifier.WaveformSignalBandwidth),
                 double.MinValue,
                 double.MaxValue,
                 double.NaN,
@@ -575,7 +575,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateIntegerEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.Blanking"),
+                new HelpSource(HelpIdentifier.WaveformBlanking),
                 _blankingEnumValuePairs,
                 _waveformAttributesInfo.BlankingAttributeInfo,
                 WaveformBlanking.Disabled,
@@ -587,7 +587,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringAttribute(
                 AttributeAccessBehavior.AlwaysReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.BurstStartLocations"),
+                new HelpSource(HelpIdentifier.WaveformBurstStartLocations),
                 string.Empty);
         }
 
@@ -596,7 +596,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringAttribute(
                 AttributeAccessBehavior.AlwaysReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.BurstStopLocations"),
+                new HelpSource(HelpIdentifier.WaveformBurstStopLocations),
                 string.Empty);
         }
 
@@ -607,7 +607,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Arb.Waveform.SelectedWaveform"),
+                new HelpSource(HelpIdentifier.SelectedWaveform),
                 valuePairs,
                 "No waveform selected");
         }
@@ -617,7 +617,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.MarkerZeroSampleZero"),
+                new HelpSource(HelpIdentifier.MarkerZeroSampleZero),
                 _markerZeroSampleZeroEnumValuePairs,
                 MarkerZeroSampleZero.Disabled);
         }
@@ -627,7 +627,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return AttributeFactory.CreateStringAttribute(
                 AttributeAccessBehavior.AlwaysReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
-                new HelpSource("Rfsg.Waveform.MarkerZeroEventLocations"),
+                new HelpSource(HelpIdentifier.MarkerZeroEventLocations),
                 string.Empty);
         }
 
