@@ -43,7 +43,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// Keys and displayed text are identical, so the terminal name sent to the driver is the
         /// same string the user sees; "Do not export" is the default.
         /// </summary>
-        private static readonly IDictionary<string, string> _startTriggerDigitalEdgeSourceEnumValuePairs = new Dictionary<string, string>
+        private static readonly IDictionary<string, string> _exportMarkerEventOutputTerminalEnumValuePairs = new Dictionary<string, string>
         {
             { "Do not export", "Do not export" },
             { "PFI 0", "PFI 0" },
@@ -191,7 +191,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
             // Formatting is rebuilt only when the units value changed in this query, so an
             // unchanged unit leaves the pulse width formatter as it is.
-            if (((Attribute<Units>)_markerEventPulseWidthUnitsAttribute).Changed)
+            if (_markerEventPulseWidthUnitsAttribute.Changed)
             {
                 UpdatePulseWidthAttributeUnitAndFormatting();
             }
@@ -215,7 +215,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             }
             else if (_markerEventPulseWidthUnitsAttribute.CurrentValue == Units.SampleClockPeriods)
             {
-                _markerEventPulseWidthAttribute.ValueFormatter.Units = UnitsFactory.CreateMetricUnits(default(Units));
+                _markerEventPulseWidthAttribute.ValueFormatter.Units = UnitsFactory.CreateMetricUnits(Units.None);
                 _markerEventPulseWidthAttribute.UpdateFormatting(DoubleFormattingMode.DefaultFormatting, 0);
             }
         }
@@ -283,7 +283,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.Immediate,
                 new HelpSource(HelpIdentifier.ExportMarkerEventOutputTerminal),
-                _startTriggerDigitalEdgeSourceEnumValuePairs,
+                _exportMarkerEventOutputTerminalEnumValuePairs,
                 _markerAttributesInfo.ExportMarkerEventOutputTerminalAttributeInfo,
                 "Do not export",
                 Strings.ExportMarkerEventOutputTerminal,

@@ -57,9 +57,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public void AddTierOneSettingsPanelViewModelAttributes(ISettingsPanelViewModelAttributeBuilder builder, IChannelViewModel channelViewModel)
         {
-            ISettingsPanelGroupTierTwoInformation tierTwoObject = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation("RF Signal Generator Settings", TierTwoItemIdentifier, new HelpSource(HelpIdentifier.ScriptSettings));
+            ISettingsPanelGroupTierTwoInformation tierTwoInformation = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation("RF Signal Generator Settings", TierTwoItemIdentifier, new HelpSource(HelpIdentifier.ScriptSettings));
 
-            using (builder.AddSection(Strings.GenerationModeScript, tierTwoObject, new CustomVisualFactory(() => channelViewModel.CreateForceScriptTriggerButtonForTierOne(this))))
+            using (builder.AddSection(Strings.GenerationModeScript, tierTwoInformation, new CustomVisualFactory(() => channelViewModel.CreateForceScriptTriggerButtonForTierOne(this))))
             {
                 _arbConfiguration.AddTierOneSettingsPanelViewModelAttributes(builder, channelViewModel);
             }

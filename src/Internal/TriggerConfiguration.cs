@@ -305,8 +305,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// <param name="driverOperations">Used to execute a common driver operation.</param>
         /// <param name="channelParameters">Channel generation or acquisition configuration.</param>
         /// <param name="attributeSetter">Sets attributes in a batch, can be used instead of query to improve configuration efficiency.</param>
-        /// <param name="queryDesired">Whether or not you want query the attribute immediately.</param>
-        /// <param name="logDebugControlConfiguration">Whether or control configuration should be logged.</param>
+        /// <param name="queryDesired">Whether or not you want to query the attribute immediately.</param>
+        /// <param name="logDebugControlConfiguration">Whether or not the debug control configuration should be logged.</param>
         public void Query(IDriverOperations driverOperations, IChannelParameters channelParameters, BatchedAttributeSetter attributeSetter, bool queryDesired, bool logDebugControlConfiguration)
         {
             // Trigger type is queried first because its value decides whether the edge source and
@@ -342,7 +342,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         }
 
         /// <summary>
-        /// Attempts to updates the Rfsg_Trigger_DigitalEdgeSource attribute to list the active device's trigger sources first.
+        /// Attempts to update the Rfsg_Trigger_DigitalEdgeSource attribute to list the active device's trigger sources first.
         /// </summary>
         /// <param name="oldDeviceName">The old device name.</param>
         /// <param name="newDeviceName">The new device name.</param>
@@ -439,18 +439,18 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private void UpdateStartTriggerDigitalEdgeSourceAttribute()
         {
             IDictionary<string, string> triggerSourcePairs = GetSupportedDigitalSourcePairs();
-            IDictionary<string, IEnumValueInformation> triggerSourceInformationPair = EnumAttribute<string>.ConvertEnumStringPairsToInformationPairs(triggerSourcePairs);
+            IDictionary<string, IEnumValueInformation> triggerSourceInformationPairs = EnumAttribute<string>.ConvertEnumStringPairsToInformationPairs(triggerSourcePairs);
 
             // If the current source is still offered, only the list changes; otherwise the value
             // is also reset to a default so it never falls outside the list.
-            if (triggerSourceInformationPair.ContainsKey(StartTriggerDigitalEdgeSource.CurrentValue))
+            if (triggerSourceInformationPairs.ContainsKey(StartTriggerDigitalEdgeSource.CurrentValue))
             {
-                StartTriggerDigitalEdgeSource.UpdateSupportedEnumValueInformationPairs(triggerSourceInformationPair);
+                StartTriggerDigitalEdgeSource.UpdateSupportedEnumValueInformationPairs(triggerSourceInformationPairs);
             }
             else
             {
                 string defaultTriggerSource = GetDefaultDigitalEdgeTriggerSource(triggerSourcePairs);
-                StartTriggerDigitalEdgeSource.UpdateSupportedEnumValueInformationPairsAndValue(triggerSourceInformationPair, defaultTriggerSource);
+                StartTriggerDigitalEdgeSource.UpdateSupportedEnumValueInformationPairsAndValue(triggerSourceInformationPairs, defaultTriggerSource);
             }
         }
 

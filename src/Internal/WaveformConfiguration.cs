@@ -478,11 +478,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             return attribute;
         }
 
-        private static string GetBurstLocationsString(IEnumerable<double> doubleArray)
+        private static string GetBurstLocationsString(IEnumerable<double> burstLocations)
         {
             // Locations are joined with ", ", for example { 0, 1000.5 } gives "0, 1000.5". An
             // empty sequence shows the "None" text instead of a blank box.
-            return doubleArray.Any() ? string.Join(", ", doubleArray) : Strings.None;
+            return burstLocations.Any() ? string.Join(", ", burstLocations) : Strings.None;
         }
 
         private IDoubleAttribute CreateIQRateAttribute()
@@ -494,7 +494,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 MetricPrefix.Giga,
                 MetricPrefix.Tera
             };
-            var iSampleRateNumericValueFormatter =
+            var iqRateValueFormatter =
                 NumericValueFormatterFactory.CreateOnesPlaceDoubleValueFormatter(
                     UnitsFactory.CreateMetricUnits(Units.SamplesPerSecond, commonFrequencyPrefixes));
             // The full double range with a NaN default means no range limit is applied here; NaN
@@ -509,7 +509,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 _waveformAttributesInfo.IQRateAttributeInfo.GlobalContextAttributeId,
                 _waveformAttributesInfo.IQRateAttributeInfo.WaveformContextAttributeId,
                 Strings.WaveformIQRate,
-                iSampleRateNumericValueFormatter);
+                iqRateValueFormatter);
         }
 
         private IDoubleAttribute CreatePaprAttribute()
