@@ -12,10 +12,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
     /// </summary>
     internal sealed class AutoAttributeConfiguration : IAutoAttributeConfiguration
     {
-        public AutoAttributeConfiguration(IAttributeInfo primaryAttributesInfo, IDriverAttribute primaryAttribute)
+        public AutoAttributeConfiguration(IAttributeInfo primaryAttributeInfo, IDriverAttribute primaryAttribute)
         {
             PrimaryAttribute = primaryAttribute;
-            AutoBooleanAttribute = CreateAutoBooleanAttribute(primaryAttributesInfo);
+            AutoBooleanAttribute = CreateAutoBooleanAttribute(primaryAttributeInfo);
         }
 
         private AutoAttributeConfiguration(AutoAttributeConfiguration clone)
@@ -33,7 +33,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private IBooleanAttribute AutoBooleanAttribute { get; }
 
-        #region IAutoAttibuteConfiguration Methods
+        #region IAutoAttributeConfiguration Methods
 
         /// <inheritdoc/>
         public IAutoAttributeConfiguration Duplicate()
@@ -141,7 +141,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             AutoBooleanAttribute.MarkNotAvailable();
         }
 
-        #endregion IAutoAttibuteConfiguration Methods
+        #endregion IAutoAttributeConfiguration Methods
 
         #region Private Methods
 
@@ -159,7 +159,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             }
         }
 
-        private IBooleanAttribute CreateAutoBooleanAttribute(IAttributeInfo primaryAttributesInfo)
+        private IBooleanAttribute CreateAutoBooleanAttribute(IAttributeInfo primaryAttributeInfo)
         {
             // Defaults to true, so the setting starts in auto mode. The checkbox is not stored
             // under an attribute of its own; it works through the primary attribute's id.
@@ -168,7 +168,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 UpdateBehavior.ExternallyModified,
                 new HelpSource(HelpIdentifier.AutoAttributeReset), 
                 value: true,
-                attributeDriverOperations: new AutoBooleanAttributeDriverOperations(primaryAttributesInfo.AttributeId),
+                attributeDriverOperations: new AutoBooleanAttributeDriverOperations(primaryAttributeInfo.AttributeId),
                 label: string.Empty,
                 trueValueAsString: InstrumentFramework.Resources.Strings.True,
                 falseValueAsString: InstrumentFramework.Resources.Strings.False);

@@ -227,20 +227,20 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
 
     private IAutoAttributeConfiguration CreateLOPllFractionalModeEnabledAttributeConfiguration()
     {
-        var lOPllFractionalModeEnabledAttribute =
+        var loPllFractionalModeEnabledAttribute =
             AttributeFactory.CreateIntegerEnumAttribute
             (
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 updateBehavior: UpdateBehavior.SearchRequired,
                 new HelpSource(HelpIdentifier.LOPllFractionalModeEnabled),
-                _lOPllFractionModeEnabledEnumValuePairs,
+                _loPllFractionalModeEnabledEnumValuePairs,
                 _loAttributesInfo.LOPllFractionalModeEnabledAttributeInfo,
                 LOPllFractionalModeEnabled.Enabled,
                 Strings.LOPllFractionalMode);
 
         return new AutoAttributeConfiguration(
             _loAttributesInfo.LOPllFractionalModeEnabledAttributeInfo,
-            lOPllFractionalModeEnabledAttribute);
+            loPllFractionalModeEnabledAttribute);
     }
 
     private IAutoAttributeConfiguration CreateLOFrequencyAttributeConfiguration()
@@ -430,7 +430,7 @@ internal sealed class IndependentLOConfiguration : IIndependentLOConfiguration
     private readonly IEnumerable<IAutoAttributeConfiguration> _allAutoAttributeConfigurations;
     private IBooleanAttribute _loOutEnabledAttribute;
 
-    private static readonly IDictionary<LOPllFractionalModeEnabled, string> _lOPllFractionModeEnabledEnumValuePairs
+    private static readonly IDictionary<LOPllFractionalModeEnabled, string> _loPllFractionalModeEnabledEnumValuePairs
         = new Dictionary<LOPllFractionalModeEnabled, string>
         {
             { LOPllFractionalModeEnabled.Disabled, InstrumentFramework.Resources.Strings.Disabled },

@@ -17,7 +17,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// </summary>
         private const string TierTwoItemIdentifier = "Rfsg_LO";
 
-        private static readonly IDictionary<LOSourceSpecification, string> _lOSourceSpecificationEnumValuePairs =
+        private static readonly IDictionary<LOSourceSpecification, string> _loSourceSpecificationEnumValuePairs =
             new Dictionary<LOSourceSpecification, string>
             {
                 { LOSourceSpecification.AllLOs, Strings.AllLOs },
@@ -32,7 +32,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 { FrequencyOffsetMode.UserDefined, Strings.FrequencyOffsetModeUserDefined },
             };
 
-        private static readonly IDictionary<RFInLOExportEnabled, string> _rFInLOExportEnabledEnumValuePairs =
+        private static readonly IDictionary<RFInLOExportEnabled, string> _rfInLOExportEnabledEnumValuePairs =
             new Dictionary<RFInLOExportEnabled, string>
             {
                 { RFInLOExportEnabled.Unspecified, Strings.Unspecified },
@@ -40,7 +40,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 { RFInLOExportEnabled.Enabled, NationalInstruments.InstrumentFramework.Resources.Strings.Enabled },
             };
 
-        private static readonly IDictionary<LOOutExportConfigureFromRfsa, string> _lOOutExportConfigureFromRfsaEnumValuePairs =
+        private static readonly IDictionary<LOOutExportConfigureFromRfsa, string> _loOutExportConfigureFromRfsaEnumValuePairs =
             new Dictionary<LOOutExportConfigureFromRfsa, string>
             {
                 { LOOutExportConfigureFromRfsa.Disabled, NationalInstruments.InstrumentFramework.Resources.Strings.Disabled },
@@ -741,7 +741,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
                 new HelpSource(HelpIdentifier.LOSourceSpecification),
-                _lOSourceSpecificationEnumValuePairs,
+                _loSourceSpecificationEnumValuePairs,
                 LOSourceSpecification.AllLOs);
 
         /// <summary>
@@ -882,7 +882,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
                 new HelpSource(HelpIdentifier.RFInLOExportEnabled),
-                _rFInLOExportEnabledEnumValuePairs,
+                _rfInLOExportEnabledEnumValuePairs,
                 attributeInfo,
                 RFInLOExportEnabled.Unspecified,
                 Strings.RFInLOExportEnabled);
@@ -899,7 +899,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.OnPropertyChanged,
                 new HelpSource(HelpIdentifier.LOOutExportConfigureFromRfsa),
-                _lOOutExportConfigureFromRfsaEnumValuePairs,
+                _loOutExportConfigureFromRfsaEnumValuePairs,
                 attributeInfo,
                 LOOutExportConfigureFromRfsa.Disabled,
                 Strings.LOOutExportConfigureFromRfsa);

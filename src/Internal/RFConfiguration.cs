@@ -131,7 +131,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 {PulseModulationActiveLevel.ActiveLow, Strings.PulseModulationActiveLevelActiveLow}
             };
 
-        private static readonly IDictionary<PulseModulationMode, string> _pulseModualtionModeEnumValuePairs =
+        private static readonly IDictionary<PulseModulationMode, string> _pulseModulationModeEnumValuePairs =
             new Dictionary<PulseModulationMode, string>()
             {
                 {PulseModulationMode.AnalogHighIsolation, Strings.PulseModulationModeAnalogHighIsolation},
@@ -155,7 +155,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                 {"marker2", Strings.PulseModulationSourceMarker2},
                 {"marker3", Strings.PulseModulationSourceMarker3}
             };
-        private static readonly IDictionary<string, string> _exportedPulseModulationEventOutputTerminal =
+        private static readonly IDictionary<string, string> _exportedPulseModulationEventOutputTerminalEnumValuePairs =
             new Dictionary<string, string>()
             {
                 {"Do not export", InstrumentFrameworkStrings.DoNotExport},
@@ -1074,8 +1074,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private IAutoAttributeConfiguration CreateFrequencySettlingUnitsAttributeConfiguration()
         {
-            var units = _frequencySettlingUnitsEnumValuePairs;
-            var frequencySettlingUnitsAttribute = AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.FrequencySettlingUnits), units, _rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, FrequencySettlingUnits.Ppm, Strings.FrequencySettlingUnits);
+            var frequencySettlingUnitsAttribute = AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.FrequencySettlingUnits), _frequencySettlingUnitsEnumValuePairs, _rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, FrequencySettlingUnits.Ppm, Strings.FrequencySettlingUnits);
             return new AutoAttributeConfiguration(_rfAttributesInfo.FrequencySettlingUnitsAttributeInfo, frequencySettlingUnitsAttribute);
         }
 
@@ -1099,8 +1098,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private IEnumAttribute<AutomaticThermalCorrection> CreateAutomaticThermalCorrectionAttribute()
         {
-            var automaticThermalCorrectionEnumValuePairs = _automaticThermalCorrectionEnumValuePairs;
-            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.AutomaticThermalCorrection), automaticThermalCorrectionEnumValuePairs, _rfAttributesInfo.AutomaticThermalCorrectionAttributeInfo, AutomaticThermalCorrection.Enabled, Strings.AutomaticThermalCorrection);
+            return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly, UpdateBehavior.None, new HelpSource(HelpIdentifier.AutomaticThermalCorrection), _automaticThermalCorrectionEnumValuePairs, _rfAttributesInfo.AutomaticThermalCorrectionAttributeInfo, AutomaticThermalCorrection.Enabled, Strings.AutomaticThermalCorrection);
         }
 
         private IAutoAttributeConfiguration CreateThermalCorrectionHeadroomRangeAttributeConfiguration()
@@ -1132,28 +1130,25 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private IEnumAttribute<PulseModulationActiveLevel> CreatePulseModulationActiveLevelAttribute()
         {
-            var pulseModulationActiveLevelTypeEnumValuePairs = _pulseModulationActiveLevelTypeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationActiveLevel),
-                pulseModulationActiveLevelTypeEnumValuePairs, _rfAttributesInfo.PulseModulationActiveLevelAttributeInfo,
+                _pulseModulationActiveLevelTypeEnumValuePairs, _rfAttributesInfo.PulseModulationActiveLevelAttributeInfo,
                 PulseModulationActiveLevel.ActiveHigh, Strings.PulseModulationActiveLevel);
         }
 
         private IEnumAttribute<PulseModulationMode> CreatePulseModulationModeAttribute()
         {
-            var pulseModulationModeEnumValuePairs = _pulseModualtionModeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationMode),
-                pulseModulationModeEnumValuePairs, _rfAttributesInfo.PulseModulationModeAttributeInfo,
+                _pulseModulationModeEnumValuePairs, _rfAttributesInfo.PulseModulationModeAttributeInfo,
                 PulseModulationMode.Analog, Strings.PulseModulationMode);
         }
 
         private IEnumAttribute<ExportedPulseModulationEventActiveLevel> CreateExportedPulseModulationEventActiveLevel()
         {
-            var exportedPulseModulationEventActiveLevelEnumValuePairs = _exportedPulseModulationEventActiveLevelTypeEnumValuePairs;
             return AttributeFactory.CreateIntegerEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.None, new HelpSource(HelpIdentifier.PulseModulationEventActiveLevel),
-                exportedPulseModulationEventActiveLevelEnumValuePairs, _rfAttributesInfo.ExportedPulseModulationEventActiveLevelAttributeInfo,
+                _exportedPulseModulationEventActiveLevelTypeEnumValuePairs, _rfAttributesInfo.ExportedPulseModulationEventActiveLevelAttributeInfo,
                 ExportedPulseModulationEventActiveLevel.ActiveHigh, Strings.ExportedPulseModulationEventActiveLevel);
         }
 
@@ -1171,7 +1166,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // This help topic key differs from the other pulse modulation keys.
             return AttributeFactory.CreateStringEnumAttribute(AttributeAccessBehavior.MonitorModeReadOnly,
                 UpdateBehavior.None, new HelpSource(HelpIdentifier.ExportMarkerEventOutputTerminal),
-                _exportedPulseModulationEventOutputTerminal,
+                _exportedPulseModulationEventOutputTerminalEnumValuePairs,
                 _rfAttributesInfo.ExportedPulseModulationEventOutputTerminalAttributeInfo,
                 "Do not export", Strings.ExportedPulseModulationEventOutputTerminal);
         }
