@@ -31,7 +31,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         {
             // Exact, case-sensitive match with the placeholder text. A changed UI string would
             // make this return false.
-            return waveformName == "No waveform selected";
+            return waveformName == Constants.NoWaveformSelected;
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         public static bool IsUnnamedWaveform(this string waveformName)
         {
             // Only the empty string counts as unnamed. A null name returns false.
-            return waveformName == "";
+            return waveformName == Constants.UnnamedWaveformName;
         }
 
         #region Internal members

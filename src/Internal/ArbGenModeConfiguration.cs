@@ -90,7 +90,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var settingsPanelTierTwoInformation
                 = SettingsPanelGroupTierTwoInformationFactory
                     .CreateSettingsPanelTierTwoInformation(
-                        "RF Signal Generator Settings",
+                        Constants.InstrumentSettingsTierTwoWindowIdentifier,
                         TierTwoItemIdentifier,
                         new HelpSource(HelpIdentifier.ArbSettings));
 

@@ -30,7 +30,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             UpdateSourceAttribute();
 
             // The RF SMUs use colors 1-5, see BasePlot.cs ScalarBasePlot indexes 1-5 are used by the instrument.
-            var plotColorIndex = parameters.ChannelIndex + 6;
+            var plotColorIndex = parameters.ChannelIndex + Constants.StartingPlotColorOffset;
             PlotColor.CurrentValue = PlotColors.GetPlotColorStringForIndex(plotColorIndex);
             DisplayColor = AttributeFactory.CreateStringAttribute(
                 AttributeAccessBehavior.MonitorModeReadOnly,
@@ -283,7 +283,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             var tierTwoItemsForGrouping = new Dictionary<string, InstrumentPanelsTierTwoHostInformation>
             {
                 {
-                    "RF Signal Generator Settings",
+                    Constants.InstrumentSettingsTierTwoWindowIdentifier,
                     new InstrumentPanelsTierTwoHostInformation(rfSettingsListItems, InstrumentPanelsTierTwoMode.Accordion, displayName)
                 }
             };

@@ -44,7 +44,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             INameValidator nameValidator,
             IQueryService instrumentServices,
             ITerminalsInformation terminalsInformation)
-            : base("RF Signal Generator", NationalInstruments.InstrumentFramework.Converters.MonitorMode.Simulate,
+            : base(Constants.InstrumentName, NationalInstruments.InstrumentFramework.Converters.MonitorMode.Simulate,
                 channelQueueManager, new EmptyDisplaySettings(), new DebugConfiguration(),
                 driverAttributeFactory, nameValidator, instrumentServices, deviceManager)
         {

@@ -364,7 +364,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         public void AddTierOneSettingsPanelViewModelAttributes(ISettingsPanelViewModelAttributeBuilder builder, IChannelViewModel channelViewModel)
         {
             var tierTwoListItem = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation(
-                                        "RF Signal Generator Settings", TierTwoItemIdentifier,
+                                        Constants.InstrumentSettingsTierTwoWindowIdentifier, TierTwoItemIdentifier,
                                         new HelpSource(HelpIdentifier.RfSettings));
             var tierTwoBasedHeader = new CustomVisualFactory(() => channelViewModel.CreateRFHeaderView(this));
             using (builder.AddSection(Strings.RFHeader, tierTwoListItem, tierTwoBasedHeader))

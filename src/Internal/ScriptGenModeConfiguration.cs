@@ -57,7 +57,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public void AddTierOneSettingsPanelViewModelAttributes(ISettingsPanelViewModelAttributeBuilder builder, IChannelViewModel channelViewModel)
         {
-            ISettingsPanelGroupTierTwoInformation tierTwoInformation = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation("RF Signal Generator Settings", TierTwoItemIdentifier, new HelpSource(HelpIdentifier.ScriptSettings));
+            ISettingsPanelGroupTierTwoInformation tierTwoInformation = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation(Constants.InstrumentSettingsTierTwoWindowIdentifier, TierTwoItemIdentifier, new HelpSource(HelpIdentifier.ScriptSettings));
 
             using (builder.AddSection(Strings.GenerationModeScript, tierTwoInformation, new CustomVisualFactory(() => channelViewModel.CreateForceScriptTriggerButtonForTierOne(this))))
             {

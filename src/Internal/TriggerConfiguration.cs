@@ -210,7 +210,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
                         this));
 
             ISettingsPanelGroupTierTwoInformation tierTwoInformation = SettingsPanelGroupTierTwoInformationFactory.CreateSettingsPanelTierTwoInformation(
-                    "RF Signal Generator Settings",
+                    Constants.InstrumentSettingsTierTwoWindowIdentifier,
                     TierTwoItemIdentifier,
                     new HelpSource(HelpIdentifier.TriggerSettings));
 

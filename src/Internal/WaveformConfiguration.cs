@@ -383,7 +383,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // literals must stay identical.
             if (Equals(selectedWaveform.Length, 0) && !waveforms.Contains(selectedWaveform))
             {
-                selectedWaveform = "No waveform selected";
+                selectedWaveform = RFSigGen.Constants.NoWaveformSelected;
             }
 
             return selectedWaveform;
@@ -420,7 +420,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // knows.
             if (!waveforms.Contains(selectedWaveform))
             {
-                if (selectedWaveform == "No waveform selected")
+                if (selectedWaveform == RFSigGen.Constants.NoWaveformSelected)
                 {
                     waveformDictionary.Add(selectedWaveform, Strings.NoWaveformSelected);
                 }
@@ -440,7 +440,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private static string GetWaveformDisplayName(string waveform, string filePath)
         {
             // An empty name is shown with the unnamed-waveform label whatever its file path is.
-            if (waveform == "")
+            if (waveform == RFSigGen.Constants.UnnamedWaveformName)
             {
                 return Strings.UnnamedWaveformName;
             }
@@ -603,13 +603,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private IEnumAttribute<string> CreateSelectedWaveformAttribute()
         {
             Dictionary<string, string> valuePairs =
-                new Dictionary<string, string> { { "No waveform selected", Strings.NoWaveformSelected } };
+                new Dictionary<string, string> { { RFSigGen.Constants.NoWaveformSelected, Strings.NoWaveformSelected } };
             return AttributeFactory.CreateEnumAttribute(
                 AttributeAccessBehavior.MonitorModeOrInactiveInControllerModeReadOnly,
                 UpdateBehavior.Immediate | UpdateBehavior.ApplyCommit,
                 new HelpSource(HelpIdentifier.SelectedWaveform),
                 valuePairs,
-                "No waveform selected");
+                RFSigGen.Constants.NoWaveformSelected);
         }
 
         private IEnumAttribute<MarkerZeroSampleZero> CreateMarkerZeroSampleZeroAttribute()
