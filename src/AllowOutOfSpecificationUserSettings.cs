@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {
     /// <summary>
-    /// Indicates whether or not out of specifications should be allow.
+    /// Indicates whether or not out of specifications should be allowed.
     /// </summary>
     /// <seealso cref="LocalizedEnum"/>
     public enum AllowOutOfSpecificationUserSettings

@@ -32,7 +32,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <summary>
         /// Get whether the specified attribute was authored by the user/application
         /// or has not default value. Useful for attribute that may have a "special"
-        /// default value, e.g. -1 indicating that a the attribute value has not
+        /// default value, e.g. -1 indicating that the attribute value has not
         /// been authored by the user.
         /// </summary>
         /// <param name="channelParameters">Channel parameters.</param>
@@ -99,7 +99,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         void GetDoubleAttribute(IChannelParameters channelParameters, int attributeId, string contextSpecifier, out double value);
 
         /// <summary>
-        /// Sets the value of a integer attribute on the Session by Context.
+        /// Sets the value of an integer attribute on the Session by Context.
         /// </summary>
         /// <param name="channelParameters">Channel parameters.</param>
         /// <param name="attributeId">ID of attribute to set.</param>
@@ -305,7 +305,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// Indicates whether any of the sessions related to the given sources should be started. 
         /// Should not start any session when it is disabled in profile.
         /// </summary>
-        /// <param name="activeSources">The sources with in the session push mode that are in the monitor mode.</param>
+        /// <param name="activeSources">The sources within the session push mode that are in the monitor mode.</param>
         /// <returns>True to indicate at least one source have output enabled and monitor mode enabled and in session push mode, otherwise, false.</returns>
         bool ShouldStartAfterMonitorModeChange(IEnumerable<string> activeSources);
 

@@ -14,9 +14,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
                 "RFSigGenDescription", // instrumentDescriptionKey
                 RootCategory.RFOutput, // root categorization
                 typeof(NineGridImages), // nine grid Image Resources
-                "resources/ninegridimages/rfsiggen_16x16.xml", // nine grid Small Icon Resource
-                "resources/ninegridimages/rfsiggen_255x100.xml", // nine grid Large Icon Resource
-                RelativeImportance = 0.1435,
+                NineGridImages.RFSigGen_16x16Source, // nine grid Small Icon Resource
+                NineGridImages.RFSigGen_255x100Source, // nine grid Large Icon Resource
+                RelativeImportance = InstrumentFactory.RelativeImportance,
                 PanelPresentation = PanelPresentation.FloatingAndDocked,
                 ExpansionSupportType = ExpansionSupportType.NonExpandable
                 )]

@@ -65,7 +65,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         /// <summary>
         /// Gets the grouping.
         /// </summary>
-        /// <value>The refers to the grouping for an attribute.</value>
+        /// <value>The grouping for an attribute.</value>
         public string Grouping { get; } = string.Empty;
 
         /// <summary>

@@ -7,7 +7,7 @@ using Instrument = NationalInstruments.InstrumentFramework;
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {
     /// <summary>
-    /// A integer-based enum attribute class
+    /// An integer-based enum attribute class
     /// </summary>
     /// <typeparam name="TEnumType">The type of the enum type.</typeparam>
     /// <seealso cref="NationalInstruments.InstrumentFramework.RFSigGen.BaseEnumAttribute&lt;TEnumType&gt;" />
@@ -141,10 +141,10 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
             try
             {
                 // Either flag is enough to read the desired value.
-                var doQuery = _alwaysQueriesDesired || queryDesired;
+                var queryDesiredActual = _alwaysQueriesDesired || queryDesired;
                 // The raw value is an integer, which is converted back to the enum below.
                 _attributeDriverOperations.GetAttributeValue(
-                    (IDriverOperations)driverOperations, channelParameters, contextSpecifier, doQuery, out var value);
+                    (IDriverOperations)driverOperations, channelParameters, contextSpecifier, queryDesiredActual, out var value);
                 // If the integer has no matching enum value and the conversion throws, the
                 // assignment does not happen.
                 CurrentValue = _modelTypeToIntegerConverter.ConvertValueFromDriver(value);

@@ -9,7 +9,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
     public enum MarkerEventOutputBehavior
     {
         /// <summary>
-        /// Specifies the the marker event output should be a digital pulse.
+        /// Specifies that the marker event output should be a digital pulse.
         /// </summary>
         [Description("Digital Pulse")]
         Pulse = 0,

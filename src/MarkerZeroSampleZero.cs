@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace NationalInstruments.InstrumentFramework.RFSigGen
 {
     /// <summary>
-    /// Specifies whether a marker event is programatically generated at sample zero if the marker is defined at any other
+    /// Specifies whether a marker event is programmatically generated at sample zero if the marker is defined at any other
     /// time for a waveform regardless of whether the waveform is playing continuously.
     /// </summary>
     public enum MarkerZeroSampleZero

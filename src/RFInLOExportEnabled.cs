@@ -16,13 +16,13 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
 
 
         /// <summary>
-        /// RF In LO will be disabled to export local oscillator signal from the sepecified LO source.
+        /// RF In LO will be disabled to export local oscillator signal from the specified LO source.
         /// </summary>
         [Description("Disabled")]
         Disabled = 1,
 
         /// <summary>
-        /// RF In LO will be enabled to export local oscillator signal from the sepecified LO source.
+        /// RF In LO will be enabled to export local oscillator signal from the specified LO source.
         /// </summary>
         [Description("Enabled")]
         Enabled = 2

@@ -16,7 +16,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen
         DigitalEdge,
 
         /// <summary>
-        /// Specifies that a trigger expected to be forced explicitly with <see cref="M:NationalInstruments.InstrumentFramework.RFSigGen.IDriverOperations.ForceTrigger(NationalInstruments.InstrumentFramework.RFSigGen.SourceIdentificationInformation,NationalInstruments.InstrumentFramework.RFSigGen.SoftwareTriggerType)" />
+        /// Specifies that a trigger expected to be forced explicitly with <see cref="IDriverOperations.ForceTrigger" />
         /// </summary>
         Software
     }

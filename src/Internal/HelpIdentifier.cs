@@ -137,10 +137,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
     public const string LOOutEnabled = "Rfsg.LO.OutEnabled";
     public const string LOOutPower = "Rfsg.LO.OutPower";
     public const string RFInLOExportEnabled = "Rfsg.LO.RFInLOExportEnabled";
-    /// <summary>
-    /// The key ends in "Rfsg" while its value ends in "Rfsa", so the manifest entry must match the
-    /// value exactly.
-    /// </summary>
     public const string LOOutExportConfigureFromRfsa = "Rfsg.LO.OutExportConfigureFromRfsa";
 	/// <summary>
 	/// IQ impairment and marker keys appear after the LO block but use the "Rfsg.Arb." prefix, not

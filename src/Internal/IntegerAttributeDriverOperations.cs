@@ -28,17 +28,17 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // When queryDesired is true, the desired value is read rather than the current one.
             if (queryDesired)
             {
-                System.Int32 valueAsT;
+                System.Int32 intValue;
                 driverOperations.GetDesiredIntegerAttribute(channelParameters, _attributeId, contextSpecifier,
-                    out valueAsT);
+                    out intValue);
                 // Widening int to long never loses information.
-                value = valueAsT;
+                value = intValue;
             }
             else
             {
-                System.Int32 valueAsT;
-                driverOperations.GetIntegerAttribute(channelParameters, _attributeId, contextSpecifier, out valueAsT);
-                value = valueAsT;
+                System.Int32 intValue;
+                driverOperations.GetIntegerAttribute(channelParameters, _attributeId, contextSpecifier, out intValue);
+                value = intValue;
             }
         }
 

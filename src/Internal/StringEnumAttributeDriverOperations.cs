@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
     /// <summary>
-    /// Driver-specific operations for setting and getting an string enum attribute value.
+    /// Driver-specific operations for setting and getting a string enum attribute value.
     /// </summary>
     internal sealed class StringEnumAttributeDriverOperations : IAttributeDriverOperations<string>
     {
