@@ -304,8 +304,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private ICommand CreateForceTriggerCommand(ITriggerConfiguration triggerConfiguration)
         {
-            var booleanAttribute = triggerConfiguration.ForceTrigger;
-            void ForceTriggerCommandExecute(object o) => _instrumentViewModel.Instrument.UpdateHardwareWithAction(booleanAttribute.CreateUpdateAction(true, null));
+            var forceTriggerAttribute = triggerConfiguration.ForceTrigger;
+            void ForceTriggerCommandExecute(object o) => _instrumentViewModel.Instrument.UpdateHardwareWithAction(forceTriggerAttribute.CreateUpdateAction(true, null));
             // Also disabled when no start trigger type is configured, since there is nothing to
             // force.
             bool ForceTriggerCommandCanExecute(object o) => CanExecuteForceTriggerCommand(_instrumentViewModel.Instrument) &&

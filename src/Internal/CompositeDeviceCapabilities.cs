@@ -18,7 +18,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             _activeDeviceCapabilities = (IDeviceCapabilities)devices.First().DeviceCapabilities;
         }
 
-        #region Capabilty Blocks
+        #region Capability Blocks
 
         public bool MonitorModeSupported => _activeDeviceCapabilities.MonitorModeSupported;
 

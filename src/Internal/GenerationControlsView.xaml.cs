@@ -14,14 +14,14 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// <summary>
         /// Initializes a new instance of the <see cref="GenerationControlsView"/> class.
         /// </summary>
-        /// <param name="acquisitionControlsViewModel">View model.</param>
-        public GenerationControlsView(GenerationControlsViewModel acquisitionControlsViewModel)
+        /// <param name="generationControlsViewModel">View model.</param>
+        public GenerationControlsView(GenerationControlsViewModel generationControlsViewModel)
         {
             // The XAML-defined controls must exist before the data context is set so their
             // bindings resolve against the view model.
             InitializeComponent();
 
-            DataContext = acquisitionControlsViewModel;
+            DataContext = generationControlsViewModel;
         }
     }
 }

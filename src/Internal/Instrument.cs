@@ -93,9 +93,8 @@ internal sealed class Instrument : BaseInstrument<InstrumentMemento, IDriverOper
         var updateAction = new UpdateAction(
             () =>
             {
-                foreach (IChannel ch in Memento.Channels)
+                foreach (Channel channel in Memento.Channels)
                 {
-                    var channel = (Channel)ch;
                     channel.OutputEnabled.CurrentValue = false;
                 }
             },
@@ -222,12 +221,12 @@ internal sealed class Instrument : BaseInstrument<InstrumentMemento, IDriverOper
 
         // Otherwise the first available device is chosen, falling back to the first known device.
         // First() throws if the device manager knows no devices.
-        var preferredDeviceInformation = deviceManager.DeviceIdentificationInformations
+        var preferredDeviceIdentifier = deviceManager.DeviceIdentificationInformations
                 .Where(deviceIdInfo =>
                     deviceManager.GetDeviceInformation(deviceIdInfo).DevicePresence == DevicePresence.Available)
                 .FirstOrDefault()
             ?? deviceManager.DeviceIdentificationInformations.First();
-        return deviceManager.GetDeviceInformation(preferredDeviceInformation);
+        return deviceManager.GetDeviceInformation(preferredDeviceIdentifier);
     }
 
     /// <summary>

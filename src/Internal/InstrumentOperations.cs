@@ -59,7 +59,6 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public override void UpdateImmediateAttributes(InstrumentMemento instrumentMemento, IEnumerable<IAttribute> changedImmediateDriverAttributes)
         {
-            var monitorMode = instrumentMemento.MonitorMode.CurrentValue;
         }
 
         public override void Start(InstrumentMemento instrumentMemento)
@@ -82,14 +81,14 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public override void Stop(InstrumentMemento instrumentMemento)
         {
-            var sessionList = instrumentMemento.Channels.Cast<Channel>()
+            var channelSources = instrumentMemento.Channels.Cast<Channel>()
                 .Select(c => c.SourceIdInfo.Source);
 
             // When monitor mode is changing, sessions are left running; the UI is set to mirror
             // what the hardware is actually doing.
             if (StoppingFromMonitorModeChange)
             {
-                if (DriverOperations.HasActiveSessions(sessionList))
+                if (DriverOperations.HasActiveSessions(channelSources))
                 {
                     var containsRunningTask = false;
 
@@ -133,11 +132,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public void Execute(InstrumentMemento instrumentMemento)
         {
-            var monitorMode = instrumentMemento.MonitorMode.CurrentValue.IsMonitorMode(instrumentMemento.DebugStatus.CurrentValue);
+            var isMonitorMode = instrumentMemento.MonitorMode.CurrentValue.IsMonitorMode(instrumentMemento.DebugStatus.CurrentValue);
 
             // In monitor mode the settings are refreshed from the device before each channel
             // executes.
-            if (monitorMode)
+            if (isMonitorMode)
             {
                 QueryConfiguration(instrumentMemento);
             }
@@ -145,14 +144,14 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             {
                 foreach (IChannel channel in instrumentMemento.Channels)
                 {
-                    ((Channel)channel).Execute(DriverOperations, attributeSetter, out bool generationFailedWithSyncError);
+                    ((Channel)channel).Execute(DriverOperations, attributeSetter, out bool shouldStopAfterExecute);
 
-                    // If control mode is changed, the old session will no longer excute hardware tasks.
-                    if (!monitorMode)
+                    // If control mode is changed, the old session will no longer execute hardware tasks.
+                    if (!isMonitorMode)
                     {
-                        // Sync errors request a stop only in control mode; a monitored session is
+                        // A channel's stop request counts only in control mode; a monitored session is
                         // not this instance's to stop.
-                        _shouldStop |= generationFailedWithSyncError;
+                        _shouldStop |= shouldStopAfterExecute;
                     }
                 }
             }

@@ -122,13 +122,11 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         public override double GetLargePanelMinimumHeight()
         {
-            double freqHeight = NationalInstruments.InstrumentFramework.Constants.InstrumentPanels.DocumentBorderThickness;
-
-            var configMemento = InstrumentMemento;
+            double documentBorderThickness = NationalInstruments.InstrumentFramework.Constants.InstrumentPanels.DocumentBorderThickness;
 
             // Fixed minimum of the border thickness plus 300; no attribute changes it, which
             // matches the empty list from GetAttributesCausingMinimumHeightChange.
-            return freqHeight + 300;
+            return documentBorderThickness + 300;
         }
 
         public override IEnumerable<IAttribute> GetAttributesCausingMinimumHeightChange()
@@ -261,8 +259,8 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // the device capabilities.
             return deviceManager.GetDeviceInfosWithMatchingProductId(originalDeviceInformation.ProductIdentifier).Where(deviceInfo =>
             {
-                var deviceCapabilities = (IDeviceCapabilities)deviceInfo.DeviceCapabilities;
-                return deviceCapabilities.UniqueIdentifier == uniqueIdentifier;
+                var candidateDeviceCapabilities = (IDeviceCapabilities)deviceInfo.DeviceCapabilities;
+                return candidateDeviceCapabilities.UniqueIdentifier == uniqueIdentifier;
             });
         }
 
@@ -344,7 +342,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         {
             // Finds the channel by device name; First() throws if no channel's device matches the
             // calibration menu's device.
-            var channel = (Channel)InstrumentMemento.Channels.First(channel => channel.DeviceIdInfo.Name == deviceInformation.Name);
+            var channel = (Channel)InstrumentMemento.Channels.First(c => c.DeviceIdInfo.Name == deviceInformation.Name);
             var selfCalRangeViewModel = new SelfCalRangePopupViewModel(InstrumentMemento.SelfCalCapabilities,
                 channel.SelfCalConfiguration, deviceInformation.Name, this);
             var dialog = new SelfCalRangePopupView(selfCalRangeViewModel);
@@ -354,7 +352,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
         private void DisplaySelfCalibrationView(IDeviceInformation deviceInformation)
         {
-            var channel = (Channel)InstrumentMemento.Channels.First(channel => channel.DeviceIdInfo.Name == deviceInformation.Name);
+            var channel = (Channel)InstrumentMemento.Channels.First(c => c.DeviceIdInfo.Name == deviceInformation.Name);
             var selfCalViewModel = new SelfCalPopupViewModel(InstrumentMemento.SelfCalCapabilities, channel.SelfCalConfiguration, deviceInformation.Name, this);
             var dialog = new SelfCalPopupView(selfCalViewModel);
             dialog.ShowDialog();

@@ -142,9 +142,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
             _attributeActionLists.Add(actionList);
 
-            foreach (IViewModelAttributeActionList actionList2 in _attributeActionLists)
+            foreach (IViewModelAttributeActionList attributeActionList in _attributeActionLists)
             {
-                _instrumentViewModel.AddAttributeActionList(actionList2);
+                _instrumentViewModel.AddAttributeActionList(attributeActionList);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         /// </summary>
         public void ResetCollections()
         {
-            NotifyPropertyChanged("ActiveChannelViewModel");
+            NotifyPropertyChanged(nameof(ActiveChannelViewModel));
         }
 
         private void RegisterAttributeNotificationListsForChannels(IEnumerable<IChannel> channels)

@@ -12,7 +12,7 @@ using Timer = System.Timers.Timer;
 namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 {
   /// <summary>
-  /// The interface defines the API Arb settings configuration configuration must implement.
+  /// The interface defines the API Arb settings configuration must implement.
   /// </summary>
   internal interface IArbConfiguration : IRFSigGenConfiguration, IConfigurationExchange
   {
@@ -99,7 +99,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
     /// <summary>
     /// Collects the driver attributes associated with the auto attribute configuration.
     /// </summary>
-    /// <returns>The driver attributes asscociated with the auto attribute configuration.</returns>
+    /// <returns>The driver attributes associated with the auto attribute configuration.</returns>
     IEnumerable<IAttribute> CollectSynchronizedAttributes();
 
     /// <summary>
@@ -138,7 +138,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
       IEnumerable<IAttribute> changedAttributes, string contextSpecifier);
 
     /// <summary>
-    /// Queries the auto attribute configurtion.
+    /// Queries the auto attribute configuration.
     /// </summary>
     /// <param name="driverOperations">The driver operations.</param>
     /// <param name="channelParameters">The channel parameters.</param>
@@ -148,7 +148,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
       BatchedAttributeSetter attributeSetter, bool queryDesired);
 
     /// <summary>
-    /// Queries the auto attribute configurtion.
+    /// Queries the auto attribute configuration.
     /// </summary>
     /// <param name="driverOperations">The driver operations.</param>
     /// <param name="channelParameters">The channel parameters.</param>
@@ -173,7 +173,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
   }
 
   /// <summary>
-  /// This interfece defines expected behavior of all RF Signal Generator channel view models, implemented by the user
+  /// This interface defines expected behavior of all RF Signal Generator channel view models, implemented by the user
   /// being user interface board and generic
   /// </summary>
   internal interface IChannelViewModel
@@ -231,7 +231,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
     FrameworkElement CreateForceScriptTriggerButtonForTierOne(IScriptGenModeConfiguration scriptGenModeConfiguration);
 
     /// <summary>
-    /// Creates the view for the ForceScriptTrigger within the Tier Two settings settings panel when ScriptGen Mode is
+    /// Creates the view for the ForceScriptTrigger within the Tier Two settings panel when ScriptGen Mode is
     /// enabled.
     /// </summary>
     /// <param name="scriptGenModeConfiguration">The ScriptGenMode configuration for the source.</param>
@@ -283,9 +283,9 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
     IRFSigGenConfiguration Duplicate(IArbConfiguration arbConfiguration);
 
     /// <summary>
-    /// This methods determines whether the current generation mode should initiate generation.
+    /// This method determines whether the current generation mode should initiate generation.
     /// </summary>
-    /// <param name="runStopButtonChanged">This is true when the run/scricpt button has been changed.</param>
+    /// <param name="runStopButtonChanged">This is true when the run/stop button has been changed.</param>
     /// <returns>true if generation should initiate.</returns>
     bool ShouldInitiate(bool runStopButtonChanged);
 
@@ -355,7 +355,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
   }
 
   /// <summary>
-  /// The interface defines the API LO Settings Configuration configuration must implement.
+  /// The interface defines the API LO Settings Configuration must implement.
   /// </summary>
   internal interface ILOConfiguration : IRFSigGenConfiguration, IConfigurationExchange
   {
@@ -524,7 +524,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
   }
 
   /// <summary>
-  /// The interface defines the API Trigger settings configuration configuration must implement.
+  /// The interface defines the API Trigger settings configuration must implement.
   /// </summary>
   internal interface ITriggerConfiguration : IRFSigGenConfiguration
   {
@@ -536,7 +536,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
 
     /// <summary>
     /// The start trigger type selects which start trigger settings apply, such as the digital edge
-    /// edge and source.
+    /// and source.
     /// </summary>
     IEnumAttribute<StartTriggerType> StartTriggerType { get; }
 
