@@ -420,7 +420,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
             // knows.
             if (!waveforms.Contains(selectedWaveform))
             {
-                if (selectedWaveform == RFSigGen.Constants.NoWaveformSelected)
+                if (WaveformConfigurationUtility.IsNoWaveformSelected(selectedWaveform))
                 {
                     waveformDictionary.Add(selectedWaveform, Strings.NoWaveformSelected);
                 }
@@ -440,7 +440,7 @@ namespace NationalInstruments.InstrumentFramework.RFSigGen.Internal
         private static string GetWaveformDisplayName(string waveform, string filePath)
         {
             // An empty name is shown with the unnamed-waveform label whatever its file path is.
-            if (waveform == RFSigGen.Constants.UnnamedWaveformName)
+            if (WaveformConfigurationUtility.IsUnnamedWaveform(waveform))
             {
                 return Strings.UnnamedWaveformName;
             }
